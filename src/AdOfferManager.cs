@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Scene manager for the timed ad offers; created by ClickGame from adOfferManagerPrefab.
+/// </summary>
+public class AdOfferManager : MonoBehaviour
+{
+}

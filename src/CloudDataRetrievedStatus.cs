@@ -1,0 +1,5 @@
+public enum CloudDataRetrievedStatus {
+	Success,
+	Fail,
+	CloudDataNewerThanLocalGameSaveVersion
+}

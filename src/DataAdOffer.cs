@@ -1,0 +1,19 @@
+/// <summary>
+/// Saved state of one special ad offer.
+/// </summary>
+[System.Serializable]
+public class DataAdOffer
+{
+	public int defId;
+	public int numTimesAccepted;
+
+	public DataAdOffer()
+	{
+	}
+
+	public void Init(int defId)
+	{
+		this.defId = defId;
+		numTimesAccepted = 0;
+	}
+}

@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Serialization;
+
+/// <summary>
+/// Serves the definition tables (src/Resources/*.json). Each table is a JSON array whose row index
+/// is the row's defId. The tables are loaded on first use, so Instance can be asked before Awake.
+/// </summary>
+public class DefDataManager : Singleton<DefDataManager>
+{
+    // Lets Json.NET fill the defs' private setters.
+    private class PrivateSetterContractResolver : DefaultContractResolver
+    {
+        protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+        {
+            JsonProperty prop = base.CreateProperty(member, memberSerialization);
+            PropertyInfo property = member as PropertyInfo;
+            if (!prop.Writable && property != null && property.GetSetMethod(true) != null)
+                prop.Writable = true;
+            return prop;
+        }
+    }
+
+    private bool mLoaded = false;
+
+    private List<DefAchievement> mAchievementDefs;
+    private List<DefAdOffer> mAdOfferDefs;
+    private List<DefAdReward> mAdRewardDefs;
+    private List<DefArtifact> mArtifactDefs;
+    private List<DefBoss> mBossDefs;
+    private List<DefBuilding> mBuildingDefs;
+    private List<DefCashStoreItem> mCashStoreItemDefs;
+    private List<DefDiamondBoost> mDiamondBoostDefs;
+    private List<DefDigger> mDiggerDefs;
+    private List<DefDiggerUpgrade> mDiggerUpgradeDefs;
+    private List<DefGameStatType> mGameStatTypeDefs;
+    private List<DefHero> mHeroDefs;
+    private List<DefHeroPickaxe> mHeroPickaxeDefs;
+    private List<DefHeroSkill> mHeroSkillDefs;
+    private List<DefHeroSkin> mHeroSkinDefs;
+    private List<DefLunarUpgrade> mLunarUpgradeDefs;
+    private List<DefMartianUpgrade> mMartianUpgradeDefs;
+    private List<DefPlanet> mPlanetDefs;
+
+    private void LoadIfNeeded()
+    {
+        if (mLoaded)
+            return;
+
+        JsonSerializerSettings settings = new JsonSerializerSettings();
+        settings.ContractResolver = new PrivateSetterContractResolver();
+        settings.MissingMemberHandling = MissingMemberHandling.Error;
+
+        mAchievementDefs = LoadTable<DefAchievement>("achievements", settings, d => d.defId);
+        mAdOfferDefs = LoadTable<DefAdOffer>("adoffers", settings, d => d.defId);
+        mAdRewardDefs = LoadTable<DefAdReward>("adrewards", settings, d => d.defId);
+        mArtifactDefs = LoadTable<DefArtifact>("artifacts", settings, d => d.defId);
+        mBossDefs = LoadTable<DefBoss>("bosses", settings, d => d.defId);
+        mBuildingDefs = LoadTable<DefBuilding>("buildings", settings, d => d.defId);
+        mCashStoreItemDefs = LoadTable<DefCashStoreItem>("cashstoreitems", settings, d => d.defId);
+        mDiamondBoostDefs = LoadTable<DefDiamondBoost>("diamondboosts", settings, d => d.defId);
+        mDiggerDefs = LoadTable<DefDigger>("diggers", settings, d => d.defId);
+        mDiggerUpgradeDefs = LoadTable<DefDiggerUpgrade>("diggerupgrades", settings, d => d.defId);
+        mGameStatTypeDefs = LoadTable<DefGameStatType>("gamestattypes", settings, d => d.defId);
+        mHeroDefs = LoadTable<DefHero>("heroes", settings, d => d.defId);
+        mHeroPickaxeDefs = LoadTable<DefHeroPickaxe>("heropickaxes", settings, d => d.defId);
+        mHeroSkillDefs = LoadTable<DefHeroSkill>("heroskills", settings, d => d.defId);
+        mHeroSkinDefs = LoadTable<DefHeroSkin>("heroskins", settings, d => d.defId);
+        mLunarUpgradeDefs = LoadTable<DefLunarUpgrade>("lunarupgrades", settings, d => d.defId);
+        mMartianUpgradeDefs = LoadTable<DefMartianUpgrade>("martianupgrades", settings, d => d.defId);
+        mPlanetDefs = LoadTable<DefPlanet>("planets", settings, d => d.defId);
+
+        mLoaded = true;
+    }
+
+    private static List<T> LoadTable<T>(string tableName, JsonSerializerSettings settings, Func<T, int> getDefId) where T : DefBase
+    {
+        string path = Path.Combine(AppContext.BaseDirectory, "Resources", tableName + ".json");
+        List<T> defs = JsonConvert.DeserializeObject<List<T>>(File.ReadAllText(path), settings);
+        if (defs == null)
+            throw new InvalidDataException(string.Format("DefDataManager: table {0} is empty", path));
+
+        for (int i = 0; i < defs.Count; i++)
+        {
+            // Defs are served by index, so each row must sit at the index of its defId.
+            if (getDefId(defs[i]) != i)
+                throw new InvalidDataException(string.Format("DefDataManager: table {0} row {1} has defId {2}", tableName, i, getDefId(defs[i])));
+            defs[i].CacheValues();
+        }
+        return defs;
+    }
+
+    public List<DefAchievement> GetAchievementDefs() { LoadIfNeeded(); return mAchievementDefs; }
+
+    public List<DefAdOffer> GetAdOfferDefs() { LoadIfNeeded(); return mAdOfferDefs; }
+
+    public List<DefAdReward> GetAdRewardDefs() { LoadIfNeeded(); return mAdRewardDefs; }
+    public DefAdReward GetAdRewardDef(int defId) { LoadIfNeeded(); return mAdRewardDefs[defId]; }
+
+    public List<DefArtifact> GetArtifactDefs() { LoadIfNeeded(); return mArtifactDefs; }
+    public DefArtifact GetArtifactDef(int defId) { LoadIfNeeded(); return mArtifactDefs[defId]; }
+
+    public List<DefBoss> GetBossDefs() { LoadIfNeeded(); return mBossDefs; }
+    public DefBoss GetBossDef(int defId) { LoadIfNeeded(); return mBossDefs[defId]; }
+
+    public List<DefBuilding> GetBuildingDefs() { LoadIfNeeded(); return mBuildingDefs; }
+
+    public List<DefCashStoreItem> GetCashStoreItemDefs() { LoadIfNeeded(); return mCashStoreItemDefs; }
+    public DefCashStoreItem GetCashStoreItemDef(int defId) { LoadIfNeeded(); return mCashStoreItemDefs[defId]; }
+
+    public List<DefDiamondBoost> GetDiamondBoostDefs() { LoadIfNeeded(); return mDiamondBoostDefs; }
+    public DefDiamondBoost GetDiamondBoostDef(int defId) { LoadIfNeeded(); return mDiamondBoostDefs[defId]; }
+
+    public List<DefDigger> GetDiggerDefs() { LoadIfNeeded(); return mDiggerDefs; }
+    public DefDigger GetDiggerDef(int defId) { LoadIfNeeded(); return mDiggerDefs[defId]; }
+
+    public List<DefDiggerUpgrade> GetDiggerUpgradeDefs() { LoadIfNeeded(); return mDiggerUpgradeDefs; }
+
+    public List<DefGameStatType> GetGameStatTypeDefs() { LoadIfNeeded(); return mGameStatTypeDefs; }
+
+    public List<DefHero> GetHeroDefs() { LoadIfNeeded(); return mHeroDefs; }
+    public DefHero GetHeroDef(int defId) { LoadIfNeeded(); return mHeroDefs[defId]; }
+
+    public List<DefHeroPickaxe> GetHeroPickaxeDefs() { LoadIfNeeded(); return mHeroPickaxeDefs; }
+    public DefHeroPickaxe GetHeroPickaxeDef(int defId) { LoadIfNeeded(); return mHeroPickaxeDefs[defId]; }
+
+    public List<DefHeroSkill> GetHeroSkillDefs() { LoadIfNeeded(); return mHeroSkillDefs; }
+    public DefHeroSkill GetHeroSkillDef(int defId) { LoadIfNeeded(); return mHeroSkillDefs[defId]; }
+
+    public List<DefHeroSkin> GetHeroSkinDefs() { LoadIfNeeded(); return mHeroSkinDefs; }
+    public DefHeroSkin GetHeroSkinDef(int defId) { LoadIfNeeded(); return mHeroSkinDefs[defId]; }
+
+    public List<DefLunarUpgrade> GetLunarUpgradeDefs() { LoadIfNeeded(); return mLunarUpgradeDefs; }
+    public DefLunarUpgrade GetLunarUpgradeDef(int defId) { LoadIfNeeded(); return mLunarUpgradeDefs[defId]; }
+
+    public List<DefMartianUpgrade> GetMartianUpgradeDefs() { LoadIfNeeded(); return mMartianUpgradeDefs; }
+    public DefMartianUpgrade GetMartianUpgradeDef(int defId) { LoadIfNeeded(); return mMartianUpgradeDefs[defId]; }
+
+    public List<DefPlanet> GetPlanetDefs() { LoadIfNeeded(); return mPlanetDefs; }
+    public DefPlanet GetPlanetDef(int defId) { LoadIfNeeded(); return mPlanetDefs[defId]; }
+}

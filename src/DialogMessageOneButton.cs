@@ -1,0 +1,64 @@
+using System;
+using TMPro;
+using UnityEngine;
+
+/// <summary>
+/// Shows a message with one button. The button or the back key runs onClosed, then closes the
+/// dialog. Only the first press counts.
+/// </summary>
+public class DialogMessageOneButton : DialogBase
+{
+    public TextMeshPro messageLabel;
+    public tk2dUIItem okayButton;
+
+    private Action mOnClosed;
+    private bool mDisableInput;
+
+    private void OnEnable()
+    {
+        okayButton.OnClick += HandleOkayClicked;
+    }
+
+    private void OnDisable()
+    {
+        okayButton.OnClick -= HandleOkayClicked;
+    }
+
+    private void HandleOkayClicked()
+    {
+        if (mDisableInput)
+        {
+            return;
+        }
+        mDisableInput = true;
+
+        if (mOnClosed != null)
+        {
+            mOnClosed();
+        }
+        Singleton<ModalDialogManager>.Instance.CloseDialog();
+    }
+
+    private void Update()
+    {
+        if (Input.GetKeyDown(KeyCode.Escape) && !Singleton<CalloutManager>.Instance.calloutIsShowing)
+        {
+            HandleOkayClicked();
+        }
+    }
+
+    public override void SetData(IGuiData data)
+    {
+        base.SetData(data);
+
+        DialogDataMessageOneButton messageData = (DialogDataMessageOneButton)data;
+        messageLabel.text = messageData.message;
+        mOnClosed = messageData.onClosed;
+    }
+
+    protected override void OnDestroy()
+    {
+        base.OnDestroy();
+        mOnClosed = null;
+    }
+}

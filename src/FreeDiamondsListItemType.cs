@@ -1,0 +1,6 @@
+public enum FreeDiamondsListItemType {
+	FACEBOOK,
+	TWITTER,
+	MORE_GAMES,
+	TAPJOY_OFFERWALL
+}

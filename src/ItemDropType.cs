@@ -1,0 +1,9 @@
+public enum ItemDropType {
+	COIN,
+	PENDING_FOSSIL,
+	DIAMOND,
+	RUBY,
+	MOONSTONE,
+	MARSBAR,
+	CORE_SAMPLE
+}

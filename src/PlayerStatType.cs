@@ -1,0 +1,25 @@
+// Player stats that defs (skins, upgrades, artifacts, buildings, cash store items) modify by id.
+public enum PlayerStatType {
+	AllDiggersLevelUpCostReduction = 0,
+	CriticalChance = 1,
+	DamageBonusPercentPerFossilHeroSkins = 2,
+	DamageBonusPercentPerFossilLunarUpgrades = 3,
+	DamageBonusPercentPerFossilMartianUpgrades = 4,
+	DamageMultiplierHeroSkinsAllDiggers = 5,
+	DamageMultiplierHeroSkinsClickDamage = 6,
+	DamageMultiplierHeroSleepingAllDiggers = 7,
+	DamageMultiplierLunarUpgrades = 8,
+	DamageMultiplierMartianUpgrades = 9,
+	HeroLevelUpCostReduction = 10,
+	MarsbarDropNumMarsbars = 11,
+	MoneyMultiplierHeroSkins = 12,
+	MoneyMultiplierLunarUpgrades = 13,
+	MoneyMultiplierMartianUpgrades = 14,
+	MoonstoneDropNumMoonstones = 15,
+	NumTapsPerActualTap = 16,
+	ObsidianFossilsMultiplier = 17,
+	ObsidianLayerHpReduction = 18,
+	RubyDropNumRubies = 19,
+	MoneyMultiplierCashStore = 20,
+	DamageMultiplierCashStore = 21
+}

@@ -1,0 +1,4 @@
+public enum RewardedAdType {
+	UnityAds,
+	AdGem
+}

@@ -1,0 +1,4 @@
+// Scene names: SceneManagerFentatra loads scene.ToString().
+public enum SceneType {
+	ClickGame
+}

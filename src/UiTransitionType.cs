@@ -1,0 +1,4 @@
+public enum UiTransitionType {
+	None,
+	Grow
+}

@@ -1,0 +1,55 @@
+// Stand-in for the Unity engine's Component and Behaviour base classes (UnityEngine).
+using System;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        internal GameObject mGameObject;
+        internal bool mAwoken, mStarted, mEnableCalled, mFinished;
+        internal MethodInfo mUpdate, mLateUpdate;
+
+        public GameObject gameObject { get { return mGameObject; } }
+
+        public Transform transform { get { return (object)mGameObject == null ? null : mGameObject.transform; } }
+
+        public override string name
+        {
+            get { return (object)mGameObject == null ? "" : mGameObject.name; }
+            set { if ((object)mGameObject != null) mGameObject.name = value; }
+        }
+
+        public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
+
+        public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
+
+        public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }
+
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return mGameObject.GetComponentInChildren<T>(includeInactive); }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
+
+        public T GetComponentInParent<T>() { return mGameObject.GetComponentInParent<T>(); }
+    }
+
+    public class Behaviour : Component
+    {
+        internal bool mEnabled = true;
+
+        public bool enabled
+        {
+            get { return mEnabled; }
+            set
+            {
+                if (mEnabled == value) return;
+                mEnabled = value;
+                if (mDestroyed || !mAwoken || !mGameObject.activeInHierarchy) return;
+                if (value) Engine.Activate(this);
+                else if (mEnableCalled) { mEnableCalled = false; Engine.Send(this, "OnDisable"); }
+            }
+        }
+
+        public bool isActiveAndEnabled { get { return mEnabled && !mDestroyed && mGameObject.activeInHierarchy; } }
+    }
+}

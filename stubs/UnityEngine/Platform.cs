@@ -1,0 +1,196 @@
+// Stand-in for the Unity engine's player services (UnityEngine): Time, Input, Touch, KeyCode, Application, Screen, Debug.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    public static class Time
+    {
+        internal static double s_Time, s_UnscaledTime, s_Realtime;
+        static float s_TimeScale = 1f;
+
+        public static float deltaTime { get; internal set; }
+        public static float unscaledDeltaTime { get; internal set; }
+        public static float time { get { return (float)s_Time; } }
+        public static float unscaledTime { get { return (float)s_UnscaledTime; } }
+        public static float realtimeSinceStartup { get { return (float)s_Realtime; } }
+        public static int frameCount { get; internal set; }
+
+        public static float timeScale
+        {
+            get { return s_TimeScale; }
+            set { if (value < 0f) throw new ArgumentException("Time.timeScale can't be negative"); s_TimeScale = value; }
+        }
+
+        internal static void Reset()
+        {
+            s_Time = s_UnscaledTime = s_Realtime = 0;
+            s_TimeScale = 1f;
+            deltaTime = unscaledDeltaTime = 0f;
+            frameCount = 0;
+        }
+    }
+
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public float deltaTime { get; set; }
+        public int tapCount { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+
+    public enum KeyCode
+    {
+        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow,
+        Mouse0 = 323, Mouse1, Mouse2
+    }
+
+    // Touches, keys and mouse buttons are set by the host (EngineHost) for one frame.
+    public static class Input
+    {
+        internal static readonly List<Touch> s_Touches = new List<Touch>();
+        internal static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
+        internal static readonly HashSet<int> s_MouseDown = new HashSet<int>();
+        internal static readonly HashSet<int> s_MouseUp = new HashSet<int>();
+
+        public static int touchCount { get { return s_Touches.Count; } }
+        public static Touch GetTouch(int index) { return s_Touches[index]; }
+        public static Touch[] touches { get { return s_Touches.ToArray(); } }
+        public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
+        public static bool GetKey(KeyCode key) { return s_KeysDown.Contains(key); }
+        public static bool GetKeyUp(KeyCode key) { return false; }
+        public static bool GetMouseButtonDown(int button) { return s_MouseDown.Contains(button); }
+        public static bool GetMouseButton(int button) { return s_MouseDown.Contains(button); }
+        public static bool GetMouseButtonUp(int button) { return s_MouseUp.Contains(button); }
+        public static Vector3 mousePosition { get; internal set; }
+
+        internal static void ClearFrame()
+        {
+            s_Touches.Clear();
+            s_KeysDown.Clear();
+            s_MouseDown.Clear();
+            s_MouseUp.Clear();
+        }
+    }
+
+    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor, WebGLPlayer }
+
+    public enum SystemLanguage
+    {
+        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
+        Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
+        Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
+        Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
+    }
+
+    public enum LogType { Error, Assert, Warning, Log, Exception }
+
+    public static class Application
+    {
+        public delegate void LogCallback(string condition, string stackTrace, LogType type);
+
+        public static event LogCallback logMessageReceived;
+
+        // $GAME_DATA_DIR, else ./game-data; the folder is made on first use.
+        public static string persistentDataPath
+        {
+            get
+            {
+                string dir = Environment.GetEnvironmentVariable("GAME_DATA_DIR");
+                dir = Path.GetFullPath(string.IsNullOrEmpty(dir) ? "./game-data" : dir);
+                Directory.CreateDirectory(dir);
+                return dir;
+            }
+        }
+
+        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
+        public static int targetFrameRate { get; set; } = 30;
+        public static bool isEditor { get { return false; } }
+        public static bool isPlaying { get { return true; } }
+        public static string version { get { return "1.0"; } }
+
+        public static void Quit() { EngineHost.Quit(); }
+
+        public static void OpenURL(string url) { Console.WriteLine("OpenURL: " + url); }
+
+        [ThreadStatic] static bool t_InLogCallback;
+
+        internal static void RaiseLog(string condition, string stackTrace, LogType type)
+        {
+            LogCallback handlers = logMessageReceived;
+            if (handlers == null || t_InLogCallback) return;
+            t_InLogCallback = true;
+            try
+            {
+                foreach (LogCallback h in handlers.GetInvocationList())
+                {
+                    try { h(condition, stackTrace, type); }
+                    catch (Exception e) { Console.Error.WriteLine("Exception in a log handler: " + e); }
+                }
+            }
+            finally { t_InLogCallback = false; }
+        }
+
+        internal static void Reset()
+        {
+            logMessageReceived = null;
+            targetFrameRate = 30;
+        }
+    }
+
+    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+
+    public static class Screen
+    {
+        public static int width { get { return 720; } }
+        public static int height { get { return 1280; } }
+        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
+    }
+
+    // Each log is one line on standard output, and goes to Application.logMessageReceived.
+    public static class Debug
+    {
+        public static void Log(object message) { Write(LogType.Log, message, null); }
+        public static void Log(object message, Object context) { Write(LogType.Log, message, null); }
+        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args), null); }
+        public static void LogWarning(object message) { Write(LogType.Warning, message, null); }
+        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message, null); }
+        public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args), null); }
+        public static void LogError(object message) { Write(LogType.Error, message, null); }
+        // The game's own calls pass format arguments to LogError; without arguments the text is taken as is.
+        public static void LogError(string format, params object[] args)
+        {
+            Write(LogType.Error, args == null || args.Length == 0 ? format : string.Format(format, args), null);
+        }
+        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args), null); }
+        public static void LogException(Exception exception) { LogException(exception, null); }
+
+        public static void LogException(Exception exception, Object context)
+        {
+            Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "");
+            Console.Error.WriteLine(exception);
+        }
+
+        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed", null); }
+        public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message, null); }
+
+        static void Write(LogType type, object message, string stackTrace)
+        {
+            string text = message == null ? "Null" : message.ToString();
+            string prefix = type == LogType.Log ? "Debug: " : type == LogType.Warning ? "Warning: "
+                : type == LogType.Error ? "Error: " : type == LogType.Assert ? "Assert: " : "Exception: ";
+            Console.WriteLine(prefix + text);
+            if (stackTrace == null) stackTrace = type == LogType.Log || type == LogType.Warning ? "" : Environment.StackTrace;
+            Application.RaiseLog(text, stackTrace, type);
+        }
+    }
+}

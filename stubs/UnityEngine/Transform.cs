@@ -1,0 +1,124 @@
+// Stand-in for the Unity engine's Transform and RectTransform (UnityEngine): plain positions, no rotation math.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Transform : Component, IEnumerable
+    {
+        internal Transform mParent;
+        internal readonly List<Transform> mChildren = new List<Transform>();
+        Vector3 mLocalPosition;
+        Vector3 mLocalScale = Vector3.one;
+        Vector3 mLocalEulerAngles;
+
+        internal Transform() { }
+
+        public Vector3 localPosition { get { return mLocalPosition; } set { mLocalPosition = value; } }
+
+        // World position = parent's world position + local position.
+        public Vector3 position
+        {
+            get { return (object)mParent == null ? mLocalPosition : mParent.position + mLocalPosition; }
+            set { mLocalPosition = (object)mParent == null ? value : value - mParent.position; }
+        }
+
+        public Vector3 localScale { get { return mLocalScale; } set { mLocalScale = value; } }
+
+        public Vector3 localEulerAngles { get { return mLocalEulerAngles; } set { mLocalEulerAngles = value; } }
+
+        public Vector3 eulerAngles
+        {
+            get { return (object)mParent == null ? mLocalEulerAngles : mParent.eulerAngles + mLocalEulerAngles; }
+            set { mLocalEulerAngles = (object)mParent == null ? value : value - mParent.eulerAngles; }
+        }
+
+        public Transform parent { get { return mParent; } set { SetParent(value, true); } }
+
+        public Transform root { get { Transform t = this; while ((object)t.mParent != null) t = t.mParent; return t; } }
+
+        public int childCount { get { return mChildren.Count; } }
+
+        public Transform GetChild(int index) { return mChildren[index]; }
+
+        public void SetParent(Transform parent) { SetParent(parent, true); }
+
+        public void SetParent(Transform parent, bool worldPositionStays)
+        {
+            if ((object)parent == mParent) return;
+            for (Transform t = parent; (object)t != null; t = t.mParent)
+                if (t == (object)this) { Debug.LogError("SetParent: a transform can't be its own ancestor"); return; }
+            Vector3 world = position;
+            Vector3 worldEuler = eulerAngles;
+            bool was = gameObject.activeInHierarchy;
+            if ((object)mParent != null) mParent.mChildren.Remove(this);
+            mParent = parent;
+            if ((object)parent != null) parent.mChildren.Add(this);
+            if (worldPositionStays) { position = world; eulerAngles = worldEuler; }
+            if (was != gameObject.activeInHierarchy) Engine.Propagate(gameObject, !was, true);
+        }
+
+        public bool IsChildOf(Transform parent)
+        {
+            for (Transform t = this; (object)t != null; t = t.mParent) if (t == (object)parent) return true;
+            return false;
+        }
+
+        // A direct child by name; "a/b" walks down the path. Finds inactive children too.
+        public Transform Find(string n)
+        {
+            Transform cur = this;
+            foreach (string part in n.Split('/'))
+            {
+                Transform next = null;
+                foreach (Transform child in cur.mChildren)
+                    if (!child.mDestroyed && child.gameObject.name == part) { next = child; break; }
+                if ((object)next == null) return null;
+                cur = next;
+            }
+            return cur;
+        }
+
+        public void DetachChildren()
+        {
+            foreach (Transform child in mChildren.ToArray()) child.SetParent(null, true);
+        }
+
+        public int GetSiblingIndex() { return (object)mParent == null ? 0 : mParent.mChildren.IndexOf(this); }
+
+        public void SetSiblingIndex(int index)
+        {
+            if ((object)mParent == null) return;
+            mParent.mChildren.Remove(this);
+            mParent.mChildren.Insert(Mathf.Clamp(index, 0, mParent.mChildren.Count), this);
+        }
+
+        public void SetAsFirstSibling() { SetSiblingIndex(0); }
+
+        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
+
+        public IEnumerator GetEnumerator() { return mChildren.ToArray().GetEnumerator(); }
+
+        internal virtual void CopyFrom(Transform other)
+        {
+            mLocalPosition = other.mLocalPosition;
+            mLocalScale = other.mLocalScale;
+            mLocalEulerAngles = other.mLocalEulerAngles;
+        }
+    }
+
+    public class RectTransform : Transform
+    {
+        public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
+        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
+
+        // The rectangle in local space, around the pivot.
+        public Rect rect { get { Vector2 s = sizeDelta; return new Rect(-pivot.x * s.x, -pivot.y * s.y, s.x, s.y); } }
+
+        internal override void CopyFrom(Transform other)
+        {
+            base.CopyFrom(other);
+            if (other is RectTransform rt) { sizeDelta = rt.sizeDelta; pivot = rt.pivot; }
+        }
+    }
+}
