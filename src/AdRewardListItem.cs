@@ -144,6 +144,7 @@ public class AdRewardListItem : BaseListItem
 		progressLabel.text = System.Math.Min(mAdRewardData.numAdsWatched, mAdRewardDef.numAdsRequired) + "/" + mAdRewardDef.numAdsRequired;
 		watchAdButtonUiItem.gameObject.SetActive(inProgress);
 		skipButtonUiItem.gameObject.SetActive(inProgress);
+		skipCostLabel.gameObject.SetActive(inProgress);
 		claimButtonUiItem.gameObject.SetActive(mAdRewardData.availableToClaim && !mAdRewardData.claimed);
 		claimedCheckmark.SetActive(mAdRewardData.claimed);
 		skipCostLabel.text = skipDiamondCost.ToString();

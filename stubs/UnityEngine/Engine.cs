@@ -569,6 +569,10 @@ namespace UnityEngine
         // Everything goes at once, without messages.
         internal static void Reset()
         {
+            // The old world goes with its messages, so nothing stays subscribed to static events.
+            foreach (GameObject go in objects.ToArray())
+                if (!go.mDestroyed && (object)go.transform.mParent == null) Destroy(go, 0f);
+            FlushDestroys();
             foreach (GameObject go in objects) go.mDestroyed = go.mFinished = true;
             foreach (Component c in components) c.mDestroyed = c.mFinished = true;
             foreach (Coroutine co in coroutines) co.mDone = true;

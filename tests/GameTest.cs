@@ -1,0 +1,59 @@
+using System;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// Each test starts the game as the host does, from a fresh engine and its own data path.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly string mDataDir;
+
+    protected GameTest()
+    {
+        mDataDir = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(mDataDir);
+        Environment.SetEnvironmentVariable("GAME_DATA_DIR", mDataDir);
+        Environment.SetEnvironmentVariable("PLAYFAB_SERVER_DIR", Path.Combine(mDataDir, "playfab-server"));
+        Environment.SetEnvironmentVariable("GAME_SIGNED_IN_USER", null);
+        Environment.SetEnvironmentVariable("GAME_ADS_READY", null);
+        UnityEngine.Purchasing.BillingStore.SetPaysForTests(false);
+        // A new process would start with these statics fresh.
+        SetStatic("s_HeroSleeping", false);
+        SetStatic("s_BuyQuantityTypeIndex", 0);
+        SetStatic("s_FirstTimeClassCreated", true);
+    }
+
+    private static void SetStatic(string name, object value)
+    {
+        typeof(ClickGame).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
+    }
+
+    protected static ClickGame game => ClickGame.Instance;
+    protected static PlayerDataManager data => Singleton<PlayerDataManager>.Instance;
+
+    /// <summary>Starts the game, accepts the privacy policy and closes the first tutorial callout.</summary>
+    protected void StartPlaying()
+    {
+        GameHost.Boot();
+        GameHost.Toggle("PopupPrivacyConfirmation/acceptButton");
+        GameHost.Click("PopupPrivacyConfirmation/yesButton");
+        if (Singleton<CalloutManager>.Instance.calloutIsShowing)
+        {
+            GameHost.Click("CalloutManager/calloutButton");
+        }
+    }
+
+    /// <summary>Writes a remote-settings.json into the data path.</summary>
+    protected void WriteRemoteSettings(string json)
+    {
+        File.WriteAllText(Path.Combine(mDataDir, "remote-settings.json"), json);
+    }
+
+    public void Dispose()
+    {
+        EngineHost.Reset();
+        try { Directory.Delete(mDataDir, true); } catch (IOException) { }
+    }
+}
