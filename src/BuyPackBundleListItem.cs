@@ -1,69 +1,21 @@
-using UnityEngine;
-
 /// <summary>
-/// One-time real-money pack row; the buy button opens the pack's purchase dialog, and the row
-/// shows a sold-out checkmark once the pack is owned.
+/// One-time real-money row for the mega pack bundle; buys through its own bundle dialog.
 /// </summary>
-public class BuyPackBundleListItem : BaseListItem
+public class BuyPackBundleListItem : BuyIapPackListItem
 {
-	public tk2dSprite bgSprite;
-	public tk2dUIItem buyButtonUiItem;
-	public GameObject soldOutCheckmark;
-	public TMPro.TextMeshPro nameLabel;
-	public TMPro.TextMeshPro descriptionLabel;
-	public TMPro.TextMeshPro currencyLabel;
-
-	private DefCashStoreItem mCashStoreItemDef;
-
-	private void OnEnable()
+	protected override DefCashStoreItem GetCashStoreItemDef()
 	{
-		buyButtonUiItem.OnClick += HandleBuyButtonClicked;
+		return Singleton<DefDataManager>.Instance.GetCashStoreItemDef((int)CashStoreItemType.PACK_BUNDLE);
 	}
 
-	private void OnDisable()
+	protected override bool IsPackPurchased()
 	{
-		buyButtonUiItem.OnClick -= HandleBuyButtonClicked;
+		return Singleton<PlayerDataManager>.Instance.packBundlePurchased;
 	}
 
-	public void Initialize()
+	protected override void ShowBuyDialog()
 	{
-		mCashStoreItemDef = Singleton<DefDataManager>.Instance.GetCashStoreItemDef((int)CashStoreItemType.PACK_BUNDLE);
-		nameLabel.text = mCashStoreItemDef.name;
-		descriptionLabel.text = mCashStoreItemDef.description;
-		currencyLabel.text = mCashStoreItemDef.localizedPrice;
-		RefreshUi();
-	}
-
-	private void HandleBuyButtonClicked()
-	{
-		if (Singleton<ModalDialogManager>.Instance.dialogIsShowing)
-			return;
-
 		DialogDataBuyMegaPackBundle dialogData = new DialogDataBuyMegaPackBundle(mCashStoreItemDef, UiTransitionType.Grow, PurchasingCompletedCB);
 		Singleton<ModalDialogManager>.Instance.ShowDialog<DialogBuyMegaPackBundle>("Buy IAP Mega Bundle Dialog", dialogData, true, 0.7f);
-	}
-
-	private void PurchasingCompletedCB()
-	{
-		// Also runs after the failure message is closed, when this row may be gone.
-		if (this != null)
-			RefreshUi();
-	}
-
-	public override float GetWidth()
-	{
-		return bgSprite.GetSpriteWidth();
-	}
-
-	public override float GetHeight()
-	{
-		return bgSprite.GetSpriteHeight();
-	}
-
-	public override void RefreshUi()
-	{
-		bool purchased = Singleton<PlayerDataManager>.Instance.packBundlePurchased;
-		buyButtonUiItem.gameObject.SetActive(!purchased);
-		soldOutCheckmark.SetActive(purchased);
 	}
 }

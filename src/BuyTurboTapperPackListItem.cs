@@ -1,69 +1,20 @@
-using UnityEngine;
-
 /// <summary>
-/// One-time real-money pack row; the buy button opens the pack's purchase dialog, and the row
-/// shows a sold-out checkmark once the pack is owned.
+/// One-time real-money row for the turbo tapper pack.
 /// </summary>
-public class BuyTurboTapperPackListItem : BaseListItem
+public class BuyTurboTapperPackListItem : BuyIapPackListItem
 {
-	public tk2dSprite bgSprite;
-	public tk2dUIItem buyButtonUiItem;
-	public GameObject soldOutCheckmark;
-	public TMPro.TextMeshPro nameLabel;
-	public TMPro.TextMeshPro descriptionLabel;
-	public TMPro.TextMeshPro currencyLabel;
-
-	private DefCashStoreItem mCashStoreItemDef;
-
-	private void OnEnable()
+	protected override DefCashStoreItem GetCashStoreItemDef()
 	{
-		buyButtonUiItem.OnClick += HandleBuyButtonClicked;
+		return Singleton<IapManager>.Instance.turboTapperPackCashStoreItemDef;
 	}
 
-	private void OnDisable()
+	protected override bool IsPackPurchased()
 	{
-		buyButtonUiItem.OnClick -= HandleBuyButtonClicked;
+		return Singleton<PlayerDataManager>.Instance.turboTapperPackPurchased;
 	}
 
-	public void Initialize()
+	protected override void ShowBuyDialog()
 	{
-		mCashStoreItemDef = Singleton<IapManager>.Instance.turboTapperPackCashStoreItemDef;
-		nameLabel.text = mCashStoreItemDef.name;
-		descriptionLabel.text = mCashStoreItemDef.description;
-		currencyLabel.text = mCashStoreItemDef.localizedPrice;
-		RefreshUi();
-	}
-
-	private void HandleBuyButtonClicked()
-	{
-		if (Singleton<ModalDialogManager>.Instance.dialogIsShowing)
-			return;
-
-		DialogDataBuyIapPack dialogData = new DialogDataBuyIapPack(mCashStoreItemDef, UiTransitionType.Grow, PurchasingCompletedCB);
-		Singleton<ModalDialogManager>.Instance.ShowDialog<DialogBuyIapPack>("Buy IAP Pack Dialog (turbo tapper pack)", dialogData, true, 0.7f);
-	}
-
-	private void PurchasingCompletedCB()
-	{
-		// Also runs after the failure message is closed, when this row may be gone.
-		if (this != null)
-			RefreshUi();
-	}
-
-	public override float GetWidth()
-	{
-		return bgSprite.GetSpriteWidth();
-	}
-
-	public override float GetHeight()
-	{
-		return bgSprite.GetSpriteHeight();
-	}
-
-	public override void RefreshUi()
-	{
-		bool purchased = Singleton<PlayerDataManager>.Instance.turboTapperPackPurchased;
-		buyButtonUiItem.gameObject.SetActive(!purchased);
-		soldOutCheckmark.SetActive(purchased);
+		ShowBuyIapPackDialog("Buy IAP Pack Dialog (turbo tapper pack)");
 	}
 }
