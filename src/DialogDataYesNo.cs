@@ -1,26 +1,15 @@
 using System;
 
 /// <summary>
-/// A yes/no question: the texts to show and what each answer runs (either action may be null).
+/// A yes/no question under a title.
 /// </summary>
-public class DialogDataYesNo : DialogDataBase
+public class DialogDataYesNo : DialogDataYesNoBase
 {
     public string title;
-    public string message;
-    public Action onNo;
-    public Action onYes;
-    public string noText;
-    public string yesText;
 
     public DialogDataYesNo(string title, string message, Action onNo, Action onYes, string noText, string yesText, UiTransitionType transitionType)
+        : base("DialogYesNo", message, onNo, onYes, noText, yesText, transitionType)
     {
-        prefabName = "DialogYesNo";
         this.title = title;
-        this.message = message;
-        this.onNo = onNo;
-        this.onYes = onYes;
-        this.noText = noText;
-        this.yesText = yesText;
-        this.transitionType = transitionType;
     }
 }

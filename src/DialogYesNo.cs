@@ -1,92 +1,15 @@
-using System;
 using TMPro;
-using UnityEngine;
 
 /// <summary>
-/// Asks a yes/no question. Yes runs onYes, No or the back key runs onNo; either then closes the
-/// dialog. Only the first answer counts.
+/// Asks a yes/no question under a title.
 /// </summary>
-public class DialogYesNo : DialogBase
+public class DialogYesNo : DialogYesNoBase
 {
     public TextMeshPro titleLabel;
-    public TextMeshPro messageLabel;
-    public TextMeshPro noButtonLabel;
-    public TextMeshPro yesButtonLabel;
-    public tk2dUIItem noButton;
-    public tk2dUIItem yesButton;
-
-    private Action mOnNo;
-    private Action mOnYes;
-    private bool mDisableInput;
-
-    private void OnEnable()
-    {
-        noButton.OnClick += HandleNoClicked;
-        yesButton.OnClick += HandleYesClicked;
-    }
-
-    private void OnDisable()
-    {
-        noButton.OnClick -= HandleNoClicked;
-        yesButton.OnClick -= HandleYesClicked;
-    }
-
-    private void HandleNoClicked()
-    {
-        if (mDisableInput)
-        {
-            return;
-        }
-        mDisableInput = true;
-
-        if (mOnNo != null)
-        {
-            mOnNo();
-        }
-        Singleton<ModalDialogManager>.Instance.CloseDialog();
-    }
-
-    private void HandleYesClicked()
-    {
-        if (mDisableInput)
-        {
-            return;
-        }
-        mDisableInput = true;
-
-        if (mOnYes != null)
-        {
-            mOnYes();
-        }
-        Singleton<ModalDialogManager>.Instance.CloseDialog();
-    }
-
-    private void Update()
-    {
-        // The back key answers No, unless a callout is showing and takes it.
-        if (Input.GetKeyDown(KeyCode.Escape) && !Singleton<CalloutManager>.Instance.calloutIsShowing)
-        {
-            HandleNoClicked();
-        }
-    }
 
     public override void SetData(IGuiData data)
     {
         base.SetData(data);
-
-        DialogDataYesNo yesNoData = (DialogDataYesNo)data;
-        titleLabel.text = yesNoData.title;
-        messageLabel.text = yesNoData.message;
-        noButtonLabel.text = yesNoData.noText;
-        yesButtonLabel.text = yesNoData.yesText;
-        mOnNo = yesNoData.onNo;
-        mOnYes = yesNoData.onYes;
-    }
-
-    protected override void OnDestroy()
-    {
-        base.OnDestroy();
-        mOnNo = null;
-        mOnYes = null;
+        titleLabel.text = ((DialogDataYesNo)data).title;
     }
 }
