@@ -3,49 +3,19 @@ using UnityEngine;
 /// <summary>
 /// Shop row for one permanent real-money player stat mod; once owned it shows a checkmark.
 /// </summary>
-public class CashStorePlayerStatModListItem : BaseListItem
+public class CashStorePlayerStatModListItem : CashStoreItemListItem
 {
-	public tk2dSlicedSprite bgSprite;
-	public tk2dSprite iconSprite;
-	public tk2dUIItem buyButtonUiItem;
 	public GameObject purchasedCheckmark;
-	public TMPro.TextMeshPro nameLabel;
 	public TMPro.TextMeshPro descriptionLabel;
-	public TMPro.TextMeshPro currencyLabel;
 
-	private DefCashStoreItem mCashStoreItemDef;
-
-	private void OnEnable()
+	protected override void ShowItemDetails(DefCashStoreItem cashStoreItemDef)
 	{
-		buyButtonUiItem.OnClick += HandleBuyButtonClicked;
-	}
-
-	private void OnDisable()
-	{
-		buyButtonUiItem.OnClick -= HandleBuyButtonClicked;
-	}
-
-	public void Initialize(DefCashStoreItem cashStoreItemDef)
-	{
-		mCashStoreItemDef = cashStoreItemDef;
-		iconSprite.SetSprite(cashStoreItemDef.iconName);
-		nameLabel.text = cashStoreItemDef.name;
 		descriptionLabel.text = cashStoreItemDef.description;
-		currencyLabel.text = cashStoreItemDef.localizedPrice;
-		RefreshUi();
 	}
 
-	private void HandleBuyButtonClicked()
+	protected override void HandlePurchaseSucceeded()
 	{
-		Singleton<IapManager>.Instance.AttemptPurchase(mCashStoreItemDef, PurchaseCompletedCB);
-	}
-
-	private void PurchaseCompletedCB(string itemId, bool success, string failureReason)
-	{
-		if (success)
-			ShowPurchasedUiComponents();
-		else
-			Singleton<IapManager>.Instance.ShowPurchaseFailedDialog(failureReason, string.Format("Buy {0} (in diamond shop) purchase failed", mCashStoreItemDef.name));
+		ShowPurchasedUiComponents();
 	}
 
 	/// <summary>
@@ -55,16 +25,6 @@ public class CashStorePlayerStatModListItem : BaseListItem
 	{
 		buyButtonUiItem.gameObject.SetActive(false);
 		purchasedCheckmark.SetActive(true);
-	}
-
-	public override float GetWidth()
-	{
-		return bgSprite.dimensions.x * transform.localScale.x;
-	}
-
-	public override float GetHeight()
-	{
-		return bgSprite.dimensions.y * transform.localScale.y;
 	}
 
 	public override void RefreshUi()
