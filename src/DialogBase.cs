@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -6,11 +7,31 @@ using UnityEngine;
 /// </summary>
 public class DialogBase : MonoBehaviour
 {
+    private bool mAnswered;
+
     protected DialogDataBase dialogData { get; private set; }
 
     public virtual void SetData(IGuiData data)
     {
         dialogData = data as DialogDataBase;
+    }
+
+    /// <summary>
+    /// Runs the answer's callback (if any), then closes the dialog. Only the first answer counts.
+    /// </summary>
+    protected void Answer(Action onAnswer)
+    {
+        if (mAnswered)
+        {
+            return;
+        }
+        mAnswered = true;
+
+        if (onAnswer != null)
+        {
+            onAnswer();
+        }
+        Singleton<ModalDialogManager>.Instance.CloseDialog();
     }
 
     protected virtual void OnDestroy()

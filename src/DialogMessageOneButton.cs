@@ -12,7 +12,6 @@ public class DialogMessageOneButton : DialogBase
     public tk2dUIItem okayButton;
 
     private Action mOnClosed;
-    private bool mDisableInput;
 
     private void OnEnable()
     {
@@ -26,17 +25,7 @@ public class DialogMessageOneButton : DialogBase
 
     private void HandleOkayClicked()
     {
-        if (mDisableInput)
-        {
-            return;
-        }
-        mDisableInput = true;
-
-        if (mOnClosed != null)
-        {
-            mOnClosed();
-        }
-        Singleton<ModalDialogManager>.Instance.CloseDialog();
+        Answer(mOnClosed);
     }
 
     private void Update()

@@ -16,7 +16,6 @@ public abstract class DialogYesNoBase : DialogBase
 
     private Action mOnNo;
     private Action mOnYes;
-    private bool mDisableInput;
 
     private void OnEnable()
     {
@@ -32,32 +31,12 @@ public abstract class DialogYesNoBase : DialogBase
 
     private void HandleNoClicked()
     {
-        if (mDisableInput)
-        {
-            return;
-        }
-        mDisableInput = true;
-
-        if (mOnNo != null)
-        {
-            mOnNo();
-        }
-        Singleton<ModalDialogManager>.Instance.CloseDialog();
+        Answer(mOnNo);
     }
 
     private void HandleYesClicked()
     {
-        if (mDisableInput)
-        {
-            return;
-        }
-        mDisableInput = true;
-
-        if (mOnYes != null)
-        {
-            mOnYes();
-        }
-        Singleton<ModalDialogManager>.Instance.CloseDialog();
+        Answer(mOnYes);
     }
 
     private void Update()
