@@ -34,6 +34,7 @@ public static class GameHost
         RegisterButtons<HeroSkinListItem>(("equipButtonUiItem", "equipUpDownDisabledButton"));
         RegisterButtons<HeroPickaxeListItem>(("equipButtonUiItem", "equipUpDownDisabledButton"));
         RegisterButtons<ErrorMessageBox>(("submitBugReportButtonUiItem", "submitBugReportButton"));
+        EngineHost.RegisterPrefabData<PopupDiamondStore>(HandleDiamondStorePrefab);
         EngineHost.RegisterScene(SceneType.ClickGame.ToString(), BuildClickGameScene);
 
         // The persistent managers, as the game's start-up scene would have them.
@@ -88,6 +89,23 @@ public static class GameHost
                 typeof(T).GetField(disabled).SetValue(owner, button.AddComponent<UpDownDisabledButton>());
             }
         });
+    }
+
+    // In the prefab each offerwall button sits under the parent object that the popup shows or hides.
+    private static void HandleDiamondStorePrefab(PopupDiamondStore store)
+    {
+        store.tapjoyParentGameObject = new GameObject("tapjoyParentGameObject");
+        store.tapjoyOfferwallButtonUiItem = AddChildButton(store.tapjoyParentGameObject, store.transform, "tapjoyOfferwallButtonUiItem");
+        store.adGemParentGameObject = new GameObject("adGemParentGameObject");
+        store.adGemOfferwallButtonUiItem = AddChildButton(store.adGemParentGameObject, store.transform, "adGemOfferwallButtonUiItem");
+    }
+
+    private static tk2dUIItem AddChildButton(GameObject parent, Transform owner, string name)
+    {
+        parent.transform.SetParent(owner);
+        GameObject button = new GameObject(name);
+        button.transform.SetParent(parent.transform);
+        return button.AddComponent<tk2dUIItem>();
     }
 
     // The hero's pickaxe slot and its extra sprites, one per skin.

@@ -56,4 +56,27 @@ public abstract class GameTest : IDisposable
         EngineHost.Reset();
         try { Directory.Delete(mDataDir, true); } catch (IOException) { }
     }
+
+    /// <summary>Saves the game and starts it again from the data path, as a new start of the app.</summary>
+    protected void SaveAndRestart()
+    {
+        data.SaveData(false);
+        GameHost.Boot();
+    }
+
+    /// <summary>The text of the label at PATH.</summary>
+    protected static string Text(string path)
+    {
+        return GameHost.Find(path).GetComponent<TMPro.TextMeshPro>().text;
+    }
+
+    /// <summary>Runs the action and returns what it printed.</summary>
+    protected static string CaptureOutput(Action run)
+    {
+        TextWriter old = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try { run(); } finally { Console.SetOut(old); }
+        return output.ToString();
+    }
 }
