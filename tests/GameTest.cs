@@ -61,6 +61,9 @@ public abstract class GameTest : IDisposable
     protected void SaveAndRestart()
     {
         data.SaveData(false);
+        SetStatic("s_HeroSleeping", false);
+        SetStatic("s_BuyQuantityTypeIndex", 0);
+        SetStatic("s_FirstTimeClassCreated", true);
         GameHost.Boot();
     }
 
