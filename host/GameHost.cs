@@ -38,13 +38,10 @@ public static class GameHost
         EngineHost.RegisterScene(SceneType.ClickGame.ToString(), BuildClickGameScene);
 
         // The persistent managers, as the game's start-up scene would have them.
+        // The error handler comes first, so an error while the save loads shows its box too.
+        _ = Singleton<ErrorHandler>.Instance;
         _ = Singleton<PlayerDataManager>.Instance;
         _ = Singleton<DefDataManager>.Instance;
-        _ = Singleton<PopupManager>.Instance;
-        _ = Singleton<ModalDialogManager>.Instance;
-        _ = Singleton<CalloutManager>.Instance;
-        _ = Singleton<ErrorHandler>.Instance;
-        _ = Singleton<TutorialManager>.Instance;
         _ = Singleton<SceneManagerFentatra>.Instance;
         _ = Singleton<AnalyticsManager>.Instance;
         _ = Singleton<PlayFabManager>.Instance;
