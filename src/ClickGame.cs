@@ -220,7 +220,7 @@ public class ClickGame : Singleton<ClickGame>
         float right = dirtBlocksClickAreaUiItem.transform.position.x + collider.size.x;
         float bottom = dirtBlocksClickAreaUiItem.transform.position.y - 100f;
         float top = dirtBlocksClickAreaUiItem.transform.position.y + collider.size.y - 150f; // subtract some buffer to ensure auto clicks stay completely inside the collider
-        mAutoClickAreaBounds = new Rect(left, bottom, right, top);
+        mAutoClickAreaBounds = new Rect(left, bottom, right - left, top - bottom);
 
         mTouchAreaBounds = new Rect(
             dirtBlocksClickAreaUiItem.transform.position.x,
