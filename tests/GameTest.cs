@@ -56,4 +56,46 @@ public abstract class GameTest : IDisposable
         EngineHost.Reset();
         try { Directory.Delete(mDataDir, true); } catch (IOException) { }
     }
+
+    /// <summary>Boots again from the saved files and closes the tutorial callout that comes up.</summary>
+    protected void Reboot()
+    {
+        GameHost.Boot();
+        CloseCallout();
+    }
+
+    /// <summary>Builds the game scene again from the player data, as a planet change does.</summary>
+    protected static void ReloadScene()
+    {
+        Singleton<SceneManagerFentatra>.Instance.ChangeScene(SceneType.ClickGame, false);
+        CloseCallout();
+    }
+
+    private static void CloseCallout()
+    {
+        GameHost.Frames(2);
+        if (Singleton<CalloutManager>.Instance.calloutIsShowing)
+        {
+            GameHost.Click("CalloutManager/calloutButton");
+        }
+    }
+
+    /// <summary>Changes a save file (gamesave.json or account.json) in the data path.</summary>
+    protected void EditSave(string file, Action<Newtonsoft.Json.Linq.JObject> edit)
+    {
+        string path = Path.Combine(mDataDir, file);
+        Newtonsoft.Json.Linq.JObject json = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(path));
+        edit(json);
+        File.WriteAllText(path, json.ToString());
+    }
+
+    /// <summary>What the game prints while the action runs.</summary>
+    protected static string Output(Action action)
+    {
+        TextWriter console = Console.Out;
+        StringWriter output = new StringWriter();
+        Console.SetOut(output);
+        try { action(); } finally { Console.SetOut(console); }
+        return output.ToString();
+    }
 }
