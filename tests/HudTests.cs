@@ -1,0 +1,69 @@
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+public class HudTests : GameTest
+{
+    // Job 27: the back key closes only the top popup or dialog; with none open it asks to exit,
+    // where the back key again means No and Yes quits.
+    [Fact]
+    public void BackKeyClosesTheTopPopupOrAsksToExit()
+    {
+        StartPlaying();
+        GameHost.Click("GameHud/prestigeButton");
+        GameHost.Click("PopupPrestigeDetails/yesButtonDoubleFossils");
+        GameHost.KeyEscape();
+        Assert.False(Singleton<ModalDialogManager>.Instance.dialogIsShowing);
+        Assert.NotNull(GameHost.TryFind("PopupPrestigeDetails"));
+
+        GameHost.Click("GameHud/planetProgressButton");
+        GameHost.KeyEscape();
+        GameHost.Frames(1);
+        Assert.Null(GameHost.TryFind("PopupPlanetProgress"));
+        Assert.NotNull(GameHost.TryFind("PopupPrestigeDetails"));
+        GameHost.KeyEscape();
+        Assert.False(Singleton<PopupManager>.Instance.isPopupShowing);
+        Assert.False(Singleton<ModalDialogManager>.Instance.dialogIsShowing);
+
+        GameHost.KeyEscape();
+        Assert.NotNull(GameHost.TryFind("ModalDialogManager/Confirm exit game (Android)"));
+        GameHost.KeyEscape();
+        Assert.False(Singleton<ModalDialogManager>.Instance.dialogIsShowing);
+        Assert.False(EngineHost.quitRequested);
+        GameHost.KeyEscape();
+        GameHost.Click("ModalDialogManager/yesButton");
+        Assert.True(EngineHost.quitRequested);
+    }
+
+    // Job 28: the HUD's buy quantity button cycles 1, 10, 25, 100, max and back to 1, raising the
+    // event each time; the choice lasts through a scene reload.
+    [Fact]
+    public void BuyQuantityButtonCyclesAndRaisesItsEvent()
+    {
+        StartPlaying();
+        List<int> raised = new List<int>();
+        ClickGame.BuyQuantityModified handler = quantity => raised.Add(quantity);
+        ClickGame.OnBuyQuantityModified += handler;
+        try
+        {
+            for (int i = 0; i < 5; i++)
+            {
+                GameHost.Click("GameHud/buyQuantityButton");
+                if (i == 3)
+                {
+                    Assert.Equal("Max", GameHost.Find("GameHud/buyQuantityLabel").GetComponent<TextMeshPro>().text);
+                }
+            }
+        }
+        finally
+        {
+            ClickGame.OnBuyQuantityModified -= handler;
+        }
+        Assert.Equal(new[] { 10, 25, 100, -1, 1 }, raised);
+        GameHost.Click("GameHud/buyQuantityButton");
+        ReloadScene();
+        Assert.Equal(10, game.buyQuantityAmount);
+        Assert.Equal("x10", GameHost.Find("GameHud/buyQuantityLabel").GetComponent<TextMeshPro>().text);
+    }
+}
