@@ -16,8 +16,9 @@ public class AwayCoinsTests : GameTest
     }
 
     // Job 7: a start 600 s after the last save, with 10 dps on a 10 HP / 4 coin layer, makes
-    // 600 / (10/10 + 0.8) * 4 = 1333 coins pending; the award button pays them. Coming back to the
-    // app after 200 s does the same (444 coins).
+    // 600 / (10/10 + 0.8) * 4 = 1333 coins pending; the award button pays them, and the scene built
+    // again for a planet change does not pay that time again. Coming back to the app after 200 s
+    // does the same (444 coins).
     [Fact]
     public void CoinsEarnedWhileAwayArePaidByTheAwardButton()
     {
@@ -33,6 +34,9 @@ public class AwayCoinsTests : GameTest
         Assert.Equal(pending, data.curMoney);
         Assert.Equal(0, data.pendingAwayCoins);
         Assert.False(AwardButtonShown());
+        game.ChangePlanet(0);
+        GameHost.Wait(1f);
+        Assert.Equal(0, data.pendingAwayCoins);
 
         Away(200f);
         Assert.Equal(444, data.pendingAwayCoins);

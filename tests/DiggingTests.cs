@@ -73,7 +73,8 @@ public class DiggingTests : GameTest
     }
 
     // Obsidian layers (every 10th) take 5x the HP, pay 5x the coins and drop fossils for the next
-    // Big Bang: the third one (index 29) drops round(1.25^2) = 2.
+    // Big Bang: the third one (index 29) drops round(1.25^2) = 2. The player's obsidian stats
+    // lower the HP and raise the fossils.
     [Fact]
     public void ObsidianLayerIsToughAndDropsPendingFossils()
     {
@@ -90,6 +91,13 @@ public class DiggingTests : GameTest
         Assert.Equal(1, data.ReadStat(GameStatType.OBSIDIAN_LAYERS_DESTROYED));
         Assert.Equal(0, data.ReadStat(GameStatType.NORMAL_GROUND_LAYERS_DESTROYED));
         Assert.False(game.dirtLayerLogic.isObsidian);
+
+        // Artifacts 3 (-10% obsidian HP) and 4 (+25% obsidian fossils) on the fifth one.
+        data.GetArtifactData(3).unlocked = true;
+        data.GetArtifactData(4).unlocked = true;
+        StartAt(0, 49, fossils: 1000);
+        Assert.Equal(Math.Round(10 * Math.Pow(1.1, 49) * 5 * 10 * 0.9), game.dirtLayerLogic.maxHp);
+        Assert.Equal(Math.Round(Math.Pow(1.25, 4) * 1.25), game.dirtLayerLogic.fossils);
     }
 
     // Job 29 and the last layer: the core sample layer pays no coins but a core sample, completes

@@ -64,9 +64,10 @@ public abstract class GameTest : IDisposable
         CloseCallout();
     }
 
-    /// <summary>Builds the game scene again from the player data, as a planet change does.</summary>
+    /// <summary>Saves and builds the game scene again from the player data, as a planet change does.</summary>
     protected static void ReloadScene()
     {
+        Singleton<PlayerDataManager>.Instance.SaveData(true);
         Singleton<SceneManagerFentatra>.Instance.ChangeScene(SceneType.ClickGame, false);
         CloseCallout();
     }

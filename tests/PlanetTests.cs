@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using Newtonsoft.Json.Linq;
 using TMPro;
@@ -47,7 +48,7 @@ public class PlanetTests : GameTest
     }
 
     // Digging half of the first planet (regions 2 of 4) unlocks the moon; the furthest percent is
-    // kept.
+    // kept. Travel right after digging an obsidian layer still collects its falling fossil.
     [Fact]
     public void DiggingHalfThePlanetUnlocksTheNextOne()
     {
@@ -62,5 +63,15 @@ public class PlanetTests : GameTest
         Assert.Equal(100, game.curLayerId);
         Assert.Equal(50, data.GetPlanetData(0).furthestPercentComplete);
         Assert.True(data.GetPlanetData(1).isUnlocked);
+
+        GameHost.Frames(50);
+        data.GetPlanetData(0).curLayerId = 109;
+        ReloadScene();
+        double pending = data.curPendingPrestigeFossils;
+        game.InstantKillLayer();
+        game.ChangePlanet(1);
+        GameHost.Wait(0.6f);
+        Assert.Equal(1, data.activePlanetDef.defId);
+        Assert.Equal(pending + Math.Round(Math.Pow(1.25, 10)), data.curPendingPrestigeFossils);
     }
 }

@@ -103,12 +103,12 @@ public class PrestigeTests : GameTest
         data.GetBuildingData(0).level = 2;
         data.GetLunarUpgradeData(0).level = 1;
         DataPlanet planet = data.GetPlanetData(0);
-        planet.curLayerId = 120;
         planet.furthestPercentComplete = 60;
-        planet.currentlyComplete = true;
         planet.numTimesCompleted = 1;
         data.GetPlanetData(1).isUnlocked = true;
         game.IncrementBuyQuantityType();
+        planet.curLayerId = 120;
+        planet.currentlyComplete = true;
 
         game.Prestige();
         GameHost.Wait(3f);
