@@ -27,7 +27,9 @@ public class AwayCoinsTests : GameTest
         data.SaveData(false);
         EditSave("gamesave.json", save => save["timeGameClosed"] = DateTime.UtcNow.AddSeconds(-600));
         Reboot();
-        Assert.InRange(data.pendingAwayCoins, 1333, 1336);
+        double elapsed = data.secondsElapsedWhileGameClosed;
+        Assert.InRange(elapsed, 600, 630);
+        Assert.Equal(Math.Round(elapsed / (10d / 10 + 0.8f) * 4), data.pendingAwayCoins);
         Assert.True(AwardButtonShown());
         double pending = data.pendingAwayCoins;
         GameHost.Click("GameHud/pendingCoinsAwardButton");

@@ -240,6 +240,7 @@ public class DiggingTests : GameTest
         }
         GameHost.Wait(1f);
         Assert.Equal(1, data.curMoonstones);
+        Assert.Equal(0, data.curMarsbars + data.curRubies);
         Assert.True(data.FlagIsSet(FlagType.SHOW_LUNAR_STORE));
         Assert.NotNull(GameHost.TryFind("GameHud/lunarStoreButton"));
 

@@ -11,7 +11,8 @@ public class PlanetTests : GameTest
         return GameHost.Find(path).GetComponent<TextMeshPro>().text;
     }
 
-    // Job 10: the HUD's planet button shows the depth and the player's best; the arrows browse the
+    // Job 10: the HUD's planet button shows the depth, the part dug (the tunnel drawn) and the
+    // player's best; the arrows browse the
     // other planets, a locked one says what unlocks it, and travel to an unlocked one saves and
     // builds the scene there. Each planet keeps its own layer.
     [Fact]
@@ -23,6 +24,7 @@ public class PlanetTests : GameTest
         data.GetPlanetData(1).isUnlocked = true;
         GameHost.Click("GameHud/planetProgressButton");
         Assert.Equal("You have dug 75 m deep.", Text("PopupPlanetProgress/progressIndicatorLabel"));
+        Assert.Equal(1f - 30f / 200f, GameHost.Find("PopupPlanetProgress/tunnelOverlaySprite").GetComponent<tk2dClippedSprite>().clipTopRight.y, 4);
         Assert.NotNull(GameHost.TryFind("PopupPlanetProgress/playerBestLabel"));
         Assert.Equal("Travel to The Moon", Text("PopupPlanetProgress/travelToPlanetButtonLabel"));
 
