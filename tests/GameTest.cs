@@ -73,6 +73,39 @@ public abstract class GameTest : IDisposable
         return GameHost.Find(path).GetComponent<TMPro.TextMeshPro>().text;
     }
 
+    /// <summary>Boots again from the saved files and closes the tutorial callout that comes up.</summary>
+    protected void Reboot()
+    {
+        GameHost.Boot();
+        CloseCallout();
+    }
+
+    /// <summary>Saves and builds the game scene again from the player data, as a planet change does.</summary>
+    protected static void ReloadScene()
+    {
+        Singleton<PlayerDataManager>.Instance.SaveData(true);
+        Singleton<SceneManagerFentatra>.Instance.ChangeScene(SceneType.ClickGame, false);
+        CloseCallout();
+    }
+
+    private static void CloseCallout()
+    {
+        GameHost.Frames(2);
+        if (Singleton<CalloutManager>.Instance.calloutIsShowing)
+        {
+            GameHost.Click("CalloutManager/calloutButton");
+        }
+    }
+
+    /// <summary>Changes a save file (gamesave.json or account.json) in the data path.</summary>
+    protected void EditSave(string file, Action<Newtonsoft.Json.Linq.JObject> edit)
+    {
+        string path = Path.Combine(mDataDir, file);
+        Newtonsoft.Json.Linq.JObject json = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(path));
+        edit(json);
+        File.WriteAllText(path, json.ToString());
+    }
+
     /// <summary>Runs the action and returns what it printed.</summary>
     protected static string CaptureOutput(Action run)
     {
