@@ -1,5 +1,5 @@
 /// <summary>
-/// Definition of one special ad offer: watch an ad for diamonds or for some hours of coins.
+/// Definition of one special ad offer.
 /// </summary>
 [System.Serializable]
 public class DefAdOffer : DefBase
@@ -7,11 +7,4 @@ public class DefAdOffer : DefBase
     public DefAdOffer() : base() { }
 
     public int defId { get; private set; }
-    public int numDiamonds { get; private set; }
-    public double coinHours { get; private set; }
-
-    public DataAdOffer adOfferData
-    {
-        get { return Singleton<PlayerDataManager>.Instance.GetAdOfferData(defId); }
-    }
 }

@@ -20,7 +20,6 @@ public class DefCashStoreItem : DefBase
     public bool isDiamondPack { get; private set; }
     public bool isPlayerStatMod { get; private set; }
     public bool isTimeWarp { get; private set; }
-    public bool isPack { get; private set; }
 
     // Contents (0 / -1 for none).
     public int numDiamonds { get; private set; }

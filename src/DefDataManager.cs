@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using Newtonsoft.Json;
+using UnityEngine;
 using Newtonsoft.Json.Serialization;
 
 /// <summary>
@@ -78,10 +79,9 @@ public class DefDataManager : Singleton<DefDataManager>
 
     private static List<T> LoadTable<T>(string tableName, JsonSerializerSettings settings, Func<T, int> getDefId) where T : DefBase
     {
-        string path = Path.Combine(AppContext.BaseDirectory, "Resources", tableName + ".json");
-        List<T> defs = JsonConvert.DeserializeObject<List<T>>(File.ReadAllText(path), settings);
+        List<T> defs = JsonConvert.DeserializeObject<List<T>>(Resources.Load<TextAsset>(tableName).text, settings);
         if (defs == null)
-            throw new InvalidDataException(string.Format("DefDataManager: table {0} is empty", path));
+            throw new InvalidDataException(string.Format("DefDataManager: table {0} is empty", tableName));
 
         for (int i = 0; i < defs.Count; i++)
         {

@@ -1,6 +1,5 @@
 /// <summary>
-/// Definition of one digger (an idle helper): its hire/level-up cost and its damage per second per
-/// level.
+/// Definition of one digger (an idle helper): its damage per second per level.
 /// </summary>
 [System.Serializable]
 public class DefDigger : DefBase
@@ -9,9 +8,6 @@ public class DefDigger : DefBase
 
     public int defId { get; private set; }
     public bool startsUnlocked { get; private set; }
-    // Cost of the level after level L: baseCost * costGrowth^L.
-    public double baseCost { get; private set; }
-    public double costGrowth { get; private set; }
     // Damage per second per level, before multipliers.
     public double baseDps { get; private set; }
 

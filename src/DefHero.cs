@@ -1,5 +1,5 @@
 /// <summary>
-/// Definition of the hero who taps: his click damage per level and his level-up cost.
+/// Definition of the hero who taps: his click damage per level.
 /// </summary>
 [System.Serializable]
 public class DefHero : DefBase
@@ -11,9 +11,6 @@ public class DefHero : DefBase
     public int startLevel { get; private set; }
     // Click damage per level, before multipliers.
     public double baseClickDamage { get; private set; }
-    // Cost of the level after level L: baseCost * costGrowth^L.
-    public double baseCost { get; private set; }
-    public double costGrowth { get; private set; }
 
     public DataHero heroData
     {

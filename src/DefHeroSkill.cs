@@ -1,5 +1,5 @@
 /// <summary>
-/// Definition of one hero skill: each level bought for coins adds amountPerLevel to a player stat.
+/// Definition of one hero skill: each level adds amountPerLevel to a player stat.
 /// </summary>
 [System.Serializable]
 public class DefHeroSkill : DefBase
@@ -9,9 +9,6 @@ public class DefHeroSkill : DefBase
     public int defId { get; private set; }
     public int startLevel { get; private set; }
     public int maxLevel { get; private set; }
-    // Cost of the level after level L: baseCost * costGrowth^L.
-    public double baseCost { get; private set; }
-    public double costGrowth { get; private set; }
     public int playerStatTypeDefId { get; private set; }
     public double amountPerLevel { get; private set; }
 

@@ -25,13 +25,4 @@ public class GameCenterManagerAndroid : PersistentSingleton<GameCenterManagerAnd
 			OnPlayerSignedIn(success);
 		}
 	}
-
-	public void SignOut()
-	{
-		Session.Log("GameCenterManagerAndroid: signed out");
-		if (OnPlayerSignedOut != null)
-		{
-			OnPlayerSignedOut();
-		}
-	}
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Newtonsoft.Json;
+using UnityEngine;
 
 // Localized text. Only English exists: Resources/strings_en.json, a flat JSON object.
 public static class L
@@ -47,9 +47,9 @@ public static class L
 	{
 		if (s_Strings == null)
 		{
-			string path = Path.Combine(AppContext.BaseDirectory, "Resources", "strings_en.json");
-			s_Strings = File.Exists(path)
-				? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(path))
+			TextAsset strings = Resources.Load<TextAsset>("strings_en");
+			s_Strings = strings != null
+				? JsonConvert.DeserializeObject<Dictionary<string, string>>(strings.text)
 				: new Dictionary<string, string>();
 		}
 		return s_Strings;

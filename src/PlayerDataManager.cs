@@ -314,11 +314,6 @@ public class PlayerDataManager : PersistentSingleton<PlayerDataManager>
 		mGameSave.rubies += amount;
 	}
 
-	public void SpendRubies(int amount)
-	{
-		mGameSave.rubies -= amount;
-	}
-
 	public int curMoonstones { get { return mGameSave.moonstones; } }
 
 	public void AwardMoonstones(int amount)
@@ -557,11 +552,8 @@ public class PlayerDataManager : PersistentSingleton<PlayerDataManager>
 	//----------------------------------------------------------------------------------------------
 	// Per-def save data (index = defId)
 	//----------------------------------------------------------------------------------------------
-	public DataAchievement GetAchievementData(int defId) { return mGameSave.achievementData[defId]; }
-	public DataAdOffer GetAdOfferData(int defId) { return mGameSave.adOfferData[defId]; }
 	public DataAdReward GetAdRewardData(int defId) { return mGameSave.adRewardData[defId]; }
 	public DataArtifact GetArtifactData(int defId) { return mGameSave.artifactData[defId]; }
-	public DataBoss GetBossData(int defId) { return mGameSave.bossData[defId]; }
 	public DataBuilding GetBuildingData(int defId) { return mGameSave.buildingData[defId]; }
 	public DataCashStoreItem GetCashStoreItemData(int defId) { return mGameSave.cashStoreItemData[defId]; }
 	public DataDigger GetDiggerData(int defId) { return mGameSave.diggerData[defId]; }

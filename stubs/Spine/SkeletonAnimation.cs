@@ -12,8 +12,6 @@ namespace Spine.Unity
 
     public class SkeletonAnimation : MonoBehaviour
     {
-        [SerializeField] private string mAnimationName;
-        public bool loop;
         public float timeScale = 1f;
 
         [NonSerialized] private Spine.AnimationState mState;
@@ -43,37 +41,11 @@ namespace Spine.Unity
             }
         }
 
-        // The animation on track 0; setting it plays that animation (with `loop`).
-        public string AnimationName
-        {
-            get
-            {
-                TrackEntry entry = state.GetCurrent(0);
-                return entry == null ? null : entry.Animation.Name;
-            }
-            set
-            {
-                mAnimationName = value;
-                if (string.IsNullOrEmpty(value))
-                {
-                    state.ClearTrack(0);
-                }
-                else
-                {
-                    state.SetAnimation(0, value, loop);
-                }
-            }
-        }
-
         private void Awake()
         {
-            // A copy starts with its own state and skeleton, playing the animation it was given.
+            // A copy starts with its own state and skeleton.
             mState = new Spine.AnimationState();
             mSkeleton = new Skeleton();
-            if (!string.IsNullOrEmpty(mAnimationName))
-            {
-                mState.SetAnimation(0, mAnimationName, loop);
-            }
         }
 
         private void Update()

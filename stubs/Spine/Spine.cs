@@ -23,12 +23,8 @@ namespace Spine
     public class TrackEntry
     {
         public Animation Animation { get; internal set; }
-        public int TrackIndex { get; internal set; }
         public bool Loop { get; set; }
-        // Seconds after the previous entry started when this one starts (queued entries).
-        public float Delay { get; set; }
         public float TrackTime { get; set; }
-        public TrackEntry Next { get; internal set; }
     }
 
     public class AnimationState
@@ -37,18 +33,15 @@ namespace Spine
 
         public event TrackEntryDelegate Complete;
 
-        // The current entry of each track (null where a track is empty).
-        public IList<TrackEntry> Tracks { get { return mTracks.AsReadOnly(); } }
-
         public TrackEntry GetCurrent(int trackIndex)
         {
             return trackIndex < mTracks.Count ? mTracks[trackIndex] : null;
         }
 
-        // Plays the animation now, dropping what was queued on the track.
+        // Plays the animation now on the track.
         public TrackEntry SetAnimation(int trackIndex, string animationName, bool loop)
         {
-            var entry = new TrackEntry { Animation = new Animation(animationName), TrackIndex = trackIndex, Loop = loop };
+            var entry = new TrackEntry { Animation = new Animation(animationName), Loop = loop };
             while (mTracks.Count <= trackIndex)
             {
                 mTracks.Add(null);
@@ -57,44 +50,7 @@ namespace Spine
             return entry;
         }
 
-        // Queues the animation after the last entry of the track; delay <= 0 starts it when that entry
-        // ends (a looping one: at the end of its current loop), plus delay.
-        public TrackEntry AddAnimation(int trackIndex, string animationName, bool loop, float delay)
-        {
-            TrackEntry last = GetCurrent(trackIndex);
-            if (last == null)
-            {
-                return SetAnimation(trackIndex, animationName, loop);
-            }
-            while (last.Next != null)
-            {
-                last = last.Next;
-            }
-            if (delay <= 0f)
-            {
-                float duration = last.Animation.Duration;
-                delay += last.Loop ? duration * (1 + (int)(last.TrackTime / duration)) : Math.Max(duration, last.TrackTime);
-            }
-            var entry = new TrackEntry { Animation = new Animation(animationName), TrackIndex = trackIndex, Loop = loop, Delay = delay };
-            last.Next = entry;
-            return entry;
-        }
-
-        public void ClearTracks()
-        {
-            mTracks.Clear();
-        }
-
-        public void ClearTrack(int trackIndex)
-        {
-            if (trackIndex < mTracks.Count)
-            {
-                mTracks[trackIndex] = null;
-            }
-        }
-
-        // Advances every track: Complete at the end of a non-looping entry and at the end of each loop,
-        // then the queued entry takes over once its delay has passed.
+        // Advances every track: Complete at the end of a non-looping entry and at the end of each loop.
         public void Update(float delta)
         {
             for (int i = 0; i < mTracks.Count; ++i)
@@ -132,12 +88,6 @@ namespace Spine
                 {
                     return; // a handler set another animation
                 }
-            }
-            TrackEntry next = entry.Next;
-            if (next != null && entry.TrackTime >= next.Delay)
-            {
-                mTracks[trackIndex] = next;
-                UpdateTrack(trackIndex, entry.TrackTime - next.Delay);
             }
         }
     }
@@ -178,9 +128,6 @@ namespace Spine
         private readonly List<Slot> mSlots = new List<Slot>();
 
         public Skin Skin { get; private set; }
-
-        // The slots that attachments were set on.
-        public IList<Slot> Slots { get { return mSlots.AsReadOnly(); } }
 
         public void SetSkin(string skinName)
         {

@@ -30,7 +30,6 @@ namespace TMPro
         public TextAlignmentOptions alignment
         {
             get { return mAlignment; }
-            set { mAlignment = value; }
         }
 
         public RectTransform rectTransform { get { return GetComponent<RectTransform>(); } }

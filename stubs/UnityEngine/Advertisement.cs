@@ -9,7 +9,6 @@ namespace UnityEngine.Advertisements
     public class ShowOptions
     {
         public Action<ShowResult> resultCallback { get; set; }
-        public string gamerSid { get; set; }
     }
 
     public class MetaData
@@ -22,10 +21,6 @@ namespace UnityEngine.Advertisements
 
         public void Set(string key, object value) { mValues[key] = value; }
 
-        public object Get(string key) { return mValues.TryGetValue(key, out object v) ? v : null; }
-
-        public IDictionary<string, object> Values() { return mValues; }
-
         public override string ToString()
         {
             var parts = new List<string>();
@@ -37,30 +32,14 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         public static bool isSupported { get { return true; } }
-        public static bool isInitialized { get; private set; }
-        public static bool testMode { get; private set; }
 
-        public static void Initialize(string gameId) { Initialize(gameId, false); }
-
-        public static void Initialize(string gameId, bool testMode)
-        {
-            isInitialized = true;
-            Advertisement.testMode = testMode;
-        }
-
-        public static bool IsReady() { return IsReady(null); }
+        public static void Initialize(string gameId) { }
 
         public static bool IsReady(string placementId)
         {
             string v = Environment.GetEnvironmentVariable("GAME_ADS_READY");
             return string.IsNullOrEmpty(v) || v == "1" || v.Equals("true", StringComparison.OrdinalIgnoreCase);
         }
-
-        public static void Show() { Show(null, null); }
-
-        public static void Show(string placementId) { Show(placementId, null); }
-
-        public static void Show(ShowOptions showOptions) { Show(null, showOptions); }
 
         public static void Show(string placementId, ShowOptions showOptions)
         {
@@ -72,7 +51,5 @@ namespace UnityEngine.Advertisements
         }
 
         public static void SetMetaData(MetaData metaData) { Console.WriteLine("UnityAds: metadata " + metaData); }
-
-        internal static void Reset() { isInitialized = false; testMode = false; }
     }
 }

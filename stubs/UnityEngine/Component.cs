@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's Component and Behaviour base classes (UnityEngine).
-using System;
 using System.Reflection;
 
 namespace UnityEngine
@@ -21,16 +20,6 @@ namespace UnityEngine
         }
 
         public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
-
-        public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
-
-        public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return mGameObject.GetComponentInChildren<T>(includeInactive); }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
-
-        public T GetComponentInParent<T>() { return mGameObject.GetComponentInParent<T>(); }
     }
 
     public class Behaviour : Component

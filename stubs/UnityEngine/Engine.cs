@@ -13,9 +13,8 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static readonly Dictionary<Type, List<Action<Component>>> prefabData = new Dictionary<Type, List<Action<Component>>>();
-        internal static string activeScene = "";
 
-        sealed class InvokeEntry { public MonoBehaviour target; public string method; public double due; public float repeat; public bool done; }
+        sealed class InvokeEntry { public MonoBehaviour target; public string method; public double due; public bool done; }
 
         static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
         static readonly List<Object> s_PendingDestroys = new List<Object>();
@@ -88,8 +87,7 @@ namespace UnityEngine
             if (type == typeof(Transform)) return go.transform;
             if (type == null || !CanAdd(type)) throw new ArgumentException("AddComponent: can't add " + type);
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
-                foreach (Type t in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (t != null && FindOn(go, t) == null) AddComponent(go, t);
+                if (req.m_Type0 != null && FindOn(go, req.m_Type0) == null) AddComponent(go, req.m_Type0);
             Component c = (Component)Activator.CreateInstance(type, true);
             Attach(go, c);
             RunPrefabData(c);
@@ -372,14 +370,14 @@ namespace UnityEngine
 
         // ---------- invokes ----------
 
-        internal static void AddInvoke(MonoBehaviour target, string method, float time, float repeat)
+        internal static void AddInvoke(MonoBehaviour target, string method, float time)
         {
             if (FindMethod(target.GetType(), method) == null)
             {
                 Debug.LogError("Trying to Invoke method: " + target.GetType().Name + "." + method + " couldn't be called.");
                 return;
             }
-            s_Invokes.Add(new InvokeEntry { target = target, method = method, due = Time.s_Time + Math.Max(0f, time), repeat = repeat });
+            s_Invokes.Add(new InvokeEntry { target = target, method = method, due = Time.s_Time + Math.Max(0f, time) });
         }
 
         internal static void CancelInvokes(MonoBehaviour target, string method)
@@ -388,24 +386,13 @@ namespace UnityEngine
                 if (e.target == (object)target && (method == null || e.method == method)) e.done = true;
         }
 
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            foreach (InvokeEntry e in s_Invokes)
-                if (!e.done && e.target == (object)target && (method == null || e.method == method)) return true;
-            return false;
-        }
-
         static void RunInvokes()
         {
             foreach (InvokeEntry e in s_Invokes.ToArray())
             {
-                int guard = 0;
-                while (!e.done && e.due <= Time.s_Time && guard++ < 10000)
-                {
-                    if (e.target.mDestroyed) { e.done = true; break; }
-                    if (e.repeat > 0f) e.due += e.repeat; else e.done = true;
-                    Call(e.target, FindMethod(e.target.GetType(), e.method), null);
-                }
+                if (e.done || e.due > Time.s_Time) continue;
+                e.done = true;
+                if (!e.target.mDestroyed) Call(e.target, FindMethod(e.target.GetType(), e.method), null);
             }
             s_Invokes.RemoveAll(e => e.done);
         }
@@ -438,7 +425,7 @@ namespace UnityEngine
                 if (!more) { StopCoroutine(co); return; }
                 object y = co.mRoutine.Current;
                 co.mYieldFrame = Time.frameCount;
-                co.mResumeTime = co.mResumeRealtime = -1;
+                co.mResumeTime = -1;
                 co.mEndOfFrame = false;
                 co.mWaitFor = null;
                 Coroutine inner = y as Coroutine;
@@ -456,7 +443,6 @@ namespace UnityEngine
                     return;
                 }
                 if (y is WaitForSeconds w) co.mResumeTime = Time.s_Time + w.mSeconds;
-                else if (y is WaitForSecondsRealtime wr) co.mResumeRealtime = Time.s_Realtime + wr.mSeconds;
                 else if (y is WaitForEndOfFrame) co.mEndOfFrame = true;
                 return;   // null or anything else: the next frame
             }
@@ -484,7 +470,7 @@ namespace UnityEngine
             {
                 if (co.mDone || co.mWaitFor != null || co.mEndOfFrame != endOfFrame) continue;
                 if (co.mOwner.mDestroyed) { StopCoroutine(co); continue; }
-                if (!endOfFrame && (Time.frameCount <= co.mYieldFrame || Time.s_Time < co.mResumeTime || Time.s_Realtime < co.mResumeRealtime)) continue;
+                if (!endOfFrame && (Time.frameCount <= co.mYieldFrame || Time.s_Time < co.mResumeTime)) continue;
                 Step(co);
             }
             coroutines.RemoveAll(co => co.mDone);
@@ -497,7 +483,6 @@ namespace UnityEngine
             Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.s_Time += Time.deltaTime;
-            Time.s_UnscaledTime += dt;
             Time.s_Realtime += dt;
             Time.frameCount++;
             try
@@ -536,7 +521,6 @@ namespace UnityEngine
             foreach (GameObject go in objects.ToArray())
                 if (!go.mDestroyed && (object)go.transform.mParent == null && !go.mDontDestroyOnLoad) Destroy(go, 0f);
             FlushDestroys();
-            activeScene = name;
             build();
         }
 
@@ -585,7 +569,6 @@ namespace UnityEngine
             s_PendingDestroys.Clear();
             s_DelayedDestroys.Clear();
             t_Path?.Clear();
-            activeScene = "";
         }
     }
 }

@@ -14,15 +14,12 @@ namespace UnityEngine
             Engine.Reset();
             Time.Reset();
             Input.ClearFrame();
-            Input.mousePosition = Vector3.zero;
             Application.Reset();
             Screen.orientation = ScreenOrientation.Portrait;
             AudioListener.pause = false;
-            AudioListener.volume = 1f;
             Random.Reset();
             RemoteSettings.Reset();
             Social.Reset();
-            Advertisements.Advertisement.Reset();
             quitRequested = false;
         }
 
@@ -42,7 +39,6 @@ namespace UnityEngine
         public static void AdvanceRealtime(float seconds)
         {
             Time.s_Realtime += seconds;
-            Time.s_UnscaledTime += seconds;
         }
 
         public static void SetApplicationPaused(bool paused)
@@ -59,7 +55,7 @@ namespace UnityEngine
             quitRequested = true;
         }
 
-        // Touches, keys and mouse buttons apply to the next frame and are cleared after it.
+        // Touches and keys apply to the next frame and are cleared after it.
         public static void SetTouches(params Touch[] touches)
         {
             Input.s_Touches.Clear();
@@ -67,12 +63,6 @@ namespace UnityEngine
         }
 
         public static void SetKeyDown(KeyCode key) { Input.s_KeysDown.Add(key); }
-
-        public static void SetMouseButtonDown(int button) { Input.s_MouseDown.Add(button); }
-
-        public static void SetMouseButtonUp(int button) { Input.s_MouseUp.Add(button); }
-
-        public static void SetMousePosition(Vector3 position) { Input.mousePosition = position; }
 
         // Live root objects in creation order.
         public static IEnumerable<GameObject> rootObjects

@@ -12,8 +12,6 @@ namespace UnityEngine
         internal bool mDontDestroyOnLoad;
         internal bool mFinished;               // destruction completed (messages sent, unlinked)
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -21,14 +19,7 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
-
         public Transform transform { get { return (Transform)mComponents[0]; } }
-
-        public GameObject gameObject { get { return this; } }
 
         public bool activeSelf { get { return mActiveSelf; } }
 
@@ -52,8 +43,6 @@ namespace UnityEngine
 
         public T AddComponent<T>() where T : Component { return (T)Engine.AddComponent(this, typeof(T)); }
 
-        public Component AddComponent(Type componentType) { return Engine.AddComponent(this, componentType); }
-
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
         public Component GetComponent(Type type)
@@ -71,38 +60,6 @@ namespace UnityEngine
             foreach (Component c in mComponents)
                 if (!c.mDestroyed && c is T t) found.Add(t);
             return found.ToArray();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            List<T> found = new List<T>();
-            CollectInChildren(this, includeInactive, found);
-            return found.ToArray();
-        }
-
-        static void CollectInChildren<T>(GameObject go, bool includeInactive, List<T> found)
-        {
-            if (go.mDestroyed || (!includeInactive && !go.activeInHierarchy)) return;
-            foreach (Component c in go.mComponents)
-                if (!c.mDestroyed && c is T t) found.Add(t);
-            foreach (Transform child in go.transform.mChildren.ToArray()) CollectInChildren(child.gameObject, includeInactive, found);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = transform; (object)t != null; t = t.mParent)
-            {
-                if (!t.gameObject.activeInHierarchy) continue;
-                foreach (Component c in t.gameObject.mComponents)
-                    if (!c.mDestroyed && c is T found) return found;
-            }
-            return default(T);
         }
 
         // Finds an active object by name; "a/b" goes down from an object named "a".

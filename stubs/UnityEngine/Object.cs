@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's Object base class (UnityEngine): names, cloning, destruction, lookups.
-using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,8 +11,6 @@ namespace UnityEngine
         readonly int mInstanceId = ++s_NextId;
 
         public virtual string name { get { return mName; } set { mName = value ?? ""; } }
-
-        public int GetInstanceID() { return mInstanceId; }
 
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
@@ -28,8 +25,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-
-        public static implicit operator bool(Object o) { return !IsNull(o); }
 
         public override bool Equals(object other)
         {
@@ -50,20 +45,6 @@ namespace UnityEngine
             return (T)Engine.Instantiate(original, parent, false);
         }
 
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-        {
-            return (T)Engine.Instantiate(original, parent, worldPositionStays);
-        }
-
-        public static Object Instantiate(Object original) { return Engine.Instantiate(original, null, false); }
-
-        public static Object Instantiate(Object original, Transform parent) { return Engine.Instantiate(original, parent, false); }
-
-        public static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
-        {
-            return Engine.Instantiate(original, parent, worldPositionStays);
-        }
-
         public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
 
         public static void DontDestroyOnLoad(Object target)
@@ -77,12 +58,6 @@ namespace UnityEngine
         public static T FindObjectOfType<T>() where T : Object
         {
             foreach (Object o in Engine.FindLive(typeof(T))) return (T)o;
-            return null;
-        }
-
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (Object o in Engine.FindLive(type)) return o;
             return null;
         }
 

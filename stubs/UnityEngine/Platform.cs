@@ -7,13 +7,11 @@ namespace UnityEngine
 {
     public static class Time
     {
-        internal static double s_Time, s_UnscaledTime, s_Realtime;
+        internal static double s_Time, s_Realtime;
         static float s_TimeScale = 1f;
 
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float time { get { return (float)s_Time; } }
-        public static float unscaledTime { get { return (float)s_UnscaledTime; } }
         public static float realtimeSinceStartup { get { return (float)s_Realtime; } }
         public static int frameCount { get; internal set; }
 
@@ -25,7 +23,7 @@ namespace UnityEngine
 
         internal static void Reset()
         {
-            s_Time = s_UnscaledTime = s_Realtime = 0;
+            s_Time = s_Realtime = 0;
             s_TimeScale = 1f;
             deltaTime = unscaledDeltaTime = 0f;
             frameCount = 0;
@@ -38,9 +36,6 @@ namespace UnityEngine
     {
         public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
     }
 
@@ -53,31 +48,21 @@ namespace UnityEngine
         Mouse0 = 323, Mouse1, Mouse2
     }
 
-    // Touches, keys and mouse buttons are set by the host (EngineHost) for one frame.
+    // Touches and keys are set by the host (EngineHost) for one frame.
     public static class Input
     {
         internal static readonly List<Touch> s_Touches = new List<Touch>();
         internal static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
-        internal static readonly HashSet<int> s_MouseDown = new HashSet<int>();
-        internal static readonly HashSet<int> s_MouseUp = new HashSet<int>();
 
         public static int touchCount { get { return s_Touches.Count; } }
         public static Touch GetTouch(int index) { return s_Touches[index]; }
-        public static Touch[] touches { get { return s_Touches.ToArray(); } }
         public static bool GetKeyDown(KeyCode key) { return s_KeysDown.Contains(key); }
-        public static bool GetKey(KeyCode key) { return s_KeysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return false; }
-        public static bool GetMouseButtonDown(int button) { return s_MouseDown.Contains(button); }
-        public static bool GetMouseButton(int button) { return s_MouseDown.Contains(button); }
-        public static bool GetMouseButtonUp(int button) { return s_MouseUp.Contains(button); }
-        public static Vector3 mousePosition { get; internal set; }
+        public static Vector3 mousePosition { get; }
 
         internal static void ClearFrame()
         {
             s_Touches.Clear();
             s_KeysDown.Clear();
-            s_MouseDown.Clear();
-            s_MouseUp.Clear();
         }
     }
 
@@ -114,9 +99,6 @@ namespace UnityEngine
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
         public static int targetFrameRate { get; set; } = 30;
-        public static bool isEditor { get { return false; } }
-        public static bool isPlaying { get { return true; } }
-        public static string version { get { return "1.0"; } }
 
         public static void Quit() { EngineHost.Quit(); }
 
@@ -160,12 +142,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Write(LogType.Log, message, null); }
-        public static void Log(object message, Object context) { Write(LogType.Log, message, null); }
-        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args), null); }
         public static void LogWarning(object message) { Write(LogType.Warning, message, null); }
-        public static void LogWarning(object message, Object context) { Write(LogType.Warning, message, null); }
-        public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args), null); }
-        public static void LogError(object message) { Write(LogType.Error, message, null); }
         // The game's own calls pass format arguments to LogError; without arguments the text is taken as is.
         public static void LogError(string format, params object[] args)
         {
@@ -179,9 +156,6 @@ namespace UnityEngine
             Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "");
             Console.Error.WriteLine(exception);
         }
-
-        public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed", null); }
-        public static void Assert(bool condition, object message) { if (!condition) Write(LogType.Assert, message, null); }
 
         static void Write(LogType type, object message, string stackTrace)
         {

@@ -28,8 +28,6 @@ namespace UnityEngine
             }
         }
 
-        public static bool HasKey(string key) { return Values().ContainsKey(key); }
-
         public static bool GetBool(string key, bool defaultValue = false)
         {
             if (!Values().TryGetValue(key, out JsonElement v)) return defaultValue;
@@ -46,17 +44,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0)
         {
             return TryNumber(key, out double d) ? (int)d : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return TryNumber(key, out double d) ? (float)d : defaultValue;
-        }
-
-        public static string GetString(string key, string defaultValue = "")
-        {
-            if (!Values().TryGetValue(key, out JsonElement v)) return defaultValue;
-            return v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText();
         }
 
         static bool TryNumber(string key, out double d)

@@ -1,19 +1,9 @@
 // Stand-in for the Unity engine's scene manager (UnityEngine.SceneManagement): scenes are build actions registered by the host.
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        readonly string mName;
-        internal Scene(string name) { mName = name; }
-        public string name { get { return mName ?? ""; } }
-        public bool IsValid() { return !string.IsNullOrEmpty(mName); }
-    }
-
     public static class SceneManager
     {
         // Loads at once: every object not kept by DontDestroyOnLoad is destroyed, then the scene is built.
         public static void LoadScene(string sceneName) { Engine.LoadScene(sceneName); }
-
-        public static Scene GetActiveScene() { return new Scene(Engine.activeScene); }
     }
 }

@@ -7,14 +7,12 @@ namespace UnityEngine.SocialPlatforms
     {
         string userName { get; }
         string id { get; }
-        bool isFriend { get; }
     }
 
     public interface ILocalUser : IUserProfile
     {
         void Authenticate(Action<bool> callback);
         bool authenticated { get; }
-        bool underage { get; }
     }
 }
 
@@ -28,9 +26,7 @@ namespace UnityEngine
         {
             public string userName { get; private set; } = "";
             public string id { get; private set; } = "";
-            public bool isFriend { get { return false; } }
             public bool authenticated { get; private set; }
-            public bool underage { get { return false; } }
 
             public void Authenticate(Action<bool> callback)
             {

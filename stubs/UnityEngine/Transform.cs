@@ -25,21 +25,13 @@ namespace UnityEngine
 
         public Vector3 localScale { get { return mLocalScale; } set { mLocalScale = value; } }
 
-        public Vector3 localEulerAngles { get { return mLocalEulerAngles; } set { mLocalEulerAngles = value; } }
-
         public Vector3 eulerAngles
         {
             get { return (object)mParent == null ? mLocalEulerAngles : mParent.eulerAngles + mLocalEulerAngles; }
             set { mLocalEulerAngles = (object)mParent == null ? value : value - mParent.eulerAngles; }
         }
 
-        public Transform parent { get { return mParent; } set { SetParent(value, true); } }
-
         public Transform root { get { Transform t = this; while ((object)t.mParent != null) t = t.mParent; return t; } }
-
-        public int childCount { get { return mChildren.Count; } }
-
-        public Transform GetChild(int index) { return mChildren[index]; }
 
         public void SetParent(Transform parent) { SetParent(parent, true); }
 
@@ -58,12 +50,6 @@ namespace UnityEngine
             if (was != gameObject.activeInHierarchy) Engine.Propagate(gameObject, !was, true);
         }
 
-        public bool IsChildOf(Transform parent)
-        {
-            for (Transform t = this; (object)t != null; t = t.mParent) if (t == (object)parent) return true;
-            return false;
-        }
-
         // A direct child by name; "a/b" walks down the path. Finds inactive children too.
         public Transform Find(string n)
         {
@@ -78,24 +64,6 @@ namespace UnityEngine
             }
             return cur;
         }
-
-        public void DetachChildren()
-        {
-            foreach (Transform child in mChildren.ToArray()) child.SetParent(null, true);
-        }
-
-        public int GetSiblingIndex() { return (object)mParent == null ? 0 : mParent.mChildren.IndexOf(this); }
-
-        public void SetSiblingIndex(int index)
-        {
-            if ((object)mParent == null) return;
-            mParent.mChildren.Remove(this);
-            mParent.mChildren.Insert(Mathf.Clamp(index, 0, mParent.mChildren.Count), this);
-        }
-
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
         public IEnumerator GetEnumerator() { return mChildren.ToArray().GetEnumerator(); }
 
