@@ -26,7 +26,7 @@ public class AwayCoinsTests : GameTest
         data.GetDiggerData(0).level = 10;
         data.SaveData(false);
         EditSave("gamesave.json", save => save["timeGameClosed"] = DateTime.UtcNow.AddSeconds(-600));
-        Reboot();
+        Restart();
         double elapsed = data.secondsElapsedWhileGameClosed;
         Assert.InRange(elapsed, 600, 630);
         Assert.Equal(Math.Round(elapsed / (10d / 10 + 0.8f) * 4), data.pendingAwayCoins);
@@ -87,7 +87,7 @@ public class AwayCoinsTests : GameTest
         data.AddPendingAwayCoins(50);
         data.SaveData(false);
         EditSave("gamesave.json", save => save["timeGameClosed"] = DateTime.UtcNow.AddSeconds(3600));
-        Reboot();
+        Restart();
         Assert.Equal(50, data.pendingAwayCoins);
     }
 }

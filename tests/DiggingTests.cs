@@ -61,7 +61,7 @@ public class DiggingTests : GameTest
         double dealt = hp - game.dirtLayerLogic.currentHp;
         bool crit = dealt == game.player.criticalClickDamage;
         Assert.True(crit || dealt == game.player.clickDamage);
-        Assert.Equal(dealt.SpecialFormat() + (crit ? "!" : ""), GameHost.Find("numberLabelsParent/DamageNumber/label").GetComponent<TMPro.TextMeshPro>().text);
+        Assert.Equal(dealt.SpecialFormat() + (crit ? "!" : ""), Text("numberLabelsParent/DamageNumber/label"));
 
         DigLayer();
         Assert.Equal(1, data.ReadStat(GameStatType.TOTAL_GROUND_LAYERS_DESTROYED));

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -19,7 +20,12 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("GAME_SIGNED_IN_USER", null);
         Environment.SetEnvironmentVariable("GAME_ADS_READY", null);
         UnityEngine.Purchasing.BillingStore.SetPaysForTests(false);
-        // A new process would start with these statics fresh.
+        ResetStatics();
+    }
+
+    // A new process would start with these statics fresh.
+    private static void ResetStatics()
+    {
         SetStatic("s_HeroSleeping", false);
         SetStatic("s_BuyQuantityTypeIndex", 0);
         SetStatic("s_FirstTimeClassCreated", true);
@@ -57,27 +63,26 @@ public abstract class GameTest : IDisposable
         try { Directory.Delete(mDataDir, true); } catch (IOException) { }
     }
 
-    /// <summary>Saves the game and starts it again from the data path, as a new start of the app.</summary>
+    /// <summary>Starts the game again from the saved files, as a new start of the app, and closes the
+    /// tutorial callout that comes up.</summary>
+    protected void Restart()
+    {
+        ResetStatics();
+        GameHost.Boot();
+        CloseCallout();
+    }
+
+    /// <summary>Saves the game, then restarts it.</summary>
     protected void SaveAndRestart()
     {
         data.SaveData(false);
-        SetStatic("s_HeroSleeping", false);
-        SetStatic("s_BuyQuantityTypeIndex", 0);
-        SetStatic("s_FirstTimeClassCreated", true);
-        GameHost.Boot();
+        Restart();
     }
 
     /// <summary>The text of the label at PATH.</summary>
     protected static string Text(string path)
     {
         return GameHost.Find(path).GetComponent<TMPro.TextMeshPro>().text;
-    }
-
-    /// <summary>Boots again from the saved files and closes the tutorial callout that comes up.</summary>
-    protected void Reboot()
-    {
-        GameHost.Boot();
-        CloseCallout();
     }
 
     /// <summary>Saves and builds the game scene again from the player data, as a planet change does.</summary>
@@ -97,13 +102,18 @@ public abstract class GameTest : IDisposable
         }
     }
 
-    /// <summary>Changes a save file (gamesave.json or account.json) in the data path.</summary>
-    protected void EditSave(string file, Action<Newtonsoft.Json.Linq.JObject> edit)
+    /// <summary>A save file (gamesave.json or account.json) in the data path.</summary>
+    protected JObject ReadSave(string file)
     {
-        string path = Path.Combine(mDataDir, file);
-        Newtonsoft.Json.Linq.JObject json = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(path));
+        return JObject.Parse(File.ReadAllText(Path.Combine(mDataDir, file)));
+    }
+
+    /// <summary>Changes a save file in the data path.</summary>
+    protected void EditSave(string file, Action<JObject> edit)
+    {
+        JObject json = ReadSave(file);
         edit(json);
-        File.WriteAllText(path, json.ToString());
+        File.WriteAllText(Path.Combine(mDataDir, file), json.ToString());
     }
 
     /// <summary>Runs the action and returns what it printed.</summary>

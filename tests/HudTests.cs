@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -52,7 +51,7 @@ public class HudTests : GameTest
                 GameHost.Click("GameHud/buyQuantityButton");
                 if (i == 3)
                 {
-                    Assert.Equal("Max", GameHost.Find("GameHud/buyQuantityLabel").GetComponent<TextMeshPro>().text);
+                    Assert.Equal("Max", Text("GameHud/buyQuantityLabel"));
                 }
             }
         }
@@ -64,6 +63,6 @@ public class HudTests : GameTest
         GameHost.Click("GameHud/buyQuantityButton");
         ReloadScene();
         Assert.Equal(10, game.buyQuantityAmount);
-        Assert.Equal("x10", GameHost.Find("GameHud/buyQuantityLabel").GetComponent<TextMeshPro>().text);
+        Assert.Equal("x10", Text("GameHud/buyQuantityLabel"));
     }
 }

@@ -71,7 +71,7 @@ public class MigrationTests : GameTest
         });
         GameSave save12 = data.gameSave;
         Assert.Equal(12, data.dataAccount.saveFileVersion);
-        Assert.Equal(12, (int)JObject.Parse(File.ReadAllText(Path.Combine(mDataDir, "account.json")))["saveFileVersion"]);
+        Assert.Equal(12, (int)ReadSave("account.json")["saveFileVersion"]);
         Assert.Equal(38, save12.adRewardData.Count);
         Assert.Equal(31, save12.statsData.Data.Count);
         Assert.Equal(new[] { 0, 1, 2 }, save12.planetData.Select(p => p.defId));

@@ -1,16 +1,10 @@
 using System;
-using System.IO;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
 public class PersistenceTests : GameTest
 {
-    private JObject SavedGame()
-    {
-        return JObject.Parse(File.ReadAllText(Path.Combine(mDataDir, "gamesave.json")));
-    }
-
     // Job 8: progress is written every 120 s (not before) and on quit, and read back on the next
     // start.
     [Fact]
@@ -19,9 +13,9 @@ public class PersistenceTests : GameTest
         StartPlaying();
         data.GetDiggerData(0).level = 20;
         GameHost.Wait(100f);
-        Assert.Equal(0, (int)SavedGame()["planetData"][0]["curLayerId"]);
+        Assert.Equal(0, (int)ReadSave("gamesave.json")["planetData"][0]["curLayerId"]);
         GameHost.Wait(25f);
-        JObject saved = SavedGame();
+        JObject saved = ReadSave("gamesave.json");
         Assert.True((int)saved["planetData"][0]["curLayerId"] > 5);
         Assert.True((double)saved["money"] > 0);
         Assert.Equal(20, (int)saved["diggerData"][0]["level"]);
@@ -34,7 +28,7 @@ public class PersistenceTests : GameTest
         double money = data.curMoney;
         UnityEngine.EngineHost.Quit();
 
-        Reboot();
+        Restart();
         Assert.Equal(layer, game.curLayerId);
         Assert.Equal(money, data.curMoney);
         Assert.Equal(7, data.curDiamonds);
@@ -51,7 +45,7 @@ public class PersistenceTests : GameTest
     {
         GameHost.Boot();
         DateTime now = DateTime.UtcNow;
-        Reboot();
+        Restart();
         GameSave save = data.gameSave;
         DefDataManager defs = Singleton<DefDataManager>.Instance;
         Assert.Equal(defs.GetPlanetDefs().Count, save.planetData.Count);

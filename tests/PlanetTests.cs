@@ -1,16 +1,9 @@
 using System;
-using System.IO;
 using Newtonsoft.Json.Linq;
-using TMPro;
 using Xunit;
 
 public class PlanetTests : GameTest
 {
-    private static string Text(string path)
-    {
-        return GameHost.Find(path).GetComponent<TextMeshPro>().text;
-    }
-
     // Job 10: the HUD's planet button shows the depth, the part dug (the tunnel drawn) and the
     // player's best; the arrows browse the
     // other planets, a locked one says what unlocks it, and travel to an unlocked one saves and
@@ -39,7 +32,7 @@ public class PlanetTests : GameTest
         Assert.Equal(1, data.activePlanetDef.defId);
         Assert.Equal(0, game.curLayerId);
         Assert.Equal(100000, game.dirtLayerLogic.maxHp);
-        JObject saved = JObject.Parse(File.ReadAllText(Path.Combine(mDataDir, "gamesave.json")));
+        JObject saved = ReadSave("gamesave.json");
         Assert.Equal(1, (int)saved["activePlanetDefId"]);
 
         GameHost.Click("GameHud/planetProgressButton");

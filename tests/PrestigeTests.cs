@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Newtonsoft.Json.Linq;
 using PlayFab;
 using PlayFab.ClientModels;
@@ -43,7 +42,7 @@ public class PrestigeTests : GameTest
         Assert.Equal(0, game.curLayerId);
         Assert.Equal(0, data.GetDiggerData(0).level);
         Assert.Equal(1, data.ReadStat(GameStatType.NUM_TIMES_PRESTIGED));
-        JObject saved = JObject.Parse(File.ReadAllText(Path.Combine(mDataDir, "gamesave.json")));
+        JObject saved = ReadSave("gamesave.json");
         Assert.Equal(23, (double)saved["fossils"]);
         Assert.Equal(0, (int)saved["planetData"][0]["curLayerId"]);
         Assert.Equal(23, CloudSave().fossils);
@@ -71,7 +70,7 @@ public class PrestigeTests : GameTest
         data.AwardDiamonds(11);
         GameHost.Click("GameHud/prestigeButton");
         GameHost.Click("PopupPrestigeDetails/yesButtonDoubleFossils");
-        Assert.Equal("50", GameHost.Find("ModalDialogManager/costLabel").GetComponent<TMPro.TextMeshPro>().text);
+        Assert.Equal("50", Text("ModalDialogManager/costLabel"));
         GameHost.Click("ModalDialogManager/yesButton");
         GameHost.Wait(3f);
         Assert.Equal(20, data.curFossils);

@@ -25,7 +25,7 @@ public class PrivacyTests : GameTest
         Assert.False(Singleton<PopupManager>.Instance.isPopupShowing);
 
         data.SaveData(false);
-        Reboot();
+        Restart();
         Assert.Null(GameHost.TryFind("PopupPrivacyConfirmation"));
         Assert.True(AppsFlyerManager.exists);
     }
