@@ -59,12 +59,7 @@ public class ArtifactBuildingTests : GameTest
         Assert.False(data.GetArtifactData(1).unlocked);
         GameHost.Click("PopupBuyArtifacts/closeButton");
 
-        Player loaded = new Player();
-        loaded.InitializeCharacter(false);
-        foreach (PlayerStatType stat in Enum.GetValues(typeof(PlayerStatType)))
-        {
-            Assert.True(Math.Abs(loaded.ReadStat(stat) - game.player.ReadStat(stat)) < 1e-9, stat + " differs");
-        }
+        AssertStatsAsLoaded();
 
         SaveAndRestart();
         Assert.Equal(DefDataManager.Instance.GetArtifactDef(2).name, ArtifactName(0));

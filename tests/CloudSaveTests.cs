@@ -7,26 +7,6 @@ using Xunit;
 
 public class CloudSaveTests : GameTest
 {
-    private CloudDataRetrievedStatus mStatus;
-    private GameSaveMinimalInfo mCloudInfo;
-
-    // Reads the cloud save's summary through the debug panel's "Read info from cloud".
-    private GameSaveMinimalInfo ReadCloudInfo()
-    {
-        mCloudInfo = null;
-        PlayFabManager.RetrievedCloudDataInfoOnly handler = (status, info, account, save) => { mStatus = status; mCloudInfo = info; };
-        PlayFabManager.OnRetrievedCloudDataInfoOnly += handler;
-        try
-        {
-            GameHost.Option("Read info from cloud");
-        }
-        finally
-        {
-            PlayFabManager.OnRetrievedCloudDataInfoOnly -= handler;
-        }
-        return mCloudInfo;
-    }
-
     // Puts a save in the cloud for the signed-in player, as another device would have.
     private static void PutInCloud(string base64Save)
     {
@@ -64,7 +44,7 @@ public class CloudSaveTests : GameTest
         GameHost.Option("PlayFab Sign Out");
         Assert.False(PlayFabManager.Instance.loggedIn);
         Assert.Null(ReadCloudInfo());
-        Assert.Equal(CloudDataRetrievedStatus.Fail, mStatus);
+        Assert.Equal(CloudDataRetrievedStatus.Fail, mCloudStatus);
     }
 
     // A cloud save of a newer game version is refused (info, download, import) and not overwritten
@@ -81,13 +61,13 @@ public class CloudSaveTests : GameTest
         PutInCloud(newerVersion);
 
         Assert.Null(ReadCloudInfo());
-        Assert.Equal(CloudDataRetrievedStatus.CloudDataNewerThanLocalGameSaveVersion, mStatus);
+        Assert.Equal(CloudDataRetrievedStatus.CloudDataNewerThanLocalGameSaveVersion, mCloudStatus);
         GameHost.Option("Download from cloud");
         Assert.Equal(L.Get("CloudSaveImportDialogVersionMismatch"), Text("ModalDialogManager/DialogMessageOneButton/messageLabel"));
         GameHost.Click("ModalDialogManager/DialogMessageOneButton/okayButton");
         GameHost.Option("Upload to cloud (automatic)");
         ReadCloudInfo();
-        Assert.Equal(CloudDataRetrievedStatus.CloudDataNewerThanLocalGameSaveVersion, mStatus);
+        Assert.Equal(CloudDataRetrievedStatus.CloudDataNewerThanLocalGameSaveVersion, mCloudStatus);
         data.SetPendingBase64SaveDataToImportCompressed(newerVersion);
         Assert.False(data.ImportPendingSaveDataIfAny());
         Assert.Equal(PlayerDataManager.CURRENT_SAVE_FILE_VERSION, data.dataAccount.saveFileVersion);

@@ -3,6 +3,7 @@ using System.IO;
 using System.Reflection;
 using Newtonsoft.Json.Linq;
 using UnityEngine;
+using Xunit;
 
 /// <summary>
 /// Each test starts the game as the host does, from a fresh engine and its own data path.
@@ -114,6 +115,37 @@ public abstract class GameTest : IDisposable
         JObject json = ReadSave(file);
         edit(json);
         File.WriteAllText(Path.Combine(mDataDir, file), json.ToString());
+    }
+
+    protected CloudDataRetrievedStatus mCloudStatus;
+
+    /// <summary>The cloud save's summary (and, in mCloudStatus, the status) as the debug panel's
+    /// "Read info from cloud" gets it.</summary>
+    protected GameSaveMinimalInfo ReadCloudInfo()
+    {
+        GameSaveMinimalInfo cloudInfo = null;
+        PlayFabManager.RetrievedCloudDataInfoOnly handler = (status, info, account, save) => { mCloudStatus = status; cloudInfo = info; };
+        PlayFabManager.OnRetrievedCloudDataInfoOnly += handler;
+        try
+        {
+            GameHost.Option("Read info from cloud");
+        }
+        finally
+        {
+            PlayFabManager.OnRetrievedCloudDataInfoOnly -= handler;
+        }
+        return cloudInfo;
+    }
+
+    /// <summary>Every player stat is what a player loaded from the save now would have.</summary>
+    protected static void AssertStatsAsLoaded()
+    {
+        Player loaded = new Player();
+        loaded.InitializeCharacter(false);
+        foreach (PlayerStatType stat in Enum.GetValues(typeof(PlayerStatType)))
+        {
+            Assert.True(Math.Abs(loaded.ReadStat(stat) - game.player.ReadStat(stat)) < 1e-9, stat + " differs");
+        }
     }
 
     /// <summary>Runs the action and returns what it printed.</summary>

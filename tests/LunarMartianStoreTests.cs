@@ -1,5 +1,3 @@
-using System;
-using System.Reflection;
 using Xunit;
 
 public class LunarMartianStoreTests : GameTest
@@ -128,12 +126,7 @@ public class LunarMartianStoreTests : GameTest
         }
         Assert.Equal(0, data.curMarsbars);
 
-        Player loaded = new Player();
-        loaded.InitializeCharacter(false);
-        foreach (PlayerStatType stat in Enum.GetValues(typeof(PlayerStatType)))
-        {
-            Assert.True(Math.Abs(loaded.ReadStat(stat) - game.player.ReadStat(stat)) < 1e-9, stat + " differs");
-        }
+        AssertStatsAsLoaded();
         Assert.Equal(1.25, game.player.ReadStat(PlayerStatType.ObsidianFossilsMultiplier), 9);
         Assert.Equal(12d, game.player.ReadStat(PlayerStatType.HeroLevelUpCostReduction), 9);
     }

@@ -1,23 +1,9 @@
 using System;
-using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
-using PlayFab;
-using PlayFab.ClientModels;
 using Xunit;
 
 public class PrestigeTests : GameTest
 {
-    private static GameSave CloudSave()
-    {
-        string saved = null;
-        PlayFabClientAPI.GetUserData(new GetUserDataRequest { Keys = new List<string> { "savegame" } },
-            result => saved = result.Data["savegame"].Value, error => { });
-        DataAccount account = null;
-        GameSave gameSave = null;
-        Assert.True(GameSaveManager.ExtractSaveDataFromBase64StringCompressed(saved, ref account, ref gameSave));
-        return gameSave;
-    }
-
     // Job 9: the HUD's Big Bang button and Yes bank the pending fossils, reset the run, save the
     // result locally and to the cloud, and build the scene again.
     [Fact]
@@ -45,7 +31,7 @@ public class PrestigeTests : GameTest
         JObject saved = ReadSave("gamesave.json");
         Assert.Equal(23, (double)saved["fossils"]);
         Assert.Equal(0, (int)saved["planetData"][0]["curLayerId"]);
-        Assert.Equal(23, CloudSave().fossils);
+        Assert.Equal(23, ReadCloudInfo().fossils);
     }
 
     // Double fossils costs the 50 diamonds of diamond boost 0: with too few, the not-enough dialog
