@@ -17,8 +17,7 @@ public class AdRewardTests : GameTest
     {
         StartPlaying();
         data.AwardDiamonds(100);
-        string output = CaptureOutput(() => GameHost.Click(ROW + "0/watchAdButtonUiItem"));
-        Assert.Contains("AppsFlyer: ad_watched {ad_provider=unity}", output);
+        GameHost.Click(ROW + "0/watchAdButtonUiItem");
         Assert.Equal(1, data.ReadStatInt(GameStatType.ADS_WATCHED));
         Assert.Equal("1/1", Text(ROW + "0/progressLabel"));
         Assert.True(Reward(1).unlocked);

@@ -17,8 +17,7 @@ public class AwayCoinsTests : GameTest
 
     // Job 7: a start 600 s after the last save, with 10 dps on a 10 HP / 4 coin layer, makes
     // 600 / (10/10 + 0.8) * 4 = 1333 coins pending; the award button pays them, and the scene built
-    // again for a planet change does not pay that time again. Coming back to the app after 200 s
-    // does the same (444 coins).
+    // again for a planet change does not pay that time again. (Coming back to the app: below.)
     [Fact]
     public void CoinsEarnedWhileAwayArePaidByTheAwardButton()
     {
@@ -39,10 +38,6 @@ public class AwayCoinsTests : GameTest
         game.ChangePlanet(0);
         GameHost.Wait(1f);
         Assert.Equal(0, data.pendingAwayCoins);
-
-        Away(200f);
-        Assert.Equal(444, data.pendingAwayCoins);
-        Assert.True(AwardButtonShown());
     }
 
     // Nothing is offered for less than 120 s away, without dps, or on the core sample layer; once

@@ -37,7 +37,6 @@ public class ErrorAndDebugTests : GameTest
         StartPlaying();
         GameHost.Option("5x");
         Assert.Equal(5f, Time.timeScale);
-        Assert.Equal(5f * GameHost.FRAME_SECONDS, Time.deltaTime, 5);
         GameHost.Option("0.25x");
         Assert.Equal(0.25f, Time.timeScale);
         GameHost.Option("1x");

@@ -4,26 +4,15 @@ using Xunit;
 
 public class HudTests : GameTest
 {
-    // Job 27: the back key closes only the top popup or dialog; with none open it asks to exit,
-    // where the back key again means No and Yes quits.
+    // Job 27: the back key closes the popup; with none open it asks to exit, where the back key
+    // again means No and Yes quits. (Popups and dialogs stacked: PopupStackTests.)
     [Fact]
-    public void BackKeyClosesTheTopPopupOrAsksToExit()
+    public void BackKeyClosesThePopupOrAsksToExit()
     {
         StartPlaying();
-        GameHost.Click("GameHud/prestigeButton");
-        GameHost.Click("PopupPrestigeDetails/yesButtonDoubleFossils");
-        GameHost.KeyEscape();
-        Assert.False(Singleton<ModalDialogManager>.Instance.dialogIsShowing);
-        Assert.NotNull(GameHost.TryFind("PopupPrestigeDetails"));
-
         GameHost.Click("GameHud/planetProgressButton");
         GameHost.KeyEscape();
-        GameHost.Frames(1);
-        Assert.Null(GameHost.TryFind("PopupPlanetProgress"));
-        Assert.NotNull(GameHost.TryFind("PopupPrestigeDetails"));
-        GameHost.KeyEscape();
         Assert.False(Singleton<PopupManager>.Instance.isPopupShowing);
-        Assert.False(Singleton<ModalDialogManager>.Instance.dialogIsShowing);
 
         GameHost.KeyEscape();
         Assert.NotNull(GameHost.TryFind("ModalDialogManager/Confirm exit game (Android)"));

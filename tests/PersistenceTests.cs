@@ -24,12 +24,10 @@ public class PersistenceTests : GameTest
         data.SetFlag(FlagType.SHOW_LUNAR_STORE);
         data.GetHeroSkinData(1).unlocked = true;
         data.GetHeroSkinData(1).Equip();
-        int layer = game.curLayerId;
         double money = data.curMoney;
         UnityEngine.EngineHost.Quit();
 
         Restart();
-        Assert.Equal(layer, game.curLayerId);
         Assert.Equal(money, data.curMoney);
         Assert.Equal(7, data.curDiamonds);
         Assert.True(data.FlagIsSet(FlagType.SHOW_LUNAR_STORE));

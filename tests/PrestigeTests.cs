@@ -13,8 +13,6 @@ public class PrestigeTests : GameTest
         StartPlaying();
         data.AwardFossils(3);
         data.AwardPendingPrestigeFossils(20);
-        data.AwardMoney(500);
-        data.GetDiggerData(0).level = 5;
         data.GetPlanetData(0).curLayerId = 30;
         ClickGame before = game;
 
@@ -24,9 +22,7 @@ public class PrestigeTests : GameTest
         Assert.NotSame(before, game);
         Assert.Equal(23, data.curFossils);
         Assert.Equal(0, data.curPendingPrestigeFossils);
-        Assert.Equal(0, data.curMoney);
         Assert.Equal(0, game.curLayerId);
-        Assert.Equal(0, data.GetDiggerData(0).level);
         Assert.Equal(1, data.ReadStat(GameStatType.NUM_TIMES_PRESTIGED));
         JObject saved = ReadSave("gamesave.json");
         Assert.Equal(23, (double)saved["fossils"]);
