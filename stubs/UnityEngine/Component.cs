@@ -7,7 +7,7 @@ namespace UnityEngine
     {
         internal GameObject mGameObject;
         internal bool mAwoken, mStarted, mEnableCalled, mFinished;
-        internal MethodInfo mUpdate, mLateUpdate;
+        internal MethodInfo mUpdate;
 
         public GameObject gameObject { get { return mGameObject; } }
 

@@ -17,8 +17,7 @@ namespace UnityEngine
         sealed class InvokeEntry { public MonoBehaviour target; public string method; public double due; public bool done; }
 
         static readonly List<InvokeEntry> s_Invokes = new List<InvokeEntry>();
-        static readonly List<Object> s_PendingDestroys = new List<Object>();
-        static readonly List<KeyValuePair<Object, double>> s_DelayedDestroys = new List<KeyValuePair<Object, double>>();
+        static readonly List<GameObject> s_PendingDestroys = new List<GameObject>();
         static readonly Dictionary<(Type, string, int), MethodInfo> s_Methods = new Dictionary<(Type, string, int), MethodInfo>();
         static readonly Dictionary<Type, List<FieldInfo>> s_SerializedFields = new Dictionary<Type, List<FieldInfo>>();
         [ThreadStatic] static List<Type> t_Path;   // component types whose placeholders are being built
@@ -47,19 +46,14 @@ namespace UnityEngine
             return found;
         }
 
-        internal static bool Send(Component c, string name) { return Call(c, FindMethod(c.GetType(), name), null); }
+        internal static void Send(Component c, string name) { Call(c, FindMethod(c.GetType(), name), null); }
 
         // Calls a message; an exception is reported as the engine does, and the caller goes on.
-        internal static bool Call(Component c, MethodInfo m, object[] args)
+        internal static void Call(Component c, MethodInfo m, object[] args)
         {
-            if (m == null) return false;
-            try
-            {
-                object result = m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, args, null);
-                if (result is IEnumerator routine && c is MonoBehaviour mb) StartCoroutine(mb, routine);
-            }
+            if (m == null) return;
+            try { m.Invoke(c, BindingFlags.DoNotWrapExceptions, null, args, null); }
             catch (Exception e) { Debug.LogException(e, c); }
-            return true;
         }
 
         internal static bool IsEnabled(Component c) { return !(c is Behaviour b) || b.mEnabled; }
@@ -70,7 +64,6 @@ namespace UnityEngine
         {
             c.mGameObject = go;
             c.mUpdate = FindMethod(c.GetType(), "Update");
-            c.mLateUpdate = FindMethod(c.GetType(), "LateUpdate");
             go.mComponents.Add(c);
             components.Add(c);
         }
@@ -195,28 +188,21 @@ namespace UnityEngine
 
         // ---------- cloning ----------
 
-        internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
+        // A copy of the object (or of the component's object) with its children: under the parent it
+        // keeps the original's local position, without one it takes the original's world position.
+        internal static Object Instantiate(Object original, Transform parent)
         {
-            if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
-            GameObject source = original as GameObject ?? (original as Component)?.gameObject;
-            if ((object)source == null)
-            {
-                Object copy = (Object)Activator.CreateInstance(original.GetType(), true);
-                CopyFields(original, copy, new Dictionary<Object, Object>(), original.GetType());
-                copy.name = original.name + "(Clone)";
-                return copy;
-            }
+            GameObject source = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject clone = CloneTree(source, map);
             clone.name = source.name + "(Clone)";
             foreach (var pair in map)
-                if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, (Object)pair.Value, map, sc.GetType());
+                if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, (Object)pair.Value, map);
             Transform ct = clone.transform;
             if ((object)parent != null)
             {
                 ct.mParent = parent;
                 parent.mChildren.Add(ct);
-                if (worldPositionStays) ct.position = source.transform.position;
             }
             else ct.localPosition = source.transform.position;
             if (clone.activeInHierarchy) Propagate(clone, true, true);
@@ -255,9 +241,9 @@ namespace UnityEngine
         // Copies the fields shallowly; references into the cloned hierarchy point at the clone's
         // counterparts; arrays and lists get new copies. Delegates (event subscriptions), readonly
         // fields and other collections keep the new component's own initial values.
-        static void CopyFields(Object src, Object dst, Dictionary<Object, Object> map, Type type)
+        static void CopyFields(Object src, Object dst, Dictionary<Object, Object> map)
         {
-            for (Type t = type; t != null && !IsEngineBase(t); t = t.BaseType)
+            for (Type t = src.GetType(); t != null && !IsEngineBase(t); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(Declared))
                 {
@@ -289,14 +275,11 @@ namespace UnityEngine
 
         // ---------- destruction ----------
 
-        internal static void Destroy(Object obj, float t)
+        internal static void Destroy(GameObject go)
         {
-            if (obj == null) return;
-            if (t > 0f) { s_DelayedDestroys.Add(new KeyValuePair<Object, double>(obj, Time.s_Time + t)); return; }
-            if (obj is Transform) { Debug.LogError("Can't destroy Transform component of '" + obj.name + "'."); return; }
-            if (obj is GameObject go) MarkTree(go);
-            else obj.mDestroyed = true;
-            if (obj is GameObject || obj is Component) s_PendingDestroys.Add(obj);
+            if (go == null) return;
+            MarkTree(go);
+            s_PendingDestroys.Add(go);
         }
 
         static void MarkTree(GameObject go)
@@ -318,11 +301,10 @@ namespace UnityEngine
             bool any = false;
             while (s_PendingDestroys.Count > 0)
             {
-                Object o = s_PendingDestroys[0];
+                GameObject go = s_PendingDestroys[0];
                 s_PendingDestroys.RemoveAt(0);
                 any = true;
-                if (o is GameObject go) FinishGameObject(go);
-                else if (o is Component c) FinishComponent(c);
+                FinishGameObject(go);
             }
             if (!any) return;
             objects.RemoveAll(g => g.mFinished);
@@ -351,15 +333,6 @@ namespace UnityEngine
                 g.mDestroyed = g.mFinished = true;
                 foreach (Component c in g.mComponents) Unlink(c);
             }
-        }
-
-        static void FinishComponent(Component c)
-        {
-            if (c.mFinished) return;
-            if (c.mEnableCalled) { c.mEnableCalled = false; Send(c, "OnDisable"); }
-            if (c.mAwoken) Send(c, "OnDestroy");
-            c.mGameObject.mComponents.Remove(c);
-            Unlink(c);
         }
 
         static void Unlink(Component c)
@@ -401,7 +374,6 @@ namespace UnityEngine
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            if (routine == null) throw new NullReferenceException("StartCoroutine: routine is null");
             if (owner.mDestroyed || !owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
@@ -413,64 +385,31 @@ namespace UnityEngine
             return co;
         }
 
-        // Runs the coroutine to its next yield and records what it waits for.
+        // Runs the coroutine to its next yield: WaitForSeconds waits that long, anything else a frame.
         static void Step(Coroutine co)
         {
-            while (!co.mDone)
-            {
-                bool more;
-                try { more = co.mRoutine.MoveNext(); }
-                catch (Exception e) { Debug.LogException(e, co.mOwner); more = false; }
-                if (co.mDone) return;
-                if (!more) { StopCoroutine(co); return; }
-                object y = co.mRoutine.Current;
-                co.mYieldFrame = Time.frameCount;
-                co.mResumeTime = -1;
-                co.mEndOfFrame = false;
-                co.mWaitFor = null;
-                Coroutine inner = y as Coroutine;
-                if (y is IEnumerator nested)
-                {
-                    inner = new Coroutine { mOwner = co.mOwner, mRoutine = nested };
-                    coroutines.Add(inner);
-                    Step(inner);
-                }
-                if (inner != null)
-                {
-                    if (inner.mDone) continue;
-                    co.mWaitFor = inner;
-                    inner.mWaiters.Add(co);
-                    return;
-                }
-                if (y is WaitForSeconds w) co.mResumeTime = Time.s_Time + w.mSeconds;
-                else if (y is WaitForEndOfFrame) co.mEndOfFrame = true;
-                return;   // null or anything else: the next frame
-            }
-        }
-
-        // Ends a coroutine (finished or stopped); those waiting for it go on at once.
-        internal static void StopCoroutine(Coroutine co)
-        {
-            if (co == null || co.mDone) return;
-            co.mDone = true;
-            foreach (Coroutine waiter in co.mWaiters.ToArray())
-                if (!waiter.mDone && waiter.mWaitFor == co && !waiter.mOwner.mDestroyed) { waiter.mWaitFor = null; Step(waiter); }
-            co.mWaiters.Clear();
+            bool more;
+            try { more = co.mRoutine.MoveNext(); }
+            catch (Exception e) { Debug.LogException(e, co.mOwner); more = false; }
+            if (co.mDone) return;
+            if (!more) { co.mDone = true; return; }
+            co.mYieldFrame = Time.frameCount;
+            co.mResumeTime = co.mRoutine.Current is WaitForSeconds w ? Time.s_Time + w.mSeconds : -1;
         }
 
         internal static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (Coroutine co in coroutines.ToArray())
-                if (co.mOwner == (object)owner) StopCoroutine(co);
+            foreach (Coroutine co in coroutines)
+                if (co.mOwner == (object)owner) co.mDone = true;
         }
 
-        static void RunCoroutines(bool endOfFrame)
+        static void RunCoroutines()
         {
             foreach (Coroutine co in coroutines.ToArray())
             {
-                if (co.mDone || co.mWaitFor != null || co.mEndOfFrame != endOfFrame) continue;
-                if (co.mOwner.mDestroyed) { StopCoroutine(co); continue; }
-                if (!endOfFrame && (Time.frameCount <= co.mYieldFrame || Time.s_Time < co.mResumeTime)) continue;
+                if (co.mDone) continue;
+                if (co.mOwner.mDestroyed) { co.mDone = true; continue; }
+                if (Time.frameCount <= co.mYieldFrame || Time.s_Time < co.mResumeTime) continue;
                 Step(co);
             }
             coroutines.RemoveAll(co => co.mDone);
@@ -488,7 +427,7 @@ namespace UnityEngine
             try
             {
                 RunInvokes();
-                RunCoroutines(false);
+                RunCoroutines();
                 Component[] all = components.ToArray();
                 foreach (Component c in all)
                     if (!c.mStarted && c.mAwoken && !c.mDestroyed && IsEnabled(c) && c.mGameObject.activeInHierarchy)
@@ -499,12 +438,6 @@ namespace UnityEngine
                 foreach (Component c in all)
                     if (c.mUpdate != null && c.mStarted && !c.mDestroyed && IsEnabled(c) && c.mGameObject.activeInHierarchy)
                         Call(c, c.mUpdate, null);
-                foreach (Component c in all)
-                    if (c.mLateUpdate != null && c.mStarted && !c.mDestroyed && IsEnabled(c) && c.mGameObject.activeInHierarchy)
-                        Call(c, c.mLateUpdate, null);
-                RunCoroutines(true);
-                foreach (var pair in s_DelayedDestroys.ToArray())
-                    if (pair.Value <= Time.s_Time) { s_DelayedDestroys.Remove(pair); Destroy(pair.Key, 0f); }
                 FlushDestroys();
             }
             finally { Input.ClearFrame(); }
@@ -519,7 +452,7 @@ namespace UnityEngine
                 return;
             }
             foreach (GameObject go in objects.ToArray())
-                if (!go.mDestroyed && (object)go.transform.mParent == null && !go.mDontDestroyOnLoad) Destroy(go, 0f);
+                if (!go.mDestroyed && (object)go.transform.mParent == null && !go.mDontDestroyOnLoad) Destroy(go);
             FlushDestroys();
             build();
         }
@@ -545,8 +478,7 @@ namespace UnityEngine
             foreach (Component c in components.ToArray())
             {
                 if (c.mDestroyed || !c.mAwoken) continue;
-                MethodInfo m = FindMethod(c.GetType(), name, argType);
-                if (m != null) Call(c, m, argType == null ? null : new[] { arg });
+                Call(c, FindMethod(c.GetType(), name, argType), argType == null ? null : new[] { arg });
             }
         }
 
@@ -555,7 +487,7 @@ namespace UnityEngine
         {
             // The old world goes with its messages, so nothing stays subscribed to static events.
             foreach (GameObject go in objects.ToArray())
-                if (!go.mDestroyed && (object)go.transform.mParent == null) Destroy(go, 0f);
+                if (!go.mDestroyed && (object)go.transform.mParent == null) Destroy(go);
             FlushDestroys();
             foreach (GameObject go in objects) go.mDestroyed = go.mFinished = true;
             foreach (Component c in components) c.mDestroyed = c.mFinished = true;
@@ -567,7 +499,6 @@ namespace UnityEngine
             prefabData.Clear();
             s_Invokes.Clear();
             s_PendingDestroys.Clear();
-            s_DelayedDestroys.Clear();
             t_Path?.Clear();
         }
     }

@@ -32,7 +32,7 @@ namespace UnityEngine
             list.Add(c => setup((T)c));
         }
 
-        // One frame: invokes, coroutines, Starts, Updates, LateUpdates, end-of-frame coroutines, destroys.
+        // One frame: invokes, coroutines, Starts, Updates, destroys.
         public static void Tick(float unscaledDeltaTime) { Engine.Tick(unscaledDeltaTime); }
 
         // Real time passes without frames (the app is in the background).
@@ -44,7 +44,6 @@ namespace UnityEngine
         public static void SetApplicationPaused(bool paused)
         {
             Engine.SendToAll("OnApplicationPause", typeof(bool), paused);
-            Engine.SendToAll("OnApplicationFocus", typeof(bool), !paused);
         }
 
         // OnApplicationQuit goes to every live component, then quitRequested is set (Application.Quit comes here).

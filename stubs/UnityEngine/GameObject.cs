@@ -62,17 +62,11 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        // Finds an active object by name; "a/b" goes down from an object named "a".
+        // Finds an active object by name.
         public static GameObject Find(string name)
         {
-            string[] parts = name.Trim('/').Split('/');
-            foreach (GameObject go in Engine.objects.ToArray())
-            {
-                if (go.mDestroyed || !go.activeInHierarchy || go.name != parts[0]) continue;
-                if (parts.Length == 1) return go;
-                Transform t = go.transform.Find(string.Join("/", parts, 1, parts.Length - 1));
-                if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
-            }
+            foreach (GameObject go in Engine.FindLive(typeof(GameObject)))
+                if (go.name == name) return go;
             return null;
         }
 

@@ -1,6 +1,5 @@
-// Stand-in for the Unity engine's MonoBehaviour, coroutines and yield instructions (UnityEngine).
+// Stand-in for the Unity engine's MonoBehaviour, coroutines and WaitForSeconds (UnityEngine).
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -13,27 +12,20 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
     }
 
-    public class YieldInstruction { }
-
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour mOwner;
         internal IEnumerator mRoutine;
         internal bool mDone;
-        internal int mYieldFrame;              // resumes only in a later frame (except end-of-frame waits)
+        internal int mYieldFrame;              // resumes only in a later frame
         internal double mResumeTime = -1;
-        internal bool mEndOfFrame;
-        internal Coroutine mWaitFor;
-        internal readonly List<Coroutine> mWaiters = new List<Coroutine>();
 
         internal Coroutine() { }
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float mSeconds;
         public WaitForSeconds(float seconds) { mSeconds = seconds; }
     }
-
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
 }

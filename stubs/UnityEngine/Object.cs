@@ -37,15 +37,15 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)Engine.Instantiate(original, null, false);
+            return (T)Engine.Instantiate(original, null);
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)Engine.Instantiate(original, parent, false);
+            return (T)Engine.Instantiate(original, parent);
         }
 
-        public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
+        public static void Destroy(GameObject obj) { Engine.Destroy(obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's Transform and RectTransform (UnityEngine): plain positions, no rotation math.
+// Stand-in for the Unity engine's Transform and RectTransform (UnityEngine): plain positions and scales, no rotation.
 using System.Collections;
 using System.Collections.Generic;
 
@@ -10,7 +10,6 @@ namespace UnityEngine
         internal readonly List<Transform> mChildren = new List<Transform>();
         Vector3 mLocalPosition;
         Vector3 mLocalScale = Vector3.one;
-        Vector3 mLocalEulerAngles;
 
         internal Transform() { }
 
@@ -25,12 +24,6 @@ namespace UnityEngine
 
         public Vector3 localScale { get { return mLocalScale; } set { mLocalScale = value; } }
 
-        public Vector3 eulerAngles
-        {
-            get { return (object)mParent == null ? mLocalEulerAngles : mParent.eulerAngles + mLocalEulerAngles; }
-            set { mLocalEulerAngles = (object)mParent == null ? value : value - mParent.eulerAngles; }
-        }
-
         public Transform root { get { Transform t = this; while ((object)t.mParent != null) t = t.mParent; return t; } }
 
         public void SetParent(Transform parent) { SetParent(parent, true); }
@@ -38,31 +31,13 @@ namespace UnityEngine
         public void SetParent(Transform parent, bool worldPositionStays)
         {
             if ((object)parent == mParent) return;
-            for (Transform t = parent; (object)t != null; t = t.mParent)
-                if (t == (object)this) { Debug.LogError("SetParent: a transform can't be its own ancestor"); return; }
             Vector3 world = position;
-            Vector3 worldEuler = eulerAngles;
             bool was = gameObject.activeInHierarchy;
             if ((object)mParent != null) mParent.mChildren.Remove(this);
             mParent = parent;
             if ((object)parent != null) parent.mChildren.Add(this);
-            if (worldPositionStays) { position = world; eulerAngles = worldEuler; }
+            if (worldPositionStays) position = world;
             if (was != gameObject.activeInHierarchy) Engine.Propagate(gameObject, !was, true);
-        }
-
-        // A direct child by name; "a/b" walks down the path. Finds inactive children too.
-        public Transform Find(string n)
-        {
-            Transform cur = this;
-            foreach (string part in n.Split('/'))
-            {
-                Transform next = null;
-                foreach (Transform child in cur.mChildren)
-                    if (!child.mDestroyed && child.gameObject.name == part) { next = child; break; }
-                if ((object)next == null) return null;
-                cur = next;
-            }
-            return cur;
         }
 
         public IEnumerator GetEnumerator() { return mChildren.ToArray().GetEnumerator(); }
@@ -71,7 +46,6 @@ namespace UnityEngine
         {
             mLocalPosition = other.mLocalPosition;
             mLocalScale = other.mLocalScale;
-            mLocalEulerAngles = other.mLocalEulerAngles;
         }
     }
 
