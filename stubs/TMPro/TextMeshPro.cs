@@ -8,7 +8,6 @@ namespace TMPro
     {
         TopLeft,
         Left,
-        Center,
         Right
     }
 

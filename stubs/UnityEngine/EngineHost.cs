@@ -15,7 +15,6 @@ namespace UnityEngine
             Time.Reset();
             Input.ClearFrame();
             Application.Reset();
-            Screen.orientation = ScreenOrientation.Portrait;
             AudioListener.pause = false;
             Random.Reset();
             RemoteSettings.Reset();

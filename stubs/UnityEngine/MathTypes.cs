@@ -38,7 +38,7 @@ namespace UnityEngine
         public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "({0:F2}, {1:F2}, {2:F2})", x, y, z); }
     }
 
-    public struct Rect : IEquatable<Rect>
+    public struct Rect
     {
         float mX, mY, mWidth, mHeight;
 
@@ -48,27 +48,10 @@ namespace UnityEngine
         public float width { get { return mWidth; } }
         public float height { get { return mHeight; } }
 
-        public float xMin { get { return mX; } }
-        public float yMin { get { return mY; } }
-        public float xMax { get { return mX + mWidth; } }
-        public float yMax { get { return mY + mHeight; } }
-
-        // Inside when min <= p < max on both axes (a negative size is taken from the other side).
-        public bool Contains(Vector2 point)
+        // Inside when min <= p < max on both axes.
+        public bool Contains(Vector3 point)
         {
-            float x0 = Math.Min(xMin, xMax), x1 = Math.Max(xMin, xMax);
-            float y0 = Math.Min(yMin, yMax), y1 = Math.Max(yMin, yMax);
-            return point.x >= x0 && point.x < x1 && point.y >= y0 && point.y < y1;
-        }
-
-        public bool Contains(Vector3 point) { return Contains(new Vector2(point.x, point.y)); }
-
-        public bool Equals(Rect o) { return mX == o.mX && mY == o.mY && mWidth == o.mWidth && mHeight == o.mHeight; }
-        public override bool Equals(object other) { return other is Rect r && Equals(r); }
-        public override int GetHashCode() { return HashCode.Combine(mX, mY, mWidth, mHeight); }
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", mX, mY, mWidth, mHeight);
+            return point.x >= mX && point.x < mX + mWidth && point.y >= mY && point.y < mY + mHeight;
         }
     }
 
@@ -76,8 +59,7 @@ namespace UnityEngine
     {
         public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
-        public static float Clamp(float value, float min, float max) { return value < min ? min : value > max ? max : value; }
-        public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
+        public static float Clamp01(float value) { return value < 0f ? 0f : value > 1f ? 1f : value; }
         public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
         public static int RoundToInt(float f) { return (int)Math.Round(f); }   // halves go to the even number, as in the engine

@@ -18,7 +18,7 @@ namespace UnityEngine
         public static float timeScale
         {
             get { return s_TimeScale; }
-            set { if (value < 0f) throw new ArgumentException("Time.timeScale can't be negative"); s_TimeScale = value; }
+            set { s_TimeScale = value; }
         }
 
         internal static void Reset()
@@ -30,7 +30,7 @@ namespace UnityEngine
         }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary }
 
     public struct Touch
     {
@@ -39,14 +39,7 @@ namespace UnityEngine
         public TouchPhase phase { get; set; }
     }
 
-    public enum KeyCode
-    {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127, UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-        Mouse0 = 323, Mouse1, Mouse2
-    }
+    public enum KeyCode { Escape = 27 }
 
     // Touches and keys are set by the host (EngineHost) for one frame.
     public static class Input
@@ -66,17 +59,11 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer, LinuxEditor, WebGLPlayer }
+    public enum RuntimePlatform { Android }
 
-    public enum SystemLanguage
-    {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian,
-        Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean,
-        Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian,
-        Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown
-    }
+    public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English }
 
-    public enum LogType { Error, Assert, Warning, Log, Exception }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public static class Application
     {
@@ -98,7 +85,7 @@ namespace UnityEngine
 
         public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
         public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-        public static int targetFrameRate { get; set; } = 30;
+        public static int targetFrameRate { get { return 30; } }
 
         public static void Quit() { EngineHost.Quit(); }
 
@@ -122,20 +109,16 @@ namespace UnityEngine
             finally { t_InLogCallback = false; }
         }
 
-        internal static void Reset()
-        {
-            logMessageReceived = null;
-            targetFrameRate = 30;
-        }
+        internal static void Reset() { logMessageReceived = null; }
     }
 
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+    public enum ScreenOrientation { Portrait }
 
     public static class Screen
     {
         public static int width { get { return 720; } }
         public static int height { get { return 1280; } }
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
+        public static ScreenOrientation orientation { get { return ScreenOrientation.Portrait; } }
     }
 
     // Each log is one line on standard output, and goes to Application.logMessageReceived.
@@ -149,8 +132,6 @@ namespace UnityEngine
             Write(LogType.Error, args == null || args.Length == 0 ? format : string.Format(format, args), null);
         }
         public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args), null); }
-        public static void LogException(Exception exception) { LogException(exception, null); }
-
         public static void LogException(Exception exception, Object context)
         {
             Write(LogType.Exception, exception.GetType().Name + ": " + exception.Message, exception.StackTrace ?? "");
@@ -161,7 +142,7 @@ namespace UnityEngine
         {
             string text = message == null ? "Null" : message.ToString();
             string prefix = type == LogType.Log ? "Debug: " : type == LogType.Warning ? "Warning: "
-                : type == LogType.Error ? "Error: " : type == LogType.Assert ? "Assert: " : "Exception: ";
+                : type == LogType.Error ? "Error: " : "Exception: ";
             Console.WriteLine(prefix + text);
             if (stackTrace == null) stackTrace = type == LogType.Log || type == LogType.Warning ? "" : Environment.StackTrace;
             Application.RaiseLog(text, stackTrace, type);

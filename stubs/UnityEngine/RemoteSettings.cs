@@ -24,7 +24,7 @@ namespace UnityEngine
             foreach (UpdatedEventHandler h in handlers.GetInvocationList())
             {
                 try { h(); }
-                catch (Exception e) { Debug.LogException(e); }
+                catch (Exception e) { Debug.LogException(e, null); }
             }
         }
 
