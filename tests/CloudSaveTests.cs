@@ -10,7 +10,7 @@ public class CloudSaveTests : GameTest
     // Puts a save in the cloud for the signed-in player, as another device would have.
     private static void PutInCloud(string base64Save)
     {
-        PlayFabClientAPI.UpdateUserData(new UpdateUserDataRequest { Data = new Dictionary<string, string> { { "savegame", base64Save } } }, null, null);
+        PlayFabClientAPI.UpdateUserData(new UpdateUserDataRequest { Data = new Dictionary<string, string> { { "savegame", base64Save } } }, result => { }, null);
     }
 
     // Job 22: a signed-in player is logged in to PlayFab, the save goes up 5 s after login and then

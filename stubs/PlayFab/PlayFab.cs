@@ -15,10 +15,9 @@ namespace PlayFab
         public static string TitleId = "";
     }
 
+    // The game reads these codes from errors; the server stand-in answers every call it makes.
     public enum PlayFabErrorCode
     {
-        InvalidParams,
-        AccountNotFound,
         InvalidSessionTicket,
         NotAuthenticated
     }
@@ -40,27 +39,16 @@ namespace PlayFab
         // The player this client is logged in as; null before login.
         private static string s_LoggedInPlayFabId;
 
-        public static void LoginWithCustomID(LoginWithCustomIDRequest request, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)
+        // Logs in to the account of the custom id, made on first login.
+        public static void LoginWithCustomID(LoginWithCustomIDRequest request, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback)
         {
-            if (string.IsNullOrEmpty(request.CustomId))
-            {
-                Fail(errorCallback, PlayFabErrorCode.InvalidParams, "CustomId is required");
-                return;
-            }
             Dictionary<string, Account> accounts = ReadAccounts();
-            Account account;
-            bool created = false;
-            if (!accounts.TryGetValue(request.CustomId, out account))
+            bool created = !accounts.TryGetValue(request.CustomId, out Account account);
+            if (created)
             {
-                if (!request.CreateAccount)
-                {
-                    Fail(errorCallback, PlayFabErrorCode.AccountNotFound, "User not found");
-                    return;
-                }
                 account = new Account { PlayFabId = Guid.NewGuid().ToString("N").Substring(0, 16).ToUpperInvariant() };
                 accounts[request.CustomId] = account;
                 WriteJson("accounts.json", accounts);
-                created = true;
             }
             s_LoggedInPlayFabId = account.PlayFabId;
 
@@ -69,25 +57,18 @@ namespace PlayFab
                 PlayFabId = account.PlayFabId,
                 NewlyCreated = created
             };
-            if (request.InfoRequestParameters != null && request.InfoRequestParameters.GetUserAccountInfo)
+            if (request.InfoRequestParameters.GetUserAccountInfo)
             {
                 result.InfoResultPayload = new GetPlayerCombinedInfoResultPayload
                 {
                     AccountInfo = new UserAccountInfo { TitleInfo = new UserTitleInfo { DisplayName = account.DisplayName } }
                 };
             }
-            if (resultCallback != null)
-            {
-                resultCallback(result);
-            }
+            resultCallback(result);
         }
 
-        public static void UpdateUserTitleDisplayName(UpdateUserTitleDisplayNameRequest request, Action<UpdateUserTitleDisplayNameResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)
+        public static void UpdateUserTitleDisplayName(UpdateUserTitleDisplayNameRequest request, Action<UpdateUserTitleDisplayNameResult> resultCallback, Action<PlayFabError> errorCallback)
         {
-            if (!CheckLoggedIn(errorCallback))
-            {
-                return;
-            }
             Dictionary<string, Account> accounts = ReadAccounts();
             foreach (Account account in accounts.Values)
             {
@@ -97,88 +78,33 @@ namespace PlayFab
                 }
             }
             WriteJson("accounts.json", accounts);
-            if (resultCallback != null)
-            {
-                resultCallback(new UpdateUserTitleDisplayNameResult { DisplayName = request.DisplayName });
-            }
+            resultCallback(new UpdateUserTitleDisplayNameResult());
         }
 
-        public static void GetUserData(GetUserDataRequest request, Action<GetUserDataResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)
+        // The player's stored values of the keys asked for.
+        public static void GetUserData(GetUserDataRequest request, Action<GetUserDataResult> resultCallback, Action<PlayFabError> errorCallback)
         {
-            if (!CheckLoggedIn(errorCallback))
-            {
-                return;
-            }
-            string playFabId = string.IsNullOrEmpty(request.PlayFabId) ? s_LoggedInPlayFabId : request.PlayFabId;
-            bool known = false;
-            foreach (Account account in ReadAccounts().Values)
-            {
-                known |= account.PlayFabId == playFabId;
-            }
-            if (!known)
-            {
-                Fail(errorCallback, PlayFabErrorCode.AccountNotFound, "No player with PlayFabId " + playFabId);
-                return;
-            }
-            Dictionary<string, UserDataRecord> stored = ReadUserData(playFabId);
             var data = new Dictionary<string, UserDataRecord>();
-            foreach (KeyValuePair<string, UserDataRecord> pair in stored)
+            foreach (KeyValuePair<string, UserDataRecord> pair in ReadUserData(request.PlayFabId))
             {
-                if (request.Keys == null || request.Keys.Contains(pair.Key))
+                if (request.Keys.Contains(pair.Key))
                 {
                     data[pair.Key] = pair.Value;
                 }
             }
-            if (resultCallback != null)
-            {
-                resultCallback(new GetUserDataResult { Data = data });
-            }
+            resultCallback(new GetUserDataResult { Data = data });
         }
 
-        public static void UpdateUserData(UpdateUserDataRequest request, Action<UpdateUserDataResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null, Dictionary<string, string> extraHeaders = null)
+        // Stores the values for the logged-in player.
+        public static void UpdateUserData(UpdateUserDataRequest request, Action<UpdateUserDataResult> resultCallback, Action<PlayFabError> errorCallback)
         {
-            if (!CheckLoggedIn(errorCallback))
-            {
-                return;
-            }
             Dictionary<string, UserDataRecord> stored = ReadUserData(s_LoggedInPlayFabId);
-            if (request.Data != null)
+            foreach (KeyValuePair<string, string> pair in request.Data)
             {
-                foreach (KeyValuePair<string, string> pair in request.Data)
-                {
-                    if (pair.Value == null)
-                    {
-                        stored.Remove(pair.Key);
-                    }
-                    else
-                    {
-                        stored[pair.Key] = new UserDataRecord { Value = pair.Value, LastUpdated = DateTime.UtcNow };
-                    }
-                }
+                stored[pair.Key] = new UserDataRecord { Value = pair.Value };
             }
             WriteJson(s_LoggedInPlayFabId + ".json", stored);
-            if (resultCallback != null)
-            {
-                resultCallback(new UpdateUserDataResult());
-            }
-        }
-
-        private static bool CheckLoggedIn(Action<PlayFabError> errorCallback)
-        {
-            if (s_LoggedInPlayFabId != null)
-            {
-                return true;
-            }
-            Fail(errorCallback, PlayFabErrorCode.NotAuthenticated, "Must be logged in to call this method");
-            return false;
-        }
-
-        private static void Fail(Action<PlayFabError> errorCallback, PlayFabErrorCode code, string message)
-        {
-            if (errorCallback != null)
-            {
-                errorCallback(new PlayFabError { Error = code, ErrorMessage = message });
-            }
+            resultCallback(new UpdateUserDataResult());
         }
 
         private static string ServerDir()
@@ -260,7 +186,6 @@ namespace PlayFab.ClientModels
     public class UserDataRecord
     {
         public string Value { get; set; }
-        public DateTime LastUpdated { get; set; }
     }
 
     public class GetUserDataRequest
@@ -290,6 +215,5 @@ namespace PlayFab.ClientModels
 
     public class UpdateUserTitleDisplayNameResult
     {
-        public string DisplayName;
     }
 }
