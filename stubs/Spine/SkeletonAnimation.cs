@@ -12,8 +12,6 @@ namespace Spine.Unity
 
     public class SkeletonAnimation : MonoBehaviour
     {
-        public float timeScale = 1f;
-
         [NonSerialized] private Spine.AnimationState mState;
         [NonSerialized] private Skeleton mSkeleton;
 
@@ -50,7 +48,7 @@ namespace Spine.Unity
 
         private void Update()
         {
-            state.Update(Time.deltaTime * timeScale);
+            state.Update(Time.deltaTime);
         }
     }
 }

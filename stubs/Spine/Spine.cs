@@ -1,6 +1,5 @@
 // Stand-in for the Spine runtime (skeleton animation state, skeleton, skins, slot attachments). There is
 // no skeleton data: any skin, slot and animation name is taken, and every animation lasts ANIMATION_DURATION.
-using System;
 using System.Collections.Generic;
 
 namespace Spine
@@ -131,10 +130,6 @@ namespace Spine
 
         public void SetSkin(string skinName)
         {
-            if (skinName == null)
-            {
-                throw new ArgumentNullException("skinName");
-            }
             Skin = new Skin(skinName);
         }
 
@@ -154,10 +149,6 @@ namespace Spine
 
         public void SetAttachment(string slotName, string attachmentName)
         {
-            if (slotName == null)
-            {
-                throw new ArgumentNullException("slotName");
-            }
             Slot slot = FindSlot(slotName);
             if (slot == null)
             {

@@ -15,9 +15,9 @@ namespace UnityEngine.Advertisements
     {
         readonly Dictionary<string, object> mValues = new Dictionary<string, object>();
 
-        public MetaData(string category) { this.category = category; }
+        readonly string mCategory;
 
-        public string category { get; private set; }
+        public MetaData(string category) { mCategory = category; }
 
         public void Set(string key, object value) { mValues[key] = value; }
 
@@ -25,7 +25,7 @@ namespace UnityEngine.Advertisements
         {
             var parts = new List<string>();
             foreach (var pair in mValues) parts.Add(pair.Key + "=" + pair.Value);
-            return category + " {" + string.Join(", ", parts) + "}";
+            return mCategory + " {" + string.Join(", ", parts) + "}";
         }
     }
 
@@ -43,11 +43,10 @@ namespace UnityEngine.Advertisements
 
         public static void Show(string placementId, ShowOptions showOptions)
         {
-            string zone = placementId ?? "defaultZone";
             ShowResult result;
-            if (IsReady(placementId)) { Console.WriteLine("UnityAds: showing " + zone); result = ShowResult.Finished; }
-            else { Console.WriteLine("UnityAds: " + zone + " is not ready"); result = ShowResult.Failed; }
-            if (showOptions != null && showOptions.resultCallback != null) showOptions.resultCallback(result);
+            if (IsReady(placementId)) { Console.WriteLine("UnityAds: showing " + placementId); result = ShowResult.Finished; }
+            else { Console.WriteLine("UnityAds: " + placementId + " is not ready"); result = ShowResult.Failed; }
+            showOptions.resultCallback(result);
         }
 
         public static void SetMetaData(MetaData metaData) { Console.WriteLine("UnityAds: metadata " + metaData); }

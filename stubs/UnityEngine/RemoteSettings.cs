@@ -1,7 +1,6 @@
 // Stand-in for Unity Remote Settings (UnityEngine), the remote config server: values come from <persistentDataPath>/remote-settings.json.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Text.Json;
 
@@ -28,31 +27,16 @@ namespace UnityEngine
             }
         }
 
-        public static bool GetBool(string key, bool defaultValue = false)
+        // A JSON true or false; the default when the key is missing.
+        public static bool GetBool(string key, bool defaultValue)
         {
-            if (!Values().TryGetValue(key, out JsonElement v)) return defaultValue;
-            switch (v.ValueKind)
-            {
-                case JsonValueKind.True: return true;
-                case JsonValueKind.False: return false;
-                case JsonValueKind.Number: return v.GetDouble() != 0;
-                case JsonValueKind.String: return bool.TryParse(v.GetString(), out bool b) ? b : defaultValue;
-                default: return defaultValue;
-            }
+            return Values().TryGetValue(key, out JsonElement v) ? v.ValueKind == JsonValueKind.True : defaultValue;
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
+        // A JSON number; the default when the key is missing or holds no number.
+        public static int GetInt(string key, int defaultValue)
         {
-            return TryNumber(key, out double d) ? (int)d : defaultValue;
-        }
-
-        static bool TryNumber(string key, out double d)
-        {
-            d = 0;
-            if (!Values().TryGetValue(key, out JsonElement v)) return false;
-            if (v.ValueKind == JsonValueKind.Number) { d = v.GetDouble(); return true; }
-            return v.ValueKind == JsonValueKind.String
-                && double.TryParse(v.GetString(), NumberStyles.Float, CultureInfo.InvariantCulture, out d);
+            return Values().TryGetValue(key, out JsonElement v) && v.ValueKind == JsonValueKind.Number ? (int)v.GetDouble() : defaultValue;
         }
 
         static Dictionary<string, JsonElement> Values()
