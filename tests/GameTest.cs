@@ -46,10 +46,7 @@ public abstract class GameTest : IDisposable
         GameHost.Boot();
         GameHost.Toggle("PopupPrivacyConfirmation/acceptButton");
         GameHost.Click("PopupPrivacyConfirmation/yesButton");
-        if (Singleton<CalloutManager>.Instance.calloutIsShowing)
-        {
-            GameHost.Click("CalloutManager/calloutButton");
-        }
+        CloseCallout();
     }
 
     /// <summary>Writes a remote-settings.json into the data path.</summary>
