@@ -25,18 +25,13 @@ namespace UnityEngine
         public string text { get; internal set; }
     }
 
-    // Loads text assets from the Resources folder beside the program: <path>.json or .txt.
+    // Loads text assets from the Resources folder beside the program: <path>.json, the only kind there.
     public static class Resources
     {
         public static T Load<T>(string path) where T : Object
         {
-            foreach (string ext in new[] { ".json", ".txt" })
-            {
-                string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ext);
-                if (File.Exists(file))
-                    return new TextAsset { name = Path.GetFileName(path), text = File.ReadAllText(file) } as T;
-            }
-            return null;
+            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
+            return File.Exists(file) ? new TextAsset { text = File.ReadAllText(file) } as T : null;
         }
     }
 }
