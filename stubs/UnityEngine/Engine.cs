@@ -482,10 +482,10 @@ namespace UnityEngine
             }
         }
 
-        // Everything goes at once, without messages.
+        // Everything goes: the live objects with their messages, so nothing stays subscribed to static
+        // events; whatever those messages made, without.
         internal static void Reset()
         {
-            // The old world goes with its messages, so nothing stays subscribed to static events.
             foreach (GameObject go in objects.ToArray())
                 if (!go.mDestroyed && (object)go.transform.mParent == null) Destroy(go);
             FlushDestroys();

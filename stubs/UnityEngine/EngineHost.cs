@@ -8,7 +8,7 @@ namespace UnityEngine
     {
         public static bool quitRequested { get; private set; }
 
-        // A fresh engine: all objects gone (without messages), scenes, prefab data and statics cleared.
+        // A fresh engine: all objects gone (with OnDisable and OnDestroy), scenes, prefab data and statics cleared.
         public static void Reset()
         {
             Engine.Reset();
