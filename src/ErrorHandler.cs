@@ -5,7 +5,7 @@ using UnityEngine;
 /// and shows the error message box with its message. It is kept across scene loads, so errors
 /// while a scene is built are caught too.
 /// </summary>
-public class ErrorHandler : Singleton<ErrorHandler>
+public class ErrorHandler : PersistentSingleton<ErrorHandler>
 {
     private bool mErrorOccurred;
     private string mMessageToShow;
@@ -13,12 +13,6 @@ public class ErrorHandler : Singleton<ErrorHandler>
     public bool errorOccurred
     {
         get { return mErrorOccurred; }
-    }
-
-    public override void Awake()
-    {
-        base.Awake();
-        DontDestroyOnLoad(gameObject);
     }
 
     private void OnEnable()
