@@ -5,28 +5,13 @@ public class PersistentSingleton<T> : Singleton<T> where T : MonoBehaviour
 {
 	public override void Awake()
 	{
-		if (OtherLiveInstance() != null)
+		// The first copy's Awake set s_Instance, so a live s_Instance other than this is the first copy.
+		if (s_Instance != null && s_Instance != this)
 		{
 			Destroy(gameObject);
 			return;
 		}
 		base.Awake();
 		DontDestroyOnLoad(gameObject);
-	}
-
-	private T OtherLiveInstance()
-	{
-		if (s_Instance != null && s_Instance != this)
-		{
-			return s_Instance;
-		}
-		foreach (T other in UnityEngine.Object.FindObjectsOfType<T>())
-		{
-			if (other != null && other != this)
-			{
-				return other;
-			}
-		}
-		return null;
 	}
 }
