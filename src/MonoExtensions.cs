@@ -4,22 +4,15 @@ using UnityEngine;
 
 public static class MonoExtensions
 {
-	// Calls the action on a later frame: the next one, or after delaySeconds.
-	public static void CallActionDelayed(this MonoBehaviour mono, Action action, float delaySeconds = 0f)
+	// Calls the action on the next frame.
+	public static void CallActionDelayed(this MonoBehaviour mono, Action action)
 	{
-		mono.StartCoroutine(CallActionDelayedCoroutine(action, delaySeconds));
+		mono.StartCoroutine(CallActionNextFrame(action));
 	}
 
-	private static IEnumerator CallActionDelayedCoroutine(Action action, float delaySeconds)
+	private static IEnumerator CallActionNextFrame(Action action)
 	{
-		if (delaySeconds > 0f)
-		{
-			yield return new WaitForSeconds(delaySeconds);
-		}
-		else
-		{
-			yield return null;
-		}
+		yield return null;
 		action();
 	}
 }
