@@ -1,10 +1,7 @@
-// Sound effects. There is no audio device: the last played name is kept for the host and tests.
+// Sound effects. There is no audio device, so playing one does nothing.
 public static class SoundEffect
 {
-	public static string lastPlayedName { get; private set; }
-
 	public static void Play(string name, float volume = 1f)
 	{
-		lastPlayedName = name;
 	}
 }
