@@ -12,11 +12,7 @@ public class PopupManager : Singleton<PopupManager>
 
     public bool isPopupShowing
     {
-        get
-        {
-            RemoveDestroyedPopups();
-            return mPopups.Count > 0;
-        }
+        get { return mPopups.Count > 0; }
     }
 
     /// <summary>
@@ -26,7 +22,6 @@ public class PopupManager : Singleton<PopupManager>
     /// </summary>
     public T ShowPopupOnStack<T>(PopupDataBase data, bool isBlocking = true, float alpha = 0.7f) where T : PopupBase
     {
-        RemoveDestroyedPopups();
         if (mPopups.Count > 0)
         {
             mPopups[mPopups.Count - 1].gameObject.SetActive(false);
@@ -46,7 +41,6 @@ public class PopupManager : Singleton<PopupManager>
     /// </summary>
     public void DismissPopup()
     {
-        RemoveDestroyedPopups();
         if (mPopups.Count == 0)
         {
             return;
@@ -67,15 +61,10 @@ public class PopupManager : Singleton<PopupManager>
         // A frame later, so the back key that closed the popup above does not close this one too.
         yield return null;
 
-        RemoveDestroyedPopups();
-        for (int i = 0; i < mPopups.Count; i++)
+        // The ones below it were made inactive when a popup was pushed over them.
+        if (mPopups.Count > 0)
         {
-            mPopups[i].gameObject.SetActive(i == mPopups.Count - 1);
+            mPopups[mPopups.Count - 1].gameObject.SetActive(true);
         }
-    }
-
-    private void RemoveDestroyedPopups()
-    {
-        mPopups.RemoveAll(popup => popup == null);
     }
 }
