@@ -70,14 +70,7 @@ public class ModalDialogManager : Singleton<ModalDialogManager>
         // A frame later, so the back key that closed the dialog does not also answer the next one.
         yield return null;
 
-        while (mCurrentDialog == null && mWaitingDialogs.Count > 0)
-        {
-            DialogBase dialog = mWaitingDialogs.Dequeue();
-            if (dialog != null)
-            {
-                mCurrentDialog = dialog;
-                dialog.gameObject.SetActive(true);
-            }
-        }
+        mCurrentDialog = mWaitingDialogs.Dequeue();
+        mCurrentDialog.gameObject.SetActive(true);
     }
 }
