@@ -44,10 +44,4 @@ public class DialogMessageOneButton : DialogBase
         messageLabel.text = messageData.message;
         mOnClosed = messageData.onClosed;
     }
-
-    protected override void OnDestroy()
-    {
-        base.OnDestroy();
-        mOnClosed = null;
-    }
 }

@@ -59,11 +59,4 @@ public abstract class DialogYesNoBase : DialogBase
         mOnNo = yesNoData.onNo;
         mOnYes = yesNoData.onYes;
     }
-
-    protected override void OnDestroy()
-    {
-        base.OnDestroy();
-        mOnNo = null;
-        mOnYes = null;
-    }
 }

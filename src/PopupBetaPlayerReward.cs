@@ -45,9 +45,4 @@ public class PopupBetaPlayerReward : PopupBase
         mNumDiamonds = popupData.numDiamonds;
         diamondsLabel.text = popupData.numDiamonds.ToString();
     }
-
-    protected override void OnDestroy()
-    {
-        base.OnDestroy();
-    }
 }

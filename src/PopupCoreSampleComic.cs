@@ -31,9 +31,4 @@ public class PopupCoreSampleComic : PopupBase
             HandleCloseClicked();
         }
     }
-
-    protected override void OnDestroy()
-    {
-        base.OnDestroy();
-    }
 }
