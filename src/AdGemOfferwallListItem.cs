@@ -35,11 +35,6 @@ public class AdGemOfferwallListItem : BaseListItem
 			Helpers.ShowAdGemNotAvailableDialog();
 	}
 
-	public override float GetWidth()
-	{
-		return bgSprite.dimensions.x * transform.localScale.x;
-	}
-
 	public override float GetHeight()
 	{
 		return bgSprite.dimensions.y * transform.localScale.y;

@@ -128,11 +128,6 @@ public class AdRewardListItem : BaseListItem
 		skipUpDownDisabledButton.disabled = totalDiamonds < skipDiamondCost;
 	}
 
-	public override float GetWidth()
-	{
-		return bgSprite.dimensions.x * transform.localScale.x;
-	}
-
 	public override float GetHeight()
 	{
 		return bgSprite.dimensions.y * transform.localScale.y;

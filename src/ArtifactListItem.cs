@@ -40,11 +40,6 @@ public class ArtifactListItem : BaseListItem
 	{
 	}
 
-	public override float GetWidth()
-	{
-		return bgSprite.dimensions.x * transform.localScale.x;
-	}
-
 	public override float GetHeight()
 	{
 		return bgSprite.dimensions.y * transform.localScale.y;

@@ -88,11 +88,6 @@ public class BuildingListItem : BaseListItem
 		skipUpDownDisabledButton.disabled = atMaxLevel || totalDiamonds < skipDiamondCost;
 	}
 
-	public override float GetWidth()
-	{
-		return bgSprite.dimensions.x * transform.localScale.x;
-	}
-
 	public override float GetHeight()
 	{
 		return bgSprite.dimensions.y * transform.localScale.y;

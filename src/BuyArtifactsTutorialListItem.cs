@@ -26,11 +26,6 @@ public class BuyArtifactsTutorialListItem : BaseListItem
 		Singleton<PopupManager>.Instance.ShowPopupOnStack<PopupBuyArtifacts>(new PopupDataBuyArtifacts(UiTransitionType.Grow), true, 0.7f);
 	}
 
-	public override float GetWidth()
-	{
-		return bgSprite.dimensions.x * transform.localScale.x;
-	}
-
 	public override float GetHeight()
 	{
 		return bgSprite.dimensions.y * transform.localScale.y;

@@ -65,11 +65,6 @@ public abstract class BuyIapPackListItem : BaseListItem
 			RefreshUi();
 	}
 
-	public override float GetWidth()
-	{
-		return bgSprite.GetSpriteWidth();
-	}
-
 	public override float GetHeight()
 	{
 		return bgSprite.GetSpriteHeight();

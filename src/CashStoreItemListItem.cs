@@ -56,11 +56,6 @@ public abstract class CashStoreItemListItem : BaseListItem
 	{
 	}
 
-	public override float GetWidth()
-	{
-		return bgSprite.dimensions.x * transform.localScale.x;
-	}
-
 	public override float GetHeight()
 	{
 		return bgSprite.dimensions.y * transform.localScale.y;

@@ -52,11 +52,6 @@ public class DiamondBoostListItem : BaseListItem
 		buyUpDownDisabledButton.disabled = totalDiamonds < mDiamondBoostDef.diamondCost || Singleton<PlayerDataManager>.Instance.activePlanetDef.planetData.currentlyComplete;
 	}
 
-	public override float GetWidth()
-	{
-		return bgSprite.dimensions.x * transform.localScale.x;
-	}
-
 	public override float GetHeight()
 	{
 		return bgSprite.dimensions.y * transform.localScale.y;

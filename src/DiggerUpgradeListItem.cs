@@ -43,11 +43,6 @@ public class DiggerUpgradeListItem : BaseListItem
 		RefreshUi();
 	}
 
-	public override float GetWidth()
-	{
-		return bgSprite.dimensions.x * transform.localScale.x;
-	}
-
 	public override float GetHeight()
 	{
 		return bgSprite.dimensions.y * transform.localScale.y;

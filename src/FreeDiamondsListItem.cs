@@ -82,11 +82,6 @@ public class FreeDiamondsListItem : BaseListItem
 			Helpers.ShowAdGemNotAvailableDialog();
 	}
 
-	public override float GetWidth()
-	{
-		return bgSprite.dimensions.x * transform.localScale.x;
-	}
-
 	public override float GetHeight()
 	{
 		return bgSprite.dimensions.y * transform.localScale.y;

@@ -14,11 +14,6 @@ public class ListHeaderListItem : BaseListItem
         titleLabel.text = title;
     }
 
-    public override float GetWidth()
-    {
-        return bgSprite.dimensions.x * transform.localScale.x;
-    }
-
     public override float GetHeight()
     {
         return bgSprite.dimensions.y * transform.localScale.y;

@@ -18,11 +18,6 @@ public class ListTutorialListItem : BaseListItem
         descriptionLabel.text = description;
     }
 
-    public override float GetWidth()
-    {
-        return bgSprite.dimensions.x * transform.localScale.x;
-    }
-
     public override float GetHeight()
     {
         return bgSprite.dimensions.y * transform.localScale.y;
