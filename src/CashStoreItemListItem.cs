@@ -47,13 +47,9 @@ public abstract class CashStoreItemListItem : BaseListItem
 	private void PurchaseCompletedCB(string itemId, bool success, string failureReason)
 	{
 		if (success)
-			HandlePurchaseSucceeded();
+			RefreshUi();
 		else
 			Singleton<IapManager>.Instance.ShowPurchaseFailedDialog(failureReason, string.Format("Buy {0} (in diamond shop) purchase failed", mCashStoreItemDef.name));
-	}
-
-	protected virtual void HandlePurchaseSucceeded()
-	{
 	}
 
 	public override float GetHeight()

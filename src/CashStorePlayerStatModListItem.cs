@@ -13,11 +13,6 @@ public class CashStorePlayerStatModListItem : CashStoreItemListItem
 		descriptionLabel.text = cashStoreItemDef.description;
 	}
 
-	protected override void HandlePurchaseSucceeded()
-	{
-		ShowPurchasedUiComponents();
-	}
-
 	/// <summary>
 	/// Owned: the buy button is replaced by the checkmark.
 	/// </summary>
