@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// One-time real-money pack row; the buy button opens the pack's purchase dialog, and the row
-/// shows a sold-out checkmark once the pack is owned. Each pack's row names its store item, its
-/// purchase flag and its dialog.
+/// shows a sold-out checkmark once the pack is owned. Each pack's row names its store item and its
+/// dialog.
 /// </summary>
 public abstract class BuyIapPackListItem : BaseListItem
 {
@@ -16,9 +16,7 @@ public abstract class BuyIapPackListItem : BaseListItem
 
 	protected DefCashStoreItem mCashStoreItemDef;
 
-	protected abstract DefCashStoreItem GetCashStoreItemDef();
-
-	protected abstract bool IsPackPurchased();
+	protected abstract CashStoreItemType cashStoreItemType { get; }
 
 	protected abstract void ShowBuyDialog();
 
@@ -34,7 +32,7 @@ public abstract class BuyIapPackListItem : BaseListItem
 
 	public void Initialize()
 	{
-		mCashStoreItemDef = GetCashStoreItemDef();
+		mCashStoreItemDef = Singleton<DefDataManager>.Instance.GetCashStoreItemDef((int)cashStoreItemType);
 		nameLabel.text = mCashStoreItemDef.name;
 		descriptionLabel.text = mCashStoreItemDef.description;
 		currencyLabel.text = mCashStoreItemDef.localizedPrice;
@@ -72,7 +70,7 @@ public abstract class BuyIapPackListItem : BaseListItem
 
 	public override void RefreshUi()
 	{
-		bool purchased = IsPackPurchased();
+		bool purchased = !Helpers.IsPackNotOwned(cashStoreItemType);
 		buyButtonUiItem.gameObject.SetActive(!purchased);
 		soldOutCheckmark.SetActive(purchased);
 	}

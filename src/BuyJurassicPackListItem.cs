@@ -3,14 +3,9 @@
 /// </summary>
 public class BuyJurassicPackListItem : BuyIapPackListItem
 {
-	protected override DefCashStoreItem GetCashStoreItemDef()
+	protected override CashStoreItemType cashStoreItemType
 	{
-		return Singleton<IapManager>.Instance.jurassicPackCashStoreItemDef;
-	}
-
-	protected override bool IsPackPurchased()
-	{
-		return Singleton<PlayerDataManager>.Instance.jurassicPackPurchased;
+		get { return CashStoreItemType.JURASSIC_PACK; }
 	}
 
 	protected override void ShowBuyDialog()

@@ -3,14 +3,9 @@
 /// </summary>
 public class BuyNoAdsPackListItem : BuyIapPackListItem
 {
-	protected override DefCashStoreItem GetCashStoreItemDef()
+	protected override CashStoreItemType cashStoreItemType
 	{
-		return Singleton<DefDataManager>.Instance.GetCashStoreItemDef((int)CashStoreItemType.NO_ADS_PACK);
-	}
-
-	protected override bool IsPackPurchased()
-	{
-		return Singleton<PlayerDataManager>.Instance.noAdsPackPurchased;
+		get { return CashStoreItemType.NO_ADS_PACK; }
 	}
 
 	protected override void ShowBuyDialog()

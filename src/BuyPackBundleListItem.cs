@@ -3,14 +3,9 @@
 /// </summary>
 public class BuyPackBundleListItem : BuyIapPackListItem
 {
-	protected override DefCashStoreItem GetCashStoreItemDef()
+	protected override CashStoreItemType cashStoreItemType
 	{
-		return Singleton<DefDataManager>.Instance.GetCashStoreItemDef((int)CashStoreItemType.PACK_BUNDLE);
-	}
-
-	protected override bool IsPackPurchased()
-	{
-		return Singleton<PlayerDataManager>.Instance.packBundlePurchased;
+		get { return CashStoreItemType.PACK_BUNDLE; }
 	}
 
 	protected override void ShowBuyDialog()

@@ -3,14 +3,9 @@
 /// </summary>
 public class BuyPowerUpBundleListItem : BuyIapPackListItem
 {
-	protected override DefCashStoreItem GetCashStoreItemDef()
+	protected override CashStoreItemType cashStoreItemType
 	{
-		return Singleton<DefDataManager>.Instance.GetCashStoreItemDef((int)CashStoreItemType.POWER_UP_BUNDLE);
-	}
-
-	protected override bool IsPackPurchased()
-	{
-		return Singleton<PlayerDataManager>.Instance.powerUpBundlePurchased;
+		get { return CashStoreItemType.POWER_UP_BUNDLE; }
 	}
 
 	protected override void ShowBuyDialog()

@@ -3,14 +3,9 @@
 /// </summary>
 public class BuyProspectorPackListItem : BuyIapPackListItem
 {
-	protected override DefCashStoreItem GetCashStoreItemDef()
+	protected override CashStoreItemType cashStoreItemType
 	{
-		return Singleton<IapManager>.Instance.prospectorPackCashStoreItemDef;
-	}
-
-	protected override bool IsPackPurchased()
-	{
-		return Singleton<PlayerDataManager>.Instance.prospectorPackPurchased;
+		get { return CashStoreItemType.PROSPECTOR_PACK; }
 	}
 
 	protected override void ShowBuyDialog()

@@ -3,14 +3,9 @@
 /// </summary>
 public class BuyRubyPackListItem : BuyIapPackListItem
 {
-	protected override DefCashStoreItem GetCashStoreItemDef()
+	protected override CashStoreItemType cashStoreItemType
 	{
-		return Singleton<DefDataManager>.Instance.GetCashStoreItemDef((int)CashStoreItemType.RUBY_PACK);
-	}
-
-	protected override bool IsPackPurchased()
-	{
-		return Singleton<PlayerDataManager>.Instance.rubyPackPurchased;
+		get { return CashStoreItemType.RUBY_PACK; }
 	}
 
 	protected override void ShowBuyDialog()

@@ -3,14 +3,9 @@
 /// </summary>
 public class BuyStarterPackListItem : BuyIapPackListItem
 {
-	protected override DefCashStoreItem GetCashStoreItemDef()
+	protected override CashStoreItemType cashStoreItemType
 	{
-		return Singleton<DefDataManager>.Instance.GetCashStoreItemDef((int)CashStoreItemType.STARTER_PACK);
-	}
-
-	protected override bool IsPackPurchased()
-	{
-		return Singleton<PlayerDataManager>.Instance.starterPackPurchased;
+		get { return CashStoreItemType.STARTER_PACK; }
 	}
 
 	protected override void ShowBuyDialog()

@@ -3,14 +3,9 @@
 /// </summary>
 public class BuyTurboTapperPackListItem : BuyIapPackListItem
 {
-	protected override DefCashStoreItem GetCashStoreItemDef()
+	protected override CashStoreItemType cashStoreItemType
 	{
-		return Singleton<IapManager>.Instance.turboTapperPackCashStoreItemDef;
-	}
-
-	protected override bool IsPackPurchased()
-	{
-		return Singleton<PlayerDataManager>.Instance.turboTapperPackPurchased;
+		get { return CashStoreItemType.TURBO_TAPPER_PACK; }
 	}
 
 	protected override void ShowBuyDialog()

@@ -88,7 +88,8 @@ public static class Helpers
 		return packsNotOwned[UnityEngine.Random.Range(0, packsNotOwned.Count)];
 	}
 
-	private static bool IsPackNotOwned(CashStoreItemType cashStoreItemType)
+	// False for a pack already bought, and for store items that are not packs.
+	public static bool IsPackNotOwned(CashStoreItemType cashStoreItemType)
 	{
 		PlayerDataManager playerDataManager = Singleton<PlayerDataManager>.Instance;
 		switch (cashStoreItemType)
