@@ -1,19 +1,5 @@
-// Achievement def ids (0-16); the update steps append 14, 15 and 16.
+// Achievement def ids that the update steps append (defs 0-13 are not named in the code).
 public enum AchievementType {
-	TAPPER_1 = 0,
-	TAPPER_2 = 1,
-	DIGGER_1 = 2,
-	DIGGER_2 = 3,
-	OBSIDIAN_BREAKER_1 = 4,
-	OBSIDIAN_BREAKER_2 = 5,
-	BIG_BANG_1 = 6,
-	BIG_BANG_2 = 7,
-	AD_WATCHER_1 = 8,
-	AD_WATCHER_2 = 9,
-	DAMAGE_DEALER_1 = 10,
-	DAMAGE_DEALER_2 = 11,
-	PLANET_COMPLETER = 12,
-	FAST_FINGERS = 13,
 	BOSSHUNTER2 = 14,
 	THE_MOON_ADVENTURE = 15,
 	MARSIAN_ADVENTURE = 16

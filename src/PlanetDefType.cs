@@ -1,6 +1,4 @@
-// Planet def ids.
+// Planet def ids (the code names only the first planet).
 public enum PlanetDefType {
-	THE_GRASSLANDS = 0,
-	THE_MOON = 1,
-	MARS = 2
+	THE_GRASSLANDS = 0
 }
