@@ -60,10 +60,7 @@ public abstract class BaseVerticalScrollingList : MonoBehaviour
     {
         for (int i = 0; i < mItems.Count; i++)
         {
-            if (mItems[i] != null)
-            {
-                mItems[i].RefreshUi();
-            }
+            mItems[i].RefreshUi();
         }
     }
 
@@ -92,10 +89,6 @@ public abstract class BaseVerticalScrollingList : MonoBehaviour
         float itemTop = 0f;
         for (int i = 0; i < mItems.Count; i++)
         {
-            if (mItems[i] == null)
-            {
-                continue;
-            }
             PlaceItem(mItems[i], itemTop);
             itemTop += mItems[i].GetHeight() + itemGapVertical;
         }

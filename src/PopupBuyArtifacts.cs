@@ -41,7 +41,7 @@ public class PopupBuyArtifacts : PopupBase
 
 	private void HandleBuyClicked()
 	{
-		if (mArtifactDef == null || buyUpDownDisabledButton.disabled)
+		if (buyUpDownDisabledButton.disabled)
 			return;
 
 		int unlockOrder = 0;

@@ -12,7 +12,7 @@ public class SpriteCollectionManager : Singleton<SpriteCollectionManager>
     public tk2dSpriteCollectionData GetSpriteCollection(SpriteCollectionType spriteCollectionType)
     {
         tk2dSpriteCollectionData spriteCollection;
-        if (!mSpriteCollections.TryGetValue(spriteCollectionType, out spriteCollection) || spriteCollection == null)
+        if (!mSpriteCollections.TryGetValue(spriteCollectionType, out spriteCollection))
         {
             GameObject collectionObject = new GameObject(spriteCollectionType.ToString());
             collectionObject.transform.SetParent(transform, false);

@@ -14,11 +14,7 @@ public class UpDownDisabledButton : MonoBehaviour
         set
         {
             mDisabled = value;
-            tk2dUIItem uiItem = GetComponent<tk2dUIItem>();
-            if (uiItem != null)
-            {
-                uiItem.enabled = !value;
-            }
+            GetComponent<tk2dUIItem>().enabled = !value;
         }
     }
 }
