@@ -13,11 +13,9 @@ public class CalloutManager : Singleton<CalloutManager>
     public tk2dUIItem calloutButton;
     public TextMeshPro calloutLabel;
 
-    private bool mCalloutIsShowing;
-
     public bool calloutIsShowing
     {
-        get { return mCalloutIsShowing; }
+        get { return calloutButton.gameObject.activeSelf; }
     }
 
     public override void Awake()
@@ -63,7 +61,6 @@ public class CalloutManager : Singleton<CalloutManager>
 
     private void SetCalloutVisible(bool visible)
     {
-        mCalloutIsShowing = visible;
         calloutButton.gameObject.SetActive(visible);
         calloutLabel.gameObject.SetActive(visible);
     }
