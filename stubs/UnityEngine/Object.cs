@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's Object base class (UnityEngine): names, cloning, destruction, lookups.
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -59,13 +58,6 @@ namespace UnityEngine
         {
             foreach (Object o in Engine.FindLive(typeof(T))) return (T)o;
             return null;
-        }
-
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> found = new List<T>();
-            foreach (Object o in Engine.FindLive(typeof(T))) found.Add((T)o);
-            return found.ToArray();
         }
     }
 }
