@@ -25,13 +25,11 @@ public class DataAdReward
 	/// <summary>
 	/// Read from the watched count on each call, so adding ads makes it true at once.
 	/// </summary>
-	[Newtonsoft.Json.JsonIgnore]
 	public bool availableToClaim
 	{
 		get { return numAdsWatched >= adRewardDef.numAdsRequired; }
 	}
 
-	[Newtonsoft.Json.JsonIgnore]
 	public DefAdReward adRewardDef
 	{
 		get { return Singleton<DefDataManager>.Instance.GetAdRewardDef(defId); }

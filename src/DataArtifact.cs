@@ -19,7 +19,6 @@ public class DataArtifact
 		unlockOrder = -1;
 	}
 
-	[Newtonsoft.Json.JsonIgnore]
 	public DefArtifact artifactDef
 	{
 		get { return Singleton<DefDataManager>.Instance.GetArtifactDef(defId); }

@@ -17,7 +17,6 @@ public class DataBoss
 		numTimesDefeated = 0;
 	}
 
-	[Newtonsoft.Json.JsonIgnore]
 	public DefBoss bossDef
 	{
 		get { return Singleton<DefDataManager>.Instance.GetBossDef(defId); }

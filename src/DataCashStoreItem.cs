@@ -17,7 +17,6 @@ public class DataCashStoreItem
 		numPurchased = 0;
 	}
 
-	[Newtonsoft.Json.JsonIgnore]
 	public DefCashStoreItem cashStoreItemDef
 	{
 		get { return Singleton<DefDataManager>.Instance.GetCashStoreItemDef(defId); }

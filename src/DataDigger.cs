@@ -28,13 +28,11 @@ public class DataDigger
 	/// <summary>
 	/// level * the def's dps per level; the player's multipliers are applied by the caller.
 	/// </summary>
-	[Newtonsoft.Json.JsonIgnore]
 	public double currentDpsNoMultipliers
 	{
 		get { return level * diggerDef.baseDps; }
 	}
 
-	[Newtonsoft.Json.JsonIgnore]
 	public DefDigger diggerDef
 	{
 		get { return Singleton<DefDataManager>.Instance.GetDiggerDef(defId); }

@@ -26,7 +26,6 @@ public class DataHero
 		level = heroDef.startLevel;
 	}
 
-	[Newtonsoft.Json.JsonIgnore]
 	public DefHero heroDef
 	{
 		get { return Singleton<DefDataManager>.Instance.GetHeroDef(defId); }

@@ -22,7 +22,6 @@ public class DataHeroSkill
 		level = heroSkillDef.startLevel;
 	}
 
-	[Newtonsoft.Json.JsonIgnore]
 	public DefHeroSkill heroSkillDef
 	{
 		get { return Singleton<DefDataManager>.Instance.GetHeroSkillDef(defId); }

@@ -38,7 +38,6 @@ public class DataPlanet
 			showYourBest = true;
 	}
 
-	[Newtonsoft.Json.JsonIgnore]
 	public DefPlanet planetDef
 	{
 		get { return Singleton<DefDataManager>.Instance.GetPlanetDef(defId); }
