@@ -5,7 +5,6 @@
 public class DataAdOffer
 {
 	public int defId;
-	public int numTimesAccepted;
 
 	public DataAdOffer()
 	{
@@ -14,6 +13,5 @@ public class DataAdOffer
 	public void Init(int defId)
 	{
 		this.defId = defId;
-		numTimesAccepted = 0;
 	}
 }

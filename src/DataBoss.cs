@@ -5,7 +5,6 @@
 public class DataBoss
 {
 	public int defId;
-	public int numTimesDefeated;
 
 	public DataBoss()
 	{
@@ -14,11 +13,5 @@ public class DataBoss
 	public void Init(int defId)
 	{
 		this.defId = defId;
-		numTimesDefeated = 0;
-	}
-
-	public DefBoss bossDef
-	{
-		get { return Singleton<DefDataManager>.Instance.GetBossDef(defId); }
 	}
 }
