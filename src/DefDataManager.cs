@@ -8,9 +8,10 @@ using Newtonsoft.Json.Serialization;
 
 /// <summary>
 /// Serves the definition tables (src/Resources/*.json). Each table is a JSON array whose row index
-/// is the row's defId. The tables are loaded on first use, so Instance can be asked before Awake.
+/// is the row's defId. The tables are loaded on first use, so Instance can be asked before Awake,
+/// and kept across scene loads.
 /// </summary>
-public class DefDataManager : Singleton<DefDataManager>
+public class DefDataManager : PersistentSingleton<DefDataManager>
 {
     // Lets Json.NET fill the defs' private setters.
     private class PrivateSetterContractResolver : DefaultContractResolver
