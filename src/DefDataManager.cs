@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Reflection;
 using Newtonsoft.Json;
 using UnityEngine;
@@ -56,40 +54,34 @@ public class DefDataManager : PersistentSingleton<DefDataManager>
         settings.ContractResolver = new PrivateSetterContractResolver();
         settings.MissingMemberHandling = MissingMemberHandling.Error;
 
-        mAchievementDefs = LoadTable<DefAchievement>("achievements", settings, d => d.defId);
-        mAdOfferDefs = LoadTable<DefAdOffer>("adoffers", settings, d => d.defId);
-        mAdRewardDefs = LoadTable<DefAdReward>("adrewards", settings, d => d.defId);
-        mArtifactDefs = LoadTable<DefArtifact>("artifacts", settings, d => d.defId);
-        mBossDefs = LoadTable<DefBoss>("bosses", settings, d => d.defId);
-        mBuildingDefs = LoadTable<DefBuilding>("buildings", settings, d => d.defId);
-        mCashStoreItemDefs = LoadTable<DefCashStoreItem>("cashstoreitems", settings, d => d.defId);
-        mDiamondBoostDefs = LoadTable<DefDiamondBoost>("diamondboosts", settings, d => d.defId);
-        mDiggerDefs = LoadTable<DefDigger>("diggers", settings, d => d.defId);
-        mDiggerUpgradeDefs = LoadTable<DefDiggerUpgrade>("diggerupgrades", settings, d => d.defId);
-        mGameStatTypeDefs = LoadTable<DefGameStatType>("gamestattypes", settings, d => d.defId);
-        mHeroDefs = LoadTable<DefHero>("heroes", settings, d => d.defId);
-        mHeroPickaxeDefs = LoadTable<DefHeroPickaxe>("heropickaxes", settings, d => d.defId);
-        mHeroSkillDefs = LoadTable<DefHeroSkill>("heroskills", settings, d => d.defId);
-        mHeroSkinDefs = LoadTable<DefHeroSkin>("heroskins", settings, d => d.defId);
-        mLunarUpgradeDefs = LoadTable<DefLunarUpgrade>("lunarupgrades", settings, d => d.defId);
-        mMartianUpgradeDefs = LoadTable<DefMartianUpgrade>("martianupgrades", settings, d => d.defId);
-        mPlanetDefs = LoadTable<DefPlanet>("planets", settings, d => d.defId);
+        mAchievementDefs = LoadTable<DefAchievement>("achievements", settings);
+        mAdOfferDefs = LoadTable<DefAdOffer>("adoffers", settings);
+        mAdRewardDefs = LoadTable<DefAdReward>("adrewards", settings);
+        mArtifactDefs = LoadTable<DefArtifact>("artifacts", settings);
+        mBossDefs = LoadTable<DefBoss>("bosses", settings);
+        mBuildingDefs = LoadTable<DefBuilding>("buildings", settings);
+        mCashStoreItemDefs = LoadTable<DefCashStoreItem>("cashstoreitems", settings);
+        mDiamondBoostDefs = LoadTable<DefDiamondBoost>("diamondboosts", settings);
+        mDiggerDefs = LoadTable<DefDigger>("diggers", settings);
+        mDiggerUpgradeDefs = LoadTable<DefDiggerUpgrade>("diggerupgrades", settings);
+        mGameStatTypeDefs = LoadTable<DefGameStatType>("gamestattypes", settings);
+        mHeroDefs = LoadTable<DefHero>("heroes", settings);
+        mHeroPickaxeDefs = LoadTable<DefHeroPickaxe>("heropickaxes", settings);
+        mHeroSkillDefs = LoadTable<DefHeroSkill>("heroskills", settings);
+        mHeroSkinDefs = LoadTable<DefHeroSkin>("heroskins", settings);
+        mLunarUpgradeDefs = LoadTable<DefLunarUpgrade>("lunarupgrades", settings);
+        mMartianUpgradeDefs = LoadTable<DefMartianUpgrade>("martianupgrades", settings);
+        mPlanetDefs = LoadTable<DefPlanet>("planets", settings);
 
         mLoaded = true;
     }
 
-    private static List<T> LoadTable<T>(string tableName, JsonSerializerSettings settings, Func<T, int> getDefId) where T : DefBase
+    private static List<T> LoadTable<T>(string tableName, JsonSerializerSettings settings) where T : DefBase
     {
         List<T> defs = JsonConvert.DeserializeObject<List<T>>(Resources.Load<TextAsset>(tableName).text, settings);
-        if (defs == null)
-            throw new InvalidDataException(string.Format("DefDataManager: table {0} is empty", tableName));
-
-        for (int i = 0; i < defs.Count; i++)
+        foreach (T def in defs)
         {
-            // Defs are served by index, so each row must sit at the index of its defId.
-            if (getDefId(defs[i]) != i)
-                throw new InvalidDataException(string.Format("DefDataManager: table {0} row {1} has defId {2}", tableName, i, getDefId(defs[i])));
-            defs[i].CacheValues();
+            def.CacheValues();
         }
         return defs;
     }
