@@ -13,19 +13,13 @@ public class IsoTileHandler : MonoBehaviour
 	public delegate void DirtLayerDestroyed();
 	public static event DirtLayerDestroyed OnDirtLayerDestroyed;
 
-	private PlanetTimeline mPlanetTimeline;
-	private DirtTopArea mDirtTopArea;
-	private int mTopLayerIndex;
-
 	private bool mDirtLayerBeingDestroyed;
 	private bool mDiggingFast;
 	private float mDestroyTimeLeftS;
 
+	// ClickGame passes the top layer, the planet and the top area; the destroy transition needs none of them.
 	public void Init(int layerIndex, PlanetTimeline planetTimeline, DirtTopArea dirtTopArea)
 	{
-		mTopLayerIndex = layerIndex;
-		mPlanetTimeline = planetTimeline;
-		mDirtTopArea = dirtTopArea;
 	}
 
 	public void DestroyBlockLayer(bool diggingFast)
@@ -44,7 +38,6 @@ public class IsoTileHandler : MonoBehaviour
 		if (mDestroyTimeLeftS <= 0f)
 		{
 			mDirtLayerBeingDestroyed = false;
-			mTopLayerIndex++;
 
 			if (OnDirtLayerDestroyed != null)
 				OnDirtLayerDestroyed();
