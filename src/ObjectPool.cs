@@ -23,34 +23,20 @@ public class ObjectPool : MonoBehaviour
 		s_Instance = this;
 	}
 
-	private void OnDestroy()
-	{
-		if (s_Instance == this)
-			s_Instance = null;
-	}
-
 	public T Spawn<T>(T prefab, Transform parent) where T : Component
 	{
-		T obj = null;
+		T obj;
 
 		Stack<Component> pooled;
-		if (mPooledByPrefab.TryGetValue(prefab, out pooled))
+		if (mPooledByPrefab.TryGetValue(prefab, out pooled) && pooled.Count > 0)
 		{
-			// Copies destroyed with their parent are skipped.
-			while (obj == null && pooled.Count > 0)
-			{
-				obj = pooled.Pop() as T;
-			}
-		}
-
-		if (obj == null)
-		{
-			obj = Object.Instantiate<T>(prefab, parent);
-			mPrefabBySpawned[obj] = prefab;
+			obj = (T)pooled.Pop();
+			obj.transform.SetParent(parent, false);
 		}
 		else
 		{
-			obj.transform.SetParent(parent, false);
+			obj = Object.Instantiate<T>(prefab, parent);
+			mPrefabBySpawned[obj] = prefab;
 		}
 
 		obj.gameObject.SetActive(true);
@@ -58,19 +44,13 @@ public class ObjectPool : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Puts a spawned copy back; anything not spawned by the pool is destroyed.
+	/// Puts a spawned copy back.
 	/// </summary>
 	public void Recycle(Component obj)
 	{
-		Component prefab;
-		if (!mPrefabBySpawned.TryGetValue(obj, out prefab))
-		{
-			Object.Destroy(obj.gameObject);
-			return;
-		}
-
 		obj.gameObject.SetActive(false);
 
+		Component prefab = mPrefabBySpawned[obj];
 		Stack<Component> pooled;
 		if (!mPooledByPrefab.TryGetValue(prefab, out pooled))
 		{
