@@ -102,13 +102,11 @@ public class BuildingManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Finishes the level being built now (e.g. skipped with diamonds) and starts the next one.
+	/// Finishes the level being built now (skipped with diamonds; BuildingListItem only offers it
+	/// below the max level) and starts the next one.
 	/// </summary>
 	public void LevelUpBuilding(DefBuilding buildingDef)
 	{
-		if (buildingDef.buildingData.level >= buildingDef.maxLevel)
-			return;
-
 		LevelUp(buildingDef, utcNow);
 	}
 
