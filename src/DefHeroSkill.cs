@@ -1,5 +1,5 @@
 /// <summary>
-/// Definition of one hero skill: each level adds amountPerLevel to a player stat.
+/// Definition of one hero skill: the level a Big Bang puts it back to.
 /// </summary>
 [System.Serializable]
 public class DefHeroSkill : DefBase
@@ -8,12 +8,4 @@ public class DefHeroSkill : DefBase
 
     public int defId { get; private set; }
     public int startLevel { get; private set; }
-    public int maxLevel { get; private set; }
-    public int playerStatTypeDefId { get; private set; }
-    public double amountPerLevel { get; private set; }
-
-    public DataHeroSkill heroSkillData
-    {
-        get { return Singleton<PlayerDataManager>.Instance.GetHeroSkillData(defId); }
-    }
 }

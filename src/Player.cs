@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The damage model of the game scene: the player stats (PlayerStatType) that skins, lunar and
-/// martian upgrades, artifacts, buildings, hero skills and cash store stat mods raise, and from them
+/// martian upgrades, artifacts, buildings and cash store stat mods raise, and from them
 /// the hero's click damage, the diggers' dps and the money multipliers.
 ///
 /// Stats are kept as: multipliers (damage, money, obsidian fossils) starting at 1 with a bonus of
@@ -40,7 +40,7 @@ public class Player
 
 	/// <summary>
 	/// Applies what the save already owns: unlocked hero skins, lunar and martian upgrade levels,
-	/// unlocked artifacts, building levels, hero skill levels and purchased cash store stat mods.
+	/// unlocked artifacts, building levels and purchased cash store stat mods.
 	/// </summary>
 	public void InitializeCharacter(bool resetStats)
 	{
@@ -54,7 +54,6 @@ public class Player
 		ApplyMartianUpgrades();
 		ApplyArtifacts();
 		ApplyBuildings();
-		ApplyHeroSkills();
 		ApplyCashStoreStatMods();
 
 		RaiseHeroDamageMultiplierModified();
@@ -267,18 +266,6 @@ public class Player
 			if (level > 0)
 			{
 				ModifyStat(buildingDef.playerStatTypeDefId, level * buildingDef.amountPerLevel);
-			}
-		}
-	}
-
-	private void ApplyHeroSkills()
-	{
-		foreach (DefHeroSkill heroSkillDef in Singleton<DefDataManager>.Instance.GetHeroSkillDefs())
-		{
-			int level = heroSkillDef.heroSkillData.level;
-			if (level > 0)
-			{
-				ModifyStat(heroSkillDef.playerStatTypeDefId, level * heroSkillDef.amountPerLevel);
 			}
 		}
 	}

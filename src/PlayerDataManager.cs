@@ -559,7 +559,6 @@ public class PlayerDataManager : PersistentSingleton<PlayerDataManager>
 	public DataDigger GetDiggerData(int defId) { return mGameSave.diggerData[defId]; }
 	public DataDiggerUpgrade GetDiggerUpgradeData(int defId) { return mGameSave.diggerUpgradeData[defId]; }
 	public DataHero GetHeroData(int defId) { return mGameSave.heroData[defId]; }
-	public DataHeroSkill GetHeroSkillData(int defId) { return mGameSave.heroSkillData[defId]; }
 	public DataPlanet GetPlanetData(int defId) { return mGameSave.planetData[defId]; }
 	public DataLunarUpgrade GetLunarUpgradeData(int defId) { return mGameSave.lunarUpgradeData[defId]; }
 	public DataMartianUpgrade GetMartianUpgradeData(int defId) { return mGameSave.martianUpgradeData[defId]; }

@@ -95,7 +95,7 @@ public class PrestigeTests : GameTest
         data.ModifyStat(GameStatType.TAPS, 100);
         data.ModifyStat(GameStatType.CUR_GAME_TAPS, 100);
         data.GetHeroData(0).level = 10;
-        data.GetHeroSkillData(0).level = 3;
+        data.gameSave.heroSkillData[0].level = 3;
         data.GetDiggerData(1).unlocked = true;
         data.GetDiggerData(1).level = 4;
         data.GetDiggerUpgradeData(0).purchased = true;
@@ -115,7 +115,7 @@ public class PrestigeTests : GameTest
         Assert.Equal(0, data.curMoney + data.pendingAwayCoins + data.ReadStat(GameStatType.CUR_GAME_TAPS));
         Assert.Equal(new double[] { 9, 2, 3, 4, 100 }, new double[] { data.curDiamonds, data.curRubies, data.curMoonstones, data.curMarsbars, data.ReadStat(GameStatType.TAPS) });
         Assert.Equal(1, data.GetHeroData(0).level);
-        Assert.Equal(0, data.GetHeroSkillData(0).level);
+        Assert.Equal(0, data.gameSave.heroSkillData[0].level);
         Assert.False(data.GetDiggerData(1).unlocked);
         Assert.Equal(0, data.GetDiggerData(1).level);
         Assert.False(data.GetDiggerUpgradeData(0).purchased);
