@@ -362,8 +362,6 @@ public class PlayerDataManager : PersistentSingleton<PlayerDataManager>
 		}
 	}
 
-	public int curCoreSamples { get { return mGameSave.coreSamples; } }
-
 	public void AwardCoreSamples(int amount)
 	{
 		mGameSave.coreSamples += amount;

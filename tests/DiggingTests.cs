@@ -115,7 +115,7 @@ public class DiggingTests : GameTest
         Assert.Equal(1, planet.numTimesCompleted);
         Assert.Equal(1, data.ReadStat(GameStatType.NUM_TIMES_PLANET_COMPLETED));
         Assert.Equal(1, data.ReadStat(GameStatType.NUM_TIMES_PLANET_0_COMPLETED));
-        Assert.Equal(1, data.curCoreSamples);
+        Assert.Equal(1, data.gameSave.coreSamples);
         Assert.Equal(0, data.curMoney);
 
         GameHost.Click("PopupCoreSampleComic/closeButton");
