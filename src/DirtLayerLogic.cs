@@ -17,7 +17,6 @@ public class DirtLayerLogic : MonoBehaviour
 	public TextMeshPro hpLabel;
 
 	private PlanetTimeline mPlanetTimeline;
-	private int mLayerIndex;
 
 	private double mMaxHp;
 	private double mCurrentHp;
@@ -29,9 +28,9 @@ public class DirtLayerLogic : MonoBehaviour
 	private double mMaxHpRaw;
 	private double mMoneyRaw;
 
+	// The layer itself is read from ClickGame.curLayerId by InitNextLayer.
 	public void Init(int layerIndex, PlanetTimeline planetTimeline)
 	{
-		mLayerIndex = layerIndex;
 		mPlanetTimeline = planetTimeline;
 	}
 
@@ -46,14 +45,14 @@ public class DirtLayerLogic : MonoBehaviour
 
 		UpdatePlanetProgress(clickGame.curLayerId, planetData);
 
-		mLayerIndex = Math.Min(clickGame.curLayerId, mPlanetTimeline.coreSampleLayerIndex);
+		int layerIndex = Math.Min(clickGame.curLayerId, mPlanetTimeline.coreSampleLayerIndex);
 		Player player = clickGame.player;
 
-		mIsCoreSample = mPlanetTimeline.IsCoreSampleLayer(mLayerIndex);
-		mIsObsidian = mPlanetTimeline.IsObsidianLayer(mLayerIndex);
+		mIsCoreSample = mPlanetTimeline.IsCoreSampleLayer(layerIndex);
+		mIsObsidian = mPlanetTimeline.IsObsidianLayer(layerIndex);
 
-		mMaxHpRaw = mPlanetTimeline.GetLayerHpRaw(mLayerIndex);
-		double hp = mMaxHpRaw * mPlanetTimeline.GetLayerHpMultiplier(mLayerIndex);
+		mMaxHpRaw = mPlanetTimeline.GetLayerHpRaw(layerIndex);
+		double hp = mMaxHpRaw * mPlanetTimeline.GetLayerHpMultiplier(layerIndex);
 		if (mIsObsidian)
 		{
 			double reductionPercent = Math.Min(MAX_OBSIDIAN_HP_REDUCTION_PERCENT, player.ReadStat(PlayerStatType.ObsidianLayerHpReduction));
@@ -61,13 +60,13 @@ public class DirtLayerLogic : MonoBehaviour
 		}
 		mMaxHp = Math.Max(1d, Math.Round(hp));
 
-		mMoneyRaw = mPlanetTimeline.GetLayerMoneyRaw(mLayerIndex) * player.moneyMultiplier;
-		mMoney = Math.Max(1d, Math.Round(mMoneyRaw * mPlanetTimeline.GetLayerMoneyMultiplier(mLayerIndex)));
+		mMoneyRaw = mPlanetTimeline.GetLayerMoneyRaw(layerIndex) * player.moneyMultiplier;
+		mMoney = Math.Max(1d, Math.Round(mMoneyRaw * mPlanetTimeline.GetLayerMoneyMultiplier(layerIndex)));
 
 		mFossils = 0d;
 		if (mIsObsidian)
 		{
-			mFossils = Math.Max(1d, Math.Round(mPlanetTimeline.GetObsidianFossilsRaw(mLayerIndex) * player.ReadStat(PlayerStatType.ObsidianFossilsMultiplier)));
+			mFossils = Math.Max(1d, Math.Round(mPlanetTimeline.GetObsidianFossilsRaw(layerIndex) * player.ReadStat(PlayerStatType.ObsidianFossilsMultiplier)));
 		}
 
 		mCoreSamples = mIsCoreSample ? mPlanetTimeline.numCoreSamples : 0;
@@ -149,8 +148,8 @@ public class DirtLayerLogic : MonoBehaviour
 	public int coreSamples { get { return mCoreSamples; } }
 	public bool isObsidian { get { return mIsObsidian; } }
 	public bool isCoreSample { get { return mIsCoreSample; } }
-	public bool dropsFossils { get { return mIsObsidian && mFossils > 0d; } }
-	public bool dropsCoreSamples { get { return mIsCoreSample && mCoreSamples > 0; } }
+	public bool dropsFossils { get { return mFossils > 0d; } }
+	public bool dropsCoreSamples { get { return mCoreSamples > 0; } }
 
 	// HP and coins of the layer without its obsidian or final-layer-in-region multipliers (the
 	// coins include the player's money multiplier); used for coins earned over time.
