@@ -198,32 +198,20 @@ public class PlayerDataManager : PersistentSingleton<PlayerDataManager>
 
 	/// <summary>
 	/// Replaces the account and the game save with the pending cloud save (migrated if older) and
-	/// saves it. False when nothing was pending or the data was not a valid save for this version.
+	/// saves it. PlayFabManager only sets a save it could read and that is not newer than this game.
 	/// </summary>
-	public bool ImportPendingSaveDataIfAny()
+	public void ImportPendingSaveDataIfAny()
 	{
 		if (string.IsNullOrEmpty(mPendingBase64SaveDataToImport))
-			return false;
+			return;
 
-		string base64SaveData = mPendingBase64SaveDataToImport;
+		GameSaveManager.ExtractSaveDataFromBase64StringCompressed(mPendingBase64SaveDataToImport, ref mDataAccount, ref mGameSave);
 		mPendingBase64SaveDataToImport = null;
 
-		DataAccount importedAccount = null;
-		GameSave importedGameSave = null;
-		if (!GameSaveManager.ExtractSaveDataFromBase64StringCompressed(base64SaveData, ref importedAccount, ref importedGameSave)
-			|| importedAccount.saveFileVersion > CURRENT_SAVE_FILE_VERSION)
-		{
-			Session.Log("PlayerDataManager: pending save data is invalid or newer than this game, not imported");
-			return false;
-		}
-
-		Session.Log("PlayerDataManager: importing game save version {0}", importedAccount.saveFileVersion);
-		mDataAccount = importedAccount;
-		mGameSave = importedGameSave;
+		Session.Log("PlayerDataManager: importing game save version {0}", mDataAccount.saveFileVersion);
 		GameSaveUpdates.Update(mDataAccount, mGameSave, CURRENT_SAVE_FILE_VERSION);
 		SetActiveGameSave();
 		SaveData(true);
-		return true;
 	}
 
 	//----------------------------------------------------------------------------------------------

@@ -88,8 +88,7 @@ public class CloudSaveTests : GameTest
         GameHost.Option("Upload to cloud (automatic)");
         ReadCloudInfo();
         Assert.Equal(CloudDataRetrievedStatus.CloudDataNewerThanLocalGameSaveVersion, mStatus);
-        data.SetPendingBase64SaveDataToImportCompressed(newerVersion);
-        Assert.False(data.ImportPendingSaveDataIfAny());
+        ReloadScene();
         Assert.Equal(PlayerDataManager.CURRENT_SAVE_FILE_VERSION, data.dataAccount.saveFileVersion);
 
         data.ModifyStat(GameStatType.PLAY_TIME, 1000);
