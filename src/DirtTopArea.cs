@@ -123,12 +123,11 @@ public class DirtTopArea : MonoBehaviour
 	/// </summary>
 	public void CollectAllItemsImmediately()
 	{
-		List<ItemDrop> drops = new List<ItemDrop>(mItemDrops);
-		mItemDrops.Clear();
-		foreach (ItemDrop drop in drops)
+		foreach (ItemDrop drop in mItemDrops)
 		{
 			CollectItemDrop(drop);
 		}
+		mItemDrops.Clear();
 	}
 
 	private void CollectItemDrop(ItemDrop drop)
@@ -161,15 +160,11 @@ public class DirtTopArea : MonoBehaviour
 			break;
 		}
 
-		if (drop.gameObject != null)
-			Destroy(drop.gameObject);
+		Destroy(drop.gameObject);
 	}
 
 	private void ShowMoneyNumber(ItemDrop drop)
 	{
-		if (!Singleton<ClickGame>.exists || drop.gameObject == null)
-			return;
-
 		ClickGame clickGame = Singleton<ClickGame>.Instance;
 		Vector3 position = drop.gameObject.transform.position;
 		MoneyNumber number = clickGame.moneyNumberPrefab.Spawn(clickGame.numberLabelsParent);
