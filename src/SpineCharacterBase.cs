@@ -21,8 +21,6 @@ public class SpineCharacterBase : MonoBehaviour
 
 	private Dictionary<string, AnimationInfo> mAnimations = new Dictionary<string, AnimationInfo>();
 
-	public int sortingOrder { get; private set; }
-
 	protected virtual void Awake()
 	{
 		mSkeletonAnimation = GetComponent<SkeletonAnimation>();
@@ -88,12 +86,9 @@ public class SpineCharacterBase : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// Lower characters are drawn in front of higher ones.
-	/// </summary>
+	// Draw order (lower characters in front of higher ones); nothing in the game reads one.
 	public void UpdateSortingOrder()
 	{
-		sortingOrder = Mathf.RoundToInt(-transform.position.y);
 	}
 
 	private bool IsLooping(string animName)
