@@ -62,14 +62,9 @@ public class Player
 
 	private void ResetStats()
 	{
-		int count = 0;
-		foreach (PlayerStatType statType in Enum.GetValues(typeof(PlayerStatType)))
-		{
-			count = Math.Max(count, (int)statType + 1);
-		}
-		mStats = new double[count];
-
-		foreach (PlayerStatType statType in Enum.GetValues(typeof(PlayerStatType)))
+		Array statTypes = Enum.GetValues(typeof(PlayerStatType));
+		mStats = new double[statTypes.Length];
+		foreach (PlayerStatType statType in statTypes)
 		{
 			mStats[(int)statType] = BaseValue(statType);
 		}
