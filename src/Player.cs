@@ -125,11 +125,7 @@ public class Player
 	/// </summary>
 	public void ModifyStat(int playerStatTypeDefId, double amount)
 	{
-		ModifyStat((PlayerStatType)playerStatTypeDefId, amount);
-	}
-
-	private void ModifyStat(PlayerStatType statType, double amount)
-	{
+		PlayerStatType statType = (PlayerStatType)playerStatTypeDefId;
 		if (IsMultiplier(statType) || statType == PlayerStatType.CriticalChance)
 		{
 			amount = amount / 100d;
@@ -269,9 +265,8 @@ public class Player
 	{
 		foreach (DefCashStoreItem cashStoreItemDef in Singleton<DefDataManager>.Instance.GetCashStoreItemDefs())
 		{
-			if (cashStoreItemDef.isPlayerStatMod
-				&& cashStoreItemDef.playerStatTypeDefId != -1
-				&& cashStoreItemDef.cashStoreItemData.numPurchased > 0)
+			// The same rule as a purchase (IapManager): an item with a stat applies it once.
+			if (cashStoreItemDef.playerStatTypeDefId != -1 && cashStoreItemDef.cashStoreItemData.numPurchased > 0)
 			{
 				ModifyStat(cashStoreItemDef.playerStatTypeDefId, cashStoreItemDef.amount);
 			}
