@@ -13,8 +13,8 @@ using UnityEngine;
 /// </summary>
 public static class GameSaveManager
 {
-	public const string ACCOUNT_FILE_NAME = "account.json";
-	public const string GAME_SAVE_FILE_NAME = "gamesave.json";
+	private const string ACCOUNT_FILE_NAME = "account.json";
+	private const string GAME_SAVE_FILE_NAME = "gamesave.json";
 
 	// The cloud form holds both objects in one JSON document
 	private class CloudSaveData
@@ -72,23 +72,14 @@ public static class GameSaveManager
 
 		dataAccount = JsonConvert.DeserializeObject<DataAccount>(File.ReadAllText(Path.Combine(dataPath, ACCOUNT_FILE_NAME)), s_Settings);
 		gameSave = JsonConvert.DeserializeObject<GameSave>(File.ReadAllText(Path.Combine(dataPath, GAME_SAVE_FILE_NAME)), s_Settings);
-		return dataAccount != null && gameSave != null;
+		return true;
 	}
 
 	public static void Save(DataAccount dataAccount, GameSave gameSave)
 	{
 		Directory.CreateDirectory(dataPath);
-		WriteFile(ACCOUNT_FILE_NAME, JsonConvert.SerializeObject(dataAccount, s_Settings));
-		WriteFile(GAME_SAVE_FILE_NAME, JsonConvert.SerializeObject(gameSave, s_Settings));
-	}
-
-	// Write to a temporary file first, so a failed write leaves the previous save whole
-	private static void WriteFile(string fileName, string text)
-	{
-		string path = Path.Combine(dataPath, fileName);
-		string tempPath = path + ".tmp";
-		File.WriteAllText(tempPath, text);
-		File.Move(tempPath, path, true);
+		File.WriteAllText(Path.Combine(dataPath, ACCOUNT_FILE_NAME), JsonConvert.SerializeObject(dataAccount, s_Settings));
+		File.WriteAllText(Path.Combine(dataPath, GAME_SAVE_FILE_NAME), JsonConvert.SerializeObject(gameSave, s_Settings));
 	}
 
 	public static string GetSaveDataAsBase64StringCompressed(DataAccount dataAccount, GameSave gameSave)
