@@ -59,7 +59,7 @@ public class BossManager : MonoBehaviour
 		}
 	}
 
-	public double currentRubyChance
+	private double currentRubyChance
 	{
 		get
 		{

@@ -34,7 +34,7 @@ public class PlanetTimeline
 			&& (layerIndex + 1) % mPlanetDef.obsidianEvery == 0;
 	}
 
-	public bool IsFinalLayerInRegion(int layerIndex)
+	private bool IsFinalLayerInRegion(int layerIndex)
 	{
 		return mPlanetDef.layersPerRegion > 0 && (layerIndex + 1) % mPlanetDef.layersPerRegion == 0;
 	}
