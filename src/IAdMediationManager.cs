@@ -11,8 +11,5 @@ public interface IAdMediationManager
 	void SetGdprCompliance();
 
 	void PlayIncentivizedVideo(Action<bool> onAdFinishedCallback);
-	void PlayIncentivizedVideo(RewardedAdType adType);
-	bool isAdAvailable { get; }
-	void ManualTriggerAdWatched();
 	void NoAdsPackFakeAdFinished(Action<bool> onAdFinishedCallback);
 }
