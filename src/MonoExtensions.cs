@@ -4,15 +4,18 @@ using UnityEngine;
 
 public static class MonoExtensions
 {
-	// Calls the action on the next frame.
-	public static void CallActionDelayed(this MonoBehaviour mono, Action action)
+	// Calls the action after delaySeconds of game time, or on the next frame.
+	public static void CallActionDelayed(this MonoBehaviour mono, Action action, float delaySeconds = 0f)
 	{
-		mono.StartCoroutine(CallActionNextFrame(action));
+		mono.StartCoroutine(CallActionAfter(action, delaySeconds));
 	}
 
-	private static IEnumerator CallActionNextFrame(Action action)
+	private static IEnumerator CallActionAfter(Action action, float delaySeconds)
 	{
-		yield return null;
+		if (delaySeconds > 0f)
+			yield return new WaitForSeconds(delaySeconds);
+		else
+			yield return null;
 		action();
 	}
 }

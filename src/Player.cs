@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// The damage model of the game scene: the player stats (PlayerStatType) that skins, lunar and
-/// martian upgrades, artifacts, buildings, hero skills and cash store stat mods raise, and from them
+/// martian upgrades, artifacts, buildings and cash store stat mods raise, and from them
 /// the hero's click damage, the diggers' dps and the money multipliers.
 ///
 /// Stats are kept as: multipliers (damage, money, obsidian fossils) starting at 1 with a bonus of
@@ -40,7 +40,7 @@ public class Player
 
 	/// <summary>
 	/// Applies what the save already owns: unlocked hero skins, lunar and martian upgrade levels,
-	/// unlocked artifacts, building levels, hero skill levels and purchased cash store stat mods.
+	/// unlocked artifacts, building levels and purchased cash store stat mods.
 	/// </summary>
 	public void InitializeCharacter(bool resetStats)
 	{
@@ -54,7 +54,6 @@ public class Player
 		ApplyMartianUpgrades();
 		ApplyArtifacts();
 		ApplyBuildings();
-		ApplyHeroSkills();
 		ApplyCashStoreStatMods();
 
 		RaiseHeroDamageMultiplierModified();
@@ -63,14 +62,9 @@ public class Player
 
 	private void ResetStats()
 	{
-		int count = 0;
-		foreach (PlayerStatType statType in Enum.GetValues(typeof(PlayerStatType)))
-		{
-			count = Math.Max(count, (int)statType + 1);
-		}
-		mStats = new double[count];
-
-		foreach (PlayerStatType statType in Enum.GetValues(typeof(PlayerStatType)))
+		Array statTypes = Enum.GetValues(typeof(PlayerStatType));
+		mStats = new double[statTypes.Length];
+		foreach (PlayerStatType statType in statTypes)
 		{
 			mStats[(int)statType] = BaseValue(statType);
 		}
@@ -131,11 +125,7 @@ public class Player
 	/// </summary>
 	public void ModifyStat(int playerStatTypeDefId, double amount)
 	{
-		ModifyStat((PlayerStatType)playerStatTypeDefId, amount);
-	}
-
-	private void ModifyStat(PlayerStatType statType, double amount)
-	{
+		PlayerStatType statType = (PlayerStatType)playerStatTypeDefId;
 		if (IsMultiplier(statType) || statType == PlayerStatType.CriticalChance)
 		{
 			amount = amount / 100d;
@@ -271,25 +261,12 @@ public class Player
 		}
 	}
 
-	private void ApplyHeroSkills()
-	{
-		foreach (DefHeroSkill heroSkillDef in Singleton<DefDataManager>.Instance.GetHeroSkillDefs())
-		{
-			int level = heroSkillDef.heroSkillData.level;
-			if (level > 0)
-			{
-				ModifyStat(heroSkillDef.playerStatTypeDefId, level * heroSkillDef.amountPerLevel);
-			}
-		}
-	}
-
 	private void ApplyCashStoreStatMods()
 	{
 		foreach (DefCashStoreItem cashStoreItemDef in Singleton<DefDataManager>.Instance.GetCashStoreItemDefs())
 		{
-			if (cashStoreItemDef.isPlayerStatMod
-				&& cashStoreItemDef.playerStatTypeDefId != -1
-				&& cashStoreItemDef.cashStoreItemData.numPurchased > 0)
+			// The same rule as a purchase (IapManager): an item with a stat applies it once.
+			if (cashStoreItemDef.playerStatTypeDefId != -1 && cashStoreItemDef.cashStoreItemData.numPurchased > 0)
 			{
 				ModifyStat(cashStoreItemDef.playerStatTypeDefId, cashStoreItemDef.amount);
 			}
