@@ -56,6 +56,7 @@ public class DiggingTests : GameTest
     public void TapsDigTheLayerAndItsCoinsAreCollected()
     {
         StartPlaying();
+        UnityEngine.Random.InitState(SEED);
         double hp = game.dirtLayerLogic.currentHp;
         GameHost.Tap(1);
         double dealt = hp - game.dirtLayerLogic.currentHp;
