@@ -15,7 +15,7 @@ public class ArtifactListItem : BaseListItem
 	public void Initialize(DefArtifact artifactDef)
 	{
 		mArtifactDef = artifactDef;
-		iconSprite.SetSprite("artifact_icon_" + artifactDef.defId.ToString("00"));
+		iconSprite.SetSprite(artifactDef.iconName);
 		nameLabel.text = artifactDef.name;
 		descriptionLabel.text = artifactDef.description;
 		RefreshUi();

@@ -22,6 +22,11 @@ public class DefArtifact : DefBase
         get { return L.Get("PlayerStatDesc_{0}", playerStatTypeDefId).Replace("[value]", amount.ToString("0.##")); }
     }
 
+    public string iconName
+    {
+        get { return "artifact_icon_" + defId.ToString("00"); }
+    }
+
     public DataArtifact artifactData
     {
         get { return Singleton<PlayerDataManager>.Instance.GetArtifactData(defId); }

@@ -87,7 +87,7 @@ public class PopupBuyArtifacts : PopupBase
 			return;
 		}
 
-		iconSprite.SetSprite("artifact_icon_" + mArtifactDef.defId.ToString("00"));
+		iconSprite.SetSprite(mArtifactDef.iconName);
 		nameLabel.text = mArtifactDef.name;
 		descriptionLabel.text = mArtifactDef.description;
 		costLabel.text = mArtifactDef.fossilCost.SpecialFormat();
