@@ -35,4 +35,24 @@ public class OfferwallTests : GameTest
         Assert.Equal(2, closed);
         Assert.False(AudioListener.pause);
     }
+
+    // Job 20, Tapjoy: with UseTapjoyOfferwall on and Tapjoy ready, the store's Tapjoy entry pays the
+    // diamonds Tapjoy reports and sets TAPJOY_FREE_DIAMONDS_GIVEN; once not ready, the free diamonds
+    // row shows the Tapjoy not-available dialog.
+    [Fact]
+    public void TapjoyEntryGrantsItsDiamondsAndSetsTheFlagWhileReady()
+    {
+        WriteRemoteSettings("{\"UseTapjoyOfferwall\": true, \"TapjoyOfferwallReady\": true, \"TapjoyOfferwallReward\": 30}");
+        StartPlaying();
+        GameHost.Click("GameHud/diamondStoreButton");
+        GameHost.Click("PopupDiamondStore/TapjoyOfferwallListItem/actionButtonUiItem");
+        Assert.Equal(30, data.curDiamonds);
+        Assert.True(data.FlagIsSet(FlagType.TAPJOY_FREE_DIAMONDS_GIVEN));
+
+        WriteRemoteSettings("{\"UseTapjoyOfferwall\": true}");
+        GameHost.Option("ForceRemoteSettingsUpdate");
+        GameHost.Click("PopupDiamondStore/FreeDiamondsListItem#3/actionButtonUiItem");
+        Assert.Equal(30, data.curDiamonds);
+        Assert.Equal(L.Get("TapjoyOfferwallNotAvailable"), Text("ModalDialogManager/DialogMessageOneButton/messageLabel"));
+    }
 }

@@ -1,22 +1,41 @@
-// Stand-in for the Tapjoy SDK (offerwall): there is no Tapjoy server, so it never connects and
-// placements never have content.
+// Stand-in for the Tapjoy SDK (offerwall). There is no Tapjoy server: Connect always succeeds, and
+// the offerwall's content and the currency it pays come from remote-settings.json through
+// UnityEngine.RemoteSettings:
+//   TapjoyOfferwallReady  (bool, default false)  a requested placement has content to show
+//   TapjoyOfferwallReward (int, default 0)       currency the player earns when the content is shown
+using System;
 using UnityEngine;
 
 namespace TapjoyUnity
 {
     public static class Tapjoy
     {
-        public static bool IsConnected { get { return false; } }
+        private static bool s_Connected;
+
+        // The amount of currency the player earned.
+        public static event Action<int> OnEarnedCurrency;
+
+        public static bool IsConnected { get { return s_Connected; } }
 
         public static void Connect()
         {
-            Debug.Log("Tapjoy: connect failed (no server)");
+            s_Connected = true;
+            Debug.Log("Tapjoy: connected");
+        }
+
+        internal static void EarnCurrency(int amount)
+        {
+            if (amount > 0 && OnEarnedCurrency != null)
+            {
+                OnEarnedCurrency(amount);
+            }
         }
     }
 
     public class TJPlacement
     {
         private readonly string mName;
+        private bool mContentRequested;
 
         private TJPlacement(string name)
         {
@@ -30,16 +49,18 @@ namespace TapjoyUnity
 
         public void RequestContent()
         {
+            mContentRequested = Tapjoy.IsConnected;
         }
 
         public bool IsContentReady()
         {
-            return false;
+            return mContentRequested && RemoteSettings.GetBool("TapjoyOfferwallReady", false);
         }
 
         public void ShowContent()
         {
-            Debug.Log("Tapjoy: placement " + mName + " has no content");
+            Debug.Log("Tapjoy: placement " + mName + " shown");
+            Tapjoy.EarnCurrency(RemoteSettings.GetInt("TapjoyOfferwallReward", 0));
         }
     }
 }
