@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -141,12 +142,33 @@ public static class GameHost
     {
         for (int i = 0; i < count && !EngineHost.quitRequested; i++)
         {
-            tk2dUIItem area = ClickGame.Instance.dirtBlocksClickAreaUiItem;
-            Vector3 size = area.GetComponent<BoxCollider>().size;
-            Vector3 point = area.transform.position + new Vector3(size.x / 2f, size.y / 2f, 0f);
-            EngineHost.SetTouches(new Touch { fingerId = 0, phase = TouchPhase.Began, position = point });
-            EngineHost.Tick(FRAME_SECONDS);
+            TouchDigArea(TouchPhase.Began);
         }
+    }
+
+    // One touch that begins in the dig area and is held there, still, for `frames` frames in all.
+    public static void Hold(int frames)
+    {
+        for (int i = 0; i < frames && !EngineHost.quitRequested; i++)
+        {
+            TouchDigArea(i == 0 ? TouchPhase.Began : TouchPhase.Stationary);
+        }
+    }
+
+    // One frame with a touch in the given phase at the middle of the dig area.
+    private static void TouchDigArea(TouchPhase phase)
+    {
+        tk2dUIItem area = ClickGame.Instance.dirtBlocksClickAreaUiItem;
+        Vector3 size = area.GetComponent<BoxCollider>().size;
+        Vector3 point = area.transform.position + new Vector3(size.x / 2f, size.y / 2f, 0f);
+        EngineHost.SetTouches(new Touch { fingerId = 0, phase = phase, position = point });
+        EngineHost.Tick(FRAME_SECONDS);
+    }
+
+    public static void AutoClick(bool enable)
+    {
+        ClickGame.Instance.EnableAutoClick(enable);
+        Frames(1);
     }
 
     public static void Click(string path)
@@ -190,7 +212,15 @@ public static class GameHost
                 return;
             }
         }
-        throw new ArgumentException("No debug option named " + displayName);
+        // Else a property (the panel's slider) set by its own name and a value: `GameSpeed 3`.
+        int space = displayName.LastIndexOf(' ');
+        PropertyInfo property = space > 0 ? typeof(SROptions).GetProperty(displayName.Substring(0, space)) : null;
+        if (property == null || !property.CanWrite)
+        {
+            throw new ArgumentException("No debug option named " + displayName);
+        }
+        property.SetValue(SROptions.Current, Convert.ChangeType(displayName.Substring(space + 1), property.PropertyType, CultureInfo.InvariantCulture));
+        Frames(1);
     }
 
     //----------------------------------------------------------------------------------------------
@@ -293,6 +323,8 @@ public static class GameHost
         {
             case TextMeshPro label:
                 return string.IsNullOrEmpty(label.text) ? null : "text: " + label.text.Replace("\n", "\\n");
+            case tk2dClippedSprite clipped:
+                return "sprite: " + clipped.spriteName + ", clip: " + clipped.clipTopRight;
             case tk2dBaseSprite sprite:
                 return string.IsNullOrEmpty(sprite.spriteName) ? null : "sprite: " + sprite.spriteName;
             case UpDownDisabledButton button:

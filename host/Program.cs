@@ -55,6 +55,16 @@ public static class Program
             case "tap":
                 GameHost.Tap(rest.Length > 0 ? int.Parse(rest) : 1);
                 break;
+            case "hold":
+                GameHost.Hold(int.Parse(rest));
+                break;
+            case "autoclick":
+                if (rest != "on" && rest != "off")
+                {
+                    throw new ArgumentException("`autoclick` takes on or off");
+                }
+                GameHost.AutoClick(rest == "on");
+                break;
             case "click":
                 GameHost.Click(rest);
                 break;
