@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 
 /// <summary>
@@ -81,20 +82,20 @@ public class DefMartianUpgrade : DefBase
             string currentValue = valueList[i];
 
             // Exception in the JSON for making very high numbers
-            if (double.Parse(currentValue) > float.MaxValue)
+            if (double.Parse(currentValue, CultureInfo.InvariantCulture) > float.MaxValue)
             {
-                parsedInt = double.Parse(currentValue); 
+                parsedInt = double.Parse(currentValue, CultureInfo.InvariantCulture); 
             }
             // Check if entry is a float or an int
             else if (currentValue.Contains("."))
             {
                 // Entries with a dot are narrowed to float precision.
-                parsedInt = float.Parse(currentValue); 
+                parsedInt = float.Parse(currentValue, CultureInfo.InvariantCulture); 
             }
             // Doubles can also be saved as floats sadly
-            else if (double.Parse(currentValue) > int.MaxValue)
+            else if (double.Parse(currentValue, CultureInfo.InvariantCulture) > int.MaxValue)
             {
-                parsedInt = double.Parse(currentValue); 
+                parsedInt = double.Parse(currentValue, CultureInfo.InvariantCulture); 
             }
             else
             {

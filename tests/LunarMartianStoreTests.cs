@@ -1,3 +1,4 @@
+using System.Globalization;
 using Xunit;
 
 public class LunarMartianStoreTests : GameTest
@@ -62,12 +63,17 @@ public class LunarMartianStoreTests : GameTest
         return def;
     }
 
-    // Reward strings: whole numbers, values with a dot (through float) and numbers past int; the
-    // level count follows the costs; the total at a level sums the levels below it.
+    // Reward strings: whole numbers, values with a dot (through float) and numbers past int, read
+    // alike on a device whose culture writes decimals with a comma; the level count follows the
+    // costs; the total at a level sums the levels below it.
     [Fact]
     public void UpgradeValuesParseIntoLevelsAndTotals()
     {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         DefLunarUpgrade lunar = MakeDef<DefLunarUpgrade>("0.5, 10,3000000000", "moonstoneCosts", "5,10,20,35");
+        DefMartianUpgrade martian = MakeDef<DefMartianUpgrade>("0.1,2", "marsbarCosts", "5,x");
+        CultureInfo.CurrentCulture = culture;
         Assert.Equal(4, lunar.maxLevel);
         Assert.Equal(0.5, lunar.GetRewardValue(0));
         Assert.Equal(3000000000d, lunar.GetRewardValue(2));
@@ -76,7 +82,6 @@ public class LunarMartianStoreTests : GameTest
         Assert.Equal(3000000010.5, lunar.GetTotalRewardValueAtLevel(3));
         Assert.Equal(35, lunar.GetMoonstoneCost(3));
 
-        DefMartianUpgrade martian = MakeDef<DefMartianUpgrade>("0.1,2", "marsbarCosts", "5,x");
         Assert.Equal(2, martian.maxLevel);
         Assert.Equal((double)0.1f, martian.GetRewardValue(0));
         Assert.Equal(0, martian.GetMarsbarCost(1));
