@@ -224,10 +224,10 @@ public class PlayFabManager : PersistentSingleton<PlayFabManager>
             {
                 case PlayFabErrorCode.InvalidSessionTicket:
                     ReLoginAndSyncWithPlayFab();
-                    break;
+                    goto default;
                 case PlayFabErrorCode.NotAuthenticated:
                     ReLoginAndSyncWithPlayFab();
-                    break;
+                    goto default;
                 default:
                     if (OnRetrievedCloudDataInfoOnly != null)
                     {
@@ -319,10 +319,10 @@ public class PlayFabManager : PersistentSingleton<PlayFabManager>
             {
                 case PlayFabErrorCode.InvalidSessionTicket:
                     ReLoginAndSyncWithPlayFab();
-                    break;
+                    goto default;
                 case PlayFabErrorCode.NotAuthenticated:
                     ReLoginAndSyncWithPlayFab();
-                    break;
+                    goto default;
                 default:
                     if (OnDataLoadedFromCloud != null)
                     {
@@ -432,10 +432,10 @@ public class PlayFabManager : PersistentSingleton<PlayFabManager>
             {
                 case PlayFabErrorCode.InvalidSessionTicket:
                     ReLoginAndSyncWithPlayFab();
-                    break;
+                    goto default;
                 case PlayFabErrorCode.NotAuthenticated:
                     ReLoginAndSyncWithPlayFab();
-                    break;
+                    goto default;
                 default:
                     if (OnDataSavedToCloud != null)
                     {
@@ -478,10 +478,10 @@ public class PlayFabManager : PersistentSingleton<PlayFabManager>
             {
                 case PlayFabErrorCode.InvalidSessionTicket:
                     ReLoginAndSyncWithPlayFab();
-                    break;
+                    goto default;
                 case PlayFabErrorCode.NotAuthenticated:
                     ReLoginAndSyncWithPlayFab();
-                    break;
+                    goto default;
                 default:
                     if (OnDataSavedToCloud != null)
                     {
