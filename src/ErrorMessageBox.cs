@@ -67,6 +67,9 @@ public class ErrorMessageBox : MonoBehaviour
         {
 			errorLabelFitWidth = Helpers.ScreenExtentsWidth - 50f;
             errorLabel.rectTransform.sizeDelta = new Vector2(errorLabelFitWidth, errorLabel.rectTransform.sizeDelta.y);
+            // The narrower label wraps the text, so its height is measured again.
+            errorLabel.ForceMeshUpdate();
+            errorLabelFitHeight = errorLabel.preferredHeight;
         }
 
         // With a label 200 wide, the box is 220 wide: 10 of gap on each side.
