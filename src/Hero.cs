@@ -108,8 +108,8 @@ public class Hero : SpineCharacterBase
         SetSkin(Singleton<PlayerDataManager>.Instance.GetEquippedHeroSkin());
         UpdateSortingOrder();
         PlayAnimation("idle", true);
-        // PlayAnimation is followed by SetPickaxe here and in PlayDigAnimation. Keep that order
-        // when starting new animations.
+        // PlayAnimation is followed by SetPickaxe here, in PlayDigAnimation and in
+        // PlaySleepAnimation. Keep that order when starting new animations.
         SetPickaxe(Singleton<PlayerDataManager>.Instance.GetEquippedHeroPickaxe());
     }
 
@@ -149,6 +149,7 @@ public class Hero : SpineCharacterBase
     public void PlaySleepAnimation()
     {
         PlayAnimation("sleep", false);
+        SetPickaxe(Singleton<PlayerDataManager>.Instance.GetEquippedHeroPickaxe());
     }
 
     public void UpdateExtraSpritesSortingOrder()
