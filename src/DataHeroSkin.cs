@@ -77,7 +77,7 @@ public class DataHeroSkin
 		// Any new stat type needs a case here and matching handling in Player.ApplyHeroSkins, or
 		// its bonus is only logged as an error.
 		default:
-			Debug.LogError("DataHeroSkin.ApplyStatBonusEffect - no case to handle applying effect for {0} -> {1}, IMPORTANT: also make sure to add handling in Player.ApplyHeroSkins!!!", defId, heroSkinDef.name);
+			Debug.LogErrorFormat("DataHeroSkin.ApplyStatBonusEffect - no case to handle applying effect for {0} -> {1}, IMPORTANT: also make sure to add handling in Player.ApplyHeroSkins!!!", defId, heroSkinDef.name);
 			break;
 		}
 	}

@@ -62,7 +62,7 @@ public class DefLunarUpgrade : DefBase
         // can run past the end of mRewardValues if it is shorter.
         if(mRewardValues.Count != mMoonstoneCosts.Count)
         {
-            Debug.LogError("DefLunarUpgrade for upgrade {0} has {1} reward values/levels and {2} moonstone costs -> the values must match!",
+            Debug.LogErrorFormat("DefLunarUpgrade for upgrade {0} has {1} reward values/levels and {2} moonstone costs -> the values must match!",
                 defId, mRewardValues.Count, mMoonstoneCosts.Count);
         }
 
@@ -125,7 +125,7 @@ public class DefLunarUpgrade : DefBase
             // number of entries.
             if (!int.TryParse(val, out parsedVal))
             {
-                Debug.LogError("DefLunarUpgrade.CacheMoonstoneCosts for def ID {0} has an invalid value (couldn't parse to int) of: {1}", defId, val);
+                Debug.LogErrorFormat("DefLunarUpgrade.CacheMoonstoneCosts for def ID {0} has an invalid value (couldn't parse to int) of: {1}", defId, val);
             }
             mMoonstoneCosts.Add(parsedVal);
         }
@@ -140,7 +140,7 @@ public class DefLunarUpgrade : DefBase
         // For example, if I have 20 maxLevels, valid indexers are [0, 19]
         if (level < 0 || level >= maxLevel)
         {
-            Debug.LogError("DefLunarUpgrade.GetRewardValue for level {0} but the maxLevel is {1}, valid values are [{2}, {1}]",
+            Debug.LogErrorFormat("DefLunarUpgrade.GetRewardValue for level {0} but the maxLevel is {1}, valid values are [{2}, {1}]",
                 level, maxLevel - 1, 0);
         }
         return mRewardValues[level];
@@ -165,7 +165,7 @@ public class DefLunarUpgrade : DefBase
         // For example, if I have 20 maxLevels, valid indexers are [0, 19]
         if (level < 0 || level >= maxLevel)
         {
-            Debug.LogError("DefLunarUpgrade.GetMoonstoneCost for level {0} but the maxLevel is {1}, valid values are [{2}, {1}]",
+            Debug.LogErrorFormat("DefLunarUpgrade.GetMoonstoneCost for level {0} but the maxLevel is {1}, valid values are [{2}, {1}]",
                 level, maxLevel - 1, 0);
         }
         return mMoonstoneCosts[level];

@@ -61,7 +61,7 @@ public class DefMartianUpgrade : DefBase
         // count.
         if(mRewardValues.Count != mMarsbarCosts.Count)
         {
-            Debug.LogError("DefMartianUpgrade for upgrade {0} has {1} reward values/levels and {2} marsbar costs -> the values must match!",
+            Debug.LogErrorFormat("DefMartianUpgrade for upgrade {0} has {1} reward values/levels and {2} marsbar costs -> the values must match!",
                 defId, mRewardValues.Count, mMarsbarCosts.Count);
         }
 
@@ -123,7 +123,7 @@ public class DefMartianUpgrade : DefBase
             // entries.
             if(!int.TryParse(val, out parsedVal))
             {
-                Debug.LogError("DefMartianUpgrade.CacheMarsbarCosts for def ID {0} has an invalid value (couldn't parse to int) of: {1}", defId, val);
+                Debug.LogErrorFormat("DefMartianUpgrade.CacheMarsbarCosts for def ID {0} has an invalid value (couldn't parse to int) of: {1}", defId, val);
             }
             mMarsbarCosts.Add(parsedVal);
         }
@@ -134,7 +134,7 @@ public class DefMartianUpgrade : DefBase
         // For example, if I have 20 maxLevels, valid indexers are [0, 19]
         if(level < 0 || level >= maxLevel)
         {
-            Debug.LogError("DefMartianUpgrade.GetRewardValue for level {0} but the maxLevel is {1}, valid values are [{2}, {1}]",
+            Debug.LogErrorFormat("DefMartianUpgrade.GetRewardValue for level {0} but the maxLevel is {1}, valid values are [{2}, {1}]",
                 level, maxLevel - 1, 0);
         }
         return mRewardValues[level];
@@ -159,7 +159,7 @@ public class DefMartianUpgrade : DefBase
         // For example, if I have 20 maxLevels, valid indexers are [0, 19]
         if (level < 0 || level >= maxLevel)
         {
-            Debug.LogError("DefMartianUpgrade.GetMarsbarCost for level {0} but the maxLevel is {1}, valid values are [{2}, {1}]",
+            Debug.LogErrorFormat("DefMartianUpgrade.GetMarsbarCost for level {0} but the maxLevel is {1}, valid values are [{2}, {1}]",
                 level, maxLevel - 1, 0);
         }
         return mMarsbarCosts[level];

@@ -33,7 +33,7 @@ public static class GameSaveUpdates {
 				MethodInfo updateMethod         = updatesClass.GetMethod(updateMethodName);
 				bool       updateMethodNotExist = (updateMethod == null);
 				if(updateMethodNotExist) {
-					Debug.LogError("GameSaveUpdates - attempting to update from version [{0}] to version [{1}] but no function exists to handle that update", accountData.saveFileVersion, updateToVersionNumber);
+					Debug.LogErrorFormat("GameSaveUpdates - attempting to update from version [{0}] to version [{1}] but no function exists to handle that update", accountData.saveFileVersion, updateToVersionNumber);
 				}
 				Session.Log("GameSaveUpdates - updating from version [{0}] to version [{1}]", currentUpdateToVersionNumber, (currentUpdateToVersionNumber + 1));
 				updateMethod.Invoke(null, new object[] { accountData, gameSave });

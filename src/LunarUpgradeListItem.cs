@@ -170,7 +170,7 @@ public class LunarUpgradeListItem : BaseListItem
 		default:
 			// An unknown stat type only logs an error; the level still increases and moonstones
 			// are still spent by the caller.
-			Debug.LogError("LunarUpgradeListItem.ApplyLunarUpgradeEffect no case to handle player stat type {0} for lunar upgrade {1}, IMPORTANT: also make sure to add handling in Player.ApplyLunarUpgrades!!!", mLunarUpgradeDef.playerStatTypeDefId, mLunarUpgradeDef.defId);
+			Debug.LogErrorFormat("LunarUpgradeListItem.ApplyLunarUpgradeEffect no case to handle player stat type {0} for lunar upgrade {1}, IMPORTANT: also make sure to add handling in Player.ApplyLunarUpgrades!!!", mLunarUpgradeDef.playerStatTypeDefId, mLunarUpgradeDef.defId);
 			break;
 		}
 	}

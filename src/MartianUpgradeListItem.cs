@@ -166,7 +166,7 @@ public class MartianUpgradeListItem : BaseListItem
 		default:
 			// An unhandled stat type is only logged; the level still rises and the marsbars are
 			// still spent.
-			Debug.LogError("MartianUpgradeListItem.ApplyMartianUpgradeEffect no case to handle player stat type {0} for martian upgrade {1}, IMPORTANT: also make sure to add handling in Player.ApplyMartianUpgrades!!!", mMartianUpgradeDef.playerStatTypeDefId, mMartianUpgradeDef.defId);
+			Debug.LogErrorFormat("MartianUpgradeListItem.ApplyMartianUpgradeEffect no case to handle player stat type {0} for martian upgrade {1}, IMPORTANT: also make sure to add handling in Player.ApplyMartianUpgrades!!!", mMartianUpgradeDef.playerStatTypeDefId, mMartianUpgradeDef.defId);
 			break;
 		}
 	}

@@ -126,11 +126,7 @@ namespace UnityEngine
     {
         public static void Log(object message) { Write(LogType.Log, message, null); }
         public static void LogWarning(object message) { Write(LogType.Warning, message, null); }
-        // The game's own calls pass format arguments to LogError; without arguments the text is taken as is.
-        public static void LogError(string format, params object[] args)
-        {
-            Write(LogType.Error, args == null || args.Length == 0 ? format : string.Format(format, args), null);
-        }
+        public static void LogError(object message) { Write(LogType.Error, message, null); }
         public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args), null); }
         public static void LogException(Exception exception, Object context)
         {
