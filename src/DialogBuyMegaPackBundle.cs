@@ -100,7 +100,7 @@ public class DialogBuyMegaPackBundle : DialogBase
 
         if (!success)
         {
-            string breadcrumbsString = string.Format("Buy mega pack bundle (from dialog) purchase failed", mCashStoreItemDef.name);
+            string breadcrumbsString = string.Format("Buy mega pack bundle {0} (from dialog) purchase failed", mCashStoreItemDef.name);
             // On failure the callback is passed on to the failure dialog instead of being invoked
             // here, so the caller is still notified only once.
             IapManager.Instance.ShowPurchaseFailedDialog(failureReason, breadcrumbsString, mOnPurchasingCompletedCB);

@@ -100,7 +100,7 @@ public class DialogBuyPowerUpBundle : DialogBase
 
         if (!success)
         {
-            string breadcrumbsString = string.Format("Buy power up bundle (from dialog) purchase failed", mCashStoreItemDef.name);
+            string breadcrumbsString = string.Format("Buy power up bundle {0} (from dialog) purchase failed", mCashStoreItemDef.name);
             // The failure dialog takes over the callback, so it is not invoked here on failure and
             // the caller is not notified twice.
             IapManager.Instance.ShowPurchaseFailedDialog(failureReason, breadcrumbsString, mOnPurchasingCompletedCB);
