@@ -208,7 +208,7 @@ public class ClickGame : Singleton<ClickGame>
             mMinNumFramesBeforeAllowingDirtHitSound = 5;
         }
         else {
-            mMinNumFramesBeforeAllowingDirtHitSound = (int)Application.targetFrameRate / 15;
+            mMinNumFramesBeforeAllowingDirtHitSound = Application.targetFrameRate / 15;
         }
     }
 
@@ -373,23 +373,23 @@ public class ClickGame : Singleton<ClickGame>
 
                 if (cashStoreItem != null)
                 {
-                    // Store items 15 and 16 use their own bundle dialogs. Every other pack uses
-                    // the generic IAP dialog.
-                    if (cashStoreItem.defId == 15)
+                    // The pack bundle and the power up bundle use their own bundle dialogs. Every
+                    // other pack uses the generic IAP dialog.
+                    if (cashStoreItem.defId == (int)CashStoreItemType.PACK_BUNDLE)
                     {
-                        DialogDataBuyMegaPackBundle diagData = new DialogDataBuyMegaPackBundle(cashStoreItem, UiTransitionType.Grow, null);
-                        Singleton<ModalDialogManager>.Instance.ShowDialog<DialogBuyMegaPackBundle>("Buy IAP Mega Bundle Dialog", diagData, true, 0.7f);
+                        DialogDataBuyMegaPackBundle dialogData = new DialogDataBuyMegaPackBundle(cashStoreItem, UiTransitionType.Grow, null);
+                        Singleton<ModalDialogManager>.Instance.ShowDialog<DialogBuyMegaPackBundle>("Buy IAP Mega Bundle Dialog", dialogData, true, 0.7f);
                     }
-                    else if (cashStoreItem.defId == 16)
+                    else if (cashStoreItem.defId == (int)CashStoreItemType.POWER_UP_BUNDLE)
                     {
-                        DialogDataBuyPowerUpBundle diagData = new DialogDataBuyPowerUpBundle(cashStoreItem, UiTransitionType.Grow, null);
-                        Singleton<ModalDialogManager>.Instance.ShowDialog<DialogBuyPowerUpBundle>("Buy Power Up Bundle Dialog", diagData, true, 0.7f);
+                        DialogDataBuyPowerUpBundle dialogData = new DialogDataBuyPowerUpBundle(cashStoreItem, UiTransitionType.Grow, null);
+                        Singleton<ModalDialogManager>.Instance.ShowDialog<DialogBuyPowerUpBundle>("Buy Power Up Bundle Dialog", dialogData, true, 0.7f);
                     }
                     else
                     {
-                        DialogDataBuyIapPack diagData = new DialogDataBuyIapPack(cashStoreItem, UiTransitionType.Grow, null, string.Empty, true);
+                        DialogDataBuyIapPack dialogData = new DialogDataBuyIapPack(cashStoreItem, UiTransitionType.Grow, null, string.Empty, true);
                         string nameString = string.Format("Buy IAP Random Pack Dialog ({0})", cashStoreItem.name);
-                        Singleton<ModalDialogManager>.Instance.ShowDialog<DialogBuyIapPack>(nameString, diagData, true, 0.7f);
+                        Singleton<ModalDialogManager>.Instance.ShowDialog<DialogBuyIapPack>(nameString, dialogData, true, 0.7f);
                     }
                 }
             }
@@ -523,9 +523,9 @@ public class ClickGame : Singleton<ClickGame>
                 HandleClick(true, Vector3.zero, true);
 
                 // Do multiple clicks per click if player has hammers or drones equipped
-                int numClickResult = (int)mPlayer.ReadStat(PlayerStatType.NumTapsPerActualTap);
-                if (numClickResult > 1) {
-                    for (int i = 1; i < numClickResult; i++) {
+                int numTapsPerTap = (int)mPlayer.ReadStat(PlayerStatType.NumTapsPerActualTap);
+                if (numTapsPerTap > 1) {
+                    for (int i = 1; i < numTapsPerTap; i++) {
                         HandleClick(true, Vector3.zero, false);
                     }
                 }
@@ -761,11 +761,11 @@ public class ClickGame : Singleton<ClickGame>
             bool allow = false;
 
             // Always allow earthworms on planets after the first one
-            if (mCurPlanetDef.defId > 0)
+            if (mCurPlanetDef.defId > (int)PlanetDefType.THE_GRASSLANDS)
             {
                 allow = true;
             }
-            else if (mCurPlanetDef.defId == 0)
+            else if (mCurPlanetDef.defId == (int)PlanetDefType.THE_GRASSLANDS)
                 {
                 // The player had Prestiged, allow earthworms immediately
                 if (Singleton<PlayerDataManager>.Instance.ReadStat(GameStatType.NUM_TIMES_PRESTIGED) > 0.9)
@@ -875,7 +875,7 @@ public class ClickGame : Singleton<ClickGame>
         // Once coins are already pending, the minimum-time, dps and core-sample checks are
         // skipped, so later absences keep adding to the pending amount.
         if (mPlayerDataManager.pendingAwayCoins < 0.1) { // See if we need to show the reward button
-            if (elapsedSeconds < SECONDS_BETWEEN_AUTO_GAME_SAVES) // Don't award if less than this amount
+            if (elapsedSeconds < MIN_SECONDS_FOR_COIN_BONUS_WHILE_AWAY) // Don't award if less than this amount
                 return;
             
             if (mPlayer.dps <= 0.1) // Don't award coins if the player has no dps
@@ -920,10 +920,8 @@ public class ClickGame : Singleton<ClickGame>
         // A dps under 0.1 is treated as 5, so boss rewards are never zero just because the player
         // has no idle damage. For example, 100 HP gives 100 / 5 + 0.8 = 20.8 seconds per layer.
         double dps = mPlayer.dps < 0.1 ? 5d : mPlayer.dps;
-        var time = seconds / (layerMaxHp / dps + 0.8f);
-		var totalCoinsToAdd = Math.Round(time * layerCoins);
-        
-        return totalCoinsToAdd;
+        var numLayers = seconds / (layerMaxHp / dps + 0.8f);
+        return Math.Round(numLayers * layerCoins);
     }
 
     public double CalculateCoinsEarnedFromTimePeriod(double seconds)
@@ -935,10 +933,8 @@ public class ClickGame : Singleton<ClickGame>
         // (100 / 10 + 0.8) = 55.56 layers, times 20 = 1111 coins. When dps is 0 and layer HP is
         // positive, the double division yields infinity, so the result is 0 rather than an
         // exception.
-        var time = seconds / (layerMaxHp / dps + 0.8f);
-        var totalCoinsToAdd = Math.Round(time * layerCoins);
-        
-        return totalCoinsToAdd;
+        var numLayers = seconds / (layerMaxHp / dps + 0.8f);
+        return Math.Round(numLayers * layerCoins);
     }
 
     private void HandleClick(bool isAutoClick, Vector3 worldPosition, bool playSound = true)
@@ -1129,10 +1125,10 @@ public class ClickGame : Singleton<ClickGame>
 
     private void HandleStomps()
     {
-        int num = Input.touchCount;
+        int touchCount = Input.touchCount;
 
         int validTouchCount = 0;
-        for (int i=0; i < num; i++) {
+        for (int i=0; i < touchCount; i++) {
             // Any popup, dialog, callout or error stops touch handling for the whole frame and,
             // with the turbo tapper pack, stops swipe auto clicking.
             if (mPopupManager.isPopupShowing || mDialogManager.dialogIsShowing || mCalloutManager.calloutIsShowing || mErrorHandler.errorOccurred) {
@@ -1169,9 +1165,7 @@ public class ClickGame : Singleton<ClickGame>
 
         if (Singleton<PlayerDataManager>.Instance.turboTapperPackPurchased) {
             // Swipe auto clicking stops as soon as no touch remains inside the area.
-            if (num == 0 || validTouchCount == 0) {
-                // Before each autosave the timer restarts, so while the big bang plays that 120
-                // second save is skipped rather than delayed.
+            if (touchCount == 0 || validTouchCount == 0) {
                 if (mSwipeAutoClickEnabled) {
                     mSwipeAutoClickEnabled = false;
                 }
@@ -1210,6 +1204,8 @@ public class ClickGame : Singleton<ClickGame>
 
         if (mTimeSinceLastSaveS >= SECONDS_BETWEEN_AUTO_GAME_SAVES)
         {
+            // Before each autosave the timer restarts, so while the big bang plays that 120
+            // second save is skipped rather than delayed.
             mTimeSinceLastSaveS = 0.0f;
 
             if (!mPlayingBigBangAnimation)
