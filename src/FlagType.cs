@@ -1,5 +1,5 @@
-// Save flags: one slot per value in GameSave.flags (26 slots). The raw indices 13 and 14 are
-// written by number (GameSaveUpdates.UpdateTo2, GameSave.InitWithDefaults), so values keep their order.
+// Save flags: one slot per value in GameSave.flags (26 slots). Saves store the flags by index, so
+// values keep their order.
 public enum FlagType {
 	LIKED_ON_FACEBOOK = 0,
 	FOLLOWED_ON_TWITTER = 1,

@@ -137,7 +137,7 @@ public class GameSave
 		
 		// This must follow InitFlagData, because flags is empty until then and indexing it would
 		// throw.
-		flags[14] = true;
+		flags[(int) FlagType.SHOW_AD_REWARD_LIST_ITEMS] = true;
 	}
 	
 	/// <summary>
@@ -162,7 +162,7 @@ public class GameSave
 		// The stat is raised before this read, so the logged count includes the current prestige.
 		Session.Log("Player triggered a Big Bang, has triggered {0} Big Bangs so far", Singleton<PlayerDataManager>.Instance.ReadStat(GameStatType.NUM_TIMES_PRESTIGED));
 		
-		// Reset all skills to level 0
+		// Reset the current run's stats
 		foreach(DefGameStatType gameStatTypeDef in Singleton<DefDataManager>.Instance.GetGameStatTypeDefs())
 		{
 			// Only stats marked isCurGameStat are zeroed; lifetime stats survive prestige.
@@ -259,11 +259,11 @@ public class GameSave
     {
         heroSkillData = new List<DataHeroSkill>();
 
-        List<DefHeroSkill> heroDefs = Singleton<DefDataManager>.Instance.GetHeroSkillDefs();
-        foreach (DefHeroSkill heroDef in heroDefs)
+        List<DefHeroSkill> heroSkillDefs = Singleton<DefDataManager>.Instance.GetHeroSkillDefs();
+        foreach (DefHeroSkill heroSkillDef in heroSkillDefs)
         {
             DataHeroSkill dataHeroSkill = new DataHeroSkill();
-            dataHeroSkill.Init(heroDef.defId, heroDef.startLevel);
+            dataHeroSkill.Init(heroSkillDef.defId, heroSkillDef.startLevel);
             heroSkillData.Add(dataHeroSkill);
         }
     }
@@ -312,10 +312,10 @@ public class GameSave
         cashStoreItemData = new List<DataCashStoreItem>();
 
         List<DefCashStoreItem> cashStoreItemDefs = Singleton<DefDataManager>.Instance.GetCashStoreItemDefs();
-        foreach (DefCashStoreItem cashStoreItemdDef in cashStoreItemDefs)
+        foreach (DefCashStoreItem cashStoreItemDef in cashStoreItemDefs)
         {
             DataCashStoreItem cashStoreItem = new DataCashStoreItem();
-            cashStoreItem.Init(cashStoreItemdDef.defId);
+            cashStoreItem.Init(cashStoreItemDef.defId);
             cashStoreItemData.Add(cashStoreItem);
         }
     }

@@ -113,10 +113,10 @@ public static class GameSaveUpdates {
 		// Ads past this count are surplus. For example, 300 ads watched gives 28 to spread over
 		// the unfinished rewards.
 		int numAdsToEarnAllOldAdRewards = 272;
-		int oldNumAdRewardsWatched = (int) gameSave.statsData.ReadValue(GameStatType.ADS_WATCHED);
-		if(oldNumAdRewardsWatched > numAdsToEarnAllOldAdRewards) {
-			int numAdsToApplyToRewards = (oldNumAdRewardsWatched - numAdsToEarnAllOldAdRewards);
-			Session.Log("Player has watched {0} ads, only required 272 to earn all ad rewards before this update, applying {1} ads towards new ad rewards", oldNumAdRewardsWatched, numAdsToApplyToRewards);
+		int oldNumAdsWatched = (int) gameSave.statsData.ReadValue(GameStatType.ADS_WATCHED);
+		if(oldNumAdsWatched > numAdsToEarnAllOldAdRewards) {
+			int numAdsToApplyToRewards = (oldNumAdsWatched - numAdsToEarnAllOldAdRewards);
+			Session.Log("Player has watched {0} ads, only required 272 to earn all ad rewards before this update, applying {1} ads towards new ad rewards", oldNumAdsWatched, numAdsToApplyToRewards);
 
 			List<DefAdReward> adRewardDefs = Singleton<DefDataManager>.Instance.GetAdRewardDefs();
 			// Save data is indexed by def index, so the renumbered list must line up with the defs
@@ -163,11 +163,10 @@ public static class GameSaveUpdates {
 			}
 		}
 
-		// Uses a raw flag index. The flag is set for 10 or more ads watched, whether or not any
-		// surplus was applied.
-		if(oldNumAdRewardsWatched >= 10) {
-			gameSave.flags[13] = true;
-			Session.Log("Player has watched {0} ads, setting flag", oldNumAdRewardsWatched);
+		// The flag is set for 10 or more ads watched, whether or not any surplus was applied.
+		if(oldNumAdsWatched >= 10) {
+			gameSave.flags[(int) FlagType.SUBMIT_BULK_ADS_WATCHED_ANALYTICS] = true;
+			Session.Log("Player has watched {0} ads, setting flag", oldNumAdsWatched);
 		}
 	}
 
@@ -190,18 +189,18 @@ public static class GameSaveUpdates {
 		// tutorial types are an enum that we add new entries to, if the TutorialType enum has additional entries
 		// than the GameSave.tutorialsViewed list has (which is saved in General save data) we need to initialize
 		// those additional values otherwise they'll throw an exception when attempting to read them later.
-		for(int tutorialSaveDataIndex = (int) gameSave.tutorialsViewed.Count; tutorialSaveDataIndex < (int) TutorialType._COUNT; tutorialSaveDataIndex++) {
+		for(int tutorialSaveDataIndex = gameSave.tutorialsViewed.Count; tutorialSaveDataIndex < (int) TutorialType._COUNT; tutorialSaveDataIndex++) {
 			Session.Log("GameSaveUpdates.AddNewTutorialTypes adding tutorialsViewed item at index {0} ({1})", tutorialSaveDataIndex, (TutorialType) tutorialSaveDataIndex);
 			gameSave.tutorialsViewed.Add(false);
 		}
 	}
 
 	private static void AddNewFlagTypes(GameSave gameSave) {
-		// save data types (flags) are an enum that we add new entries to, if the SaveDataType enum has additional entries
+		// save data types (flags) are an enum that we add new entries to, if the FlagType enum has additional entries
 		// than the GameSave.flags list has (which is saved in General save data) we need to initialize those additional
 		// values otherwise they'll throw an exception when attempting to read them later.
-		for(int saveDataTypeDataIndex = (int) gameSave.flags.Count; saveDataTypeDataIndex < (int) FlagType._COUNT; saveDataTypeDataIndex++) {
-			Session.Log("GameSaveUpdates.AddNewFlagTypes adding flags item at index {0} ({1})", saveDataTypeDataIndex, (FlagType) saveDataTypeDataIndex);
+		for(int flagSaveDataIndex = gameSave.flags.Count; flagSaveDataIndex < (int) FlagType._COUNT; flagSaveDataIndex++) {
+			Session.Log("GameSaveUpdates.AddNewFlagTypes adding flags item at index {0} ({1})", flagSaveDataIndex, (FlagType) flagSaveDataIndex);
 			gameSave.flags.Add(false);
 		}
 	}
@@ -322,10 +321,10 @@ public static class GameSaveUpdates {
 		// Upgraded saves take the update time as their install time.
 		gameSave.timeGameInstalled = DateTime.UtcNow;
 
-		bool moonLocked = false;
-		Session.Log("GameSaveUpdates.UpdateTo9 adding DataPlanet for planet with def ID 1 (The Moon), is unlocked? {0}", moonLocked);
+		bool moonUnlocked = false;
+		Session.Log("GameSaveUpdates.UpdateTo9 adding DataPlanet for planet with def ID 1 (The Moon), is unlocked? {0}", moonUnlocked);
 		DataPlanet newMoonDataPlanet = new DataPlanet();
-		newMoonDataPlanet.Init(1, moonLocked);
+		newMoonDataPlanet.Init(1, moonUnlocked);
 		// Appended at index 1, which assumes planetData held only the first planet. The unlock
 		// check below reads planetData[1] as this entry.
 		gameSave.planetData.Add(newMoonDataPlanet);
@@ -353,8 +352,8 @@ public static class GameSaveUpdates {
 		}
 
 		// if far enough on the first planet, unlock planet 1
-		int percentCompleted  = gameSave.planetData[0].furthestPercentComplete;
-		DefPlanet currentPlanetDef = Singleton<DefDataManager>.Instance.GetPlanetDef(0);
+		int percentCompleted  = gameSave.planetData[(int) PlanetDefType.THE_GRASSLANDS].furthestPercentComplete;
+		DefPlanet currentPlanetDef = Singleton<DefDataManager>.Instance.GetPlanetDef((int) PlanetDefType.THE_GRASSLANDS);
 		// The float cast stops integer division from giving 0. For example, region 2 of 3 gives
 		// 66.67, which rounds up to 67%.
 		int percentToUnlockNextPlanet = Mathf.CeilToInt((float) currentPlanetDef.regionToUnlockNextPlanet / currentPlanetDef.numRegions * 100);
@@ -488,10 +487,10 @@ public static class GameSaveUpdates {
 		int indexForMars        = 2;
 		// Appended at index 2, which assumes planetData holds exactly two planets. The unlock
 		// check below reads planetData[2] as this entry.
-		bool marsLocked         = false;
-		Session.Log("GameSaveUpdates.UpdateTo11 adding DataPlanet for planet with def ID {0} (Mars), is unlocked? {1}", indexForMars, marsLocked);
+		bool marsUnlocked       = false;
+		Session.Log("GameSaveUpdates.UpdateTo11 adding DataPlanet for planet with def ID {0} (Mars), is unlocked? {1}", indexForMars, marsUnlocked);
 		DataPlanet newMarsDataPlanet = new DataPlanet();
-		newMarsDataPlanet.Init(indexForMars, marsLocked);
+		newMarsDataPlanet.Init(indexForMars, marsUnlocked);
 		gameSave.planetData.Add(newMarsDataPlanet);
 
 		Session.Log("GameSaveUpdates.UpdateTo11 creating game stats entry for MARSBARS_EARNED game stat");
