@@ -265,9 +265,8 @@ public class DiamondStoreScrollingList : BaseVerticalScrollingList
 		AddInfoListItem(L.Get("HeroSkinsAndPickaxesNoteDesc"));
 		
 		// disable scrolling if less items than can fit in visible area:
-		float visibleMaxY = visibleAreaLength;
 		// Runs last so the comparison uses the length of the full list.
-		if(contentLength < visibleMaxY)
+		if(contentLength < visibleAreaLength)
 			DisableScrolling();
 	}
 

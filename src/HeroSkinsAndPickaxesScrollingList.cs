@@ -65,9 +65,8 @@ public class HeroSkinsAndPickaxesScrollingList : BaseVerticalScrollingList
 
         // Runs after every entry is added, so contentLength covers headers, skins and pickaxes
         // together.
-        var usableSpace = visibleAreaLength;
         // Scrolling stays on when content exactly equals the visible area or exceeds it.
-        if(contentLength < usableSpace)
+        if(contentLength < visibleAreaLength)
         {
             DisableScrolling();
         }
@@ -88,7 +87,7 @@ public class HeroSkinsAndPickaxesScrollingList : BaseVerticalScrollingList
         // Scale is forced to 1 after instantiation so every entry is added at the same scale.
         heroSkinListItem.transform.SetScaleUniform(1);
         AddItem(heroSkinListItem);
-        // Only skin entries are tracked for refresh; headers are never refreshed.
+        // Skin entries are tracked for refresh; headers are never refreshed.
         mHeroSkinListItems.Add(heroSkinListItem);
     }
 

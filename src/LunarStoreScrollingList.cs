@@ -40,8 +40,7 @@ public class LunarStoreScrollingList : BaseVerticalScrollingList
 
         // Checked after all upgrades are added; with no upgrade defs the content is shorter than
         // the view and scrolling is turned off.
-        var usableSpace = visibleAreaLength;
-        if(contentLength < usableSpace)
+        if(contentLength < visibleAreaLength)
         {
             DisableScrolling();
         }
