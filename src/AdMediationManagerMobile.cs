@@ -85,7 +85,7 @@ public class AdMediationManagerMobile : IAdMediationManager {
 
         mAdTypePriorities = new List<List<AdTypePriorityPair>>();
 
-        // Single unlocked chest.
+        // A single tier.
         mAdTypePriorities.Add(new List<AdTypePriorityPair>() {
             new AdTypePriorityPair(RewardedAdType.UnityAds, 100)
         });
@@ -110,7 +110,7 @@ public class AdMediationManagerMobile : IAdMediationManager {
 
         mAdTypePriorities = new List<List<AdTypePriorityPair>>();
 
-        // Single unlocked chest.
+        // A single tier.
         mAdTypePriorities.Add(new List<AdTypePriorityPair>());
         if(unityAdsWeightedChance > 0) {
             mAdTypePriorities[0].Add(new AdTypePriorityPair(RewardedAdType.UnityAds, unityAdsWeightedChance));

@@ -77,7 +77,7 @@ public class DefLunarUpgrade : DefBase
         string regexValues = Regex.Replace(rewardValues, @"[^\d\$,\$.]", " ");
         string[] valueList = regexValues.Split(',');
 
-        double parsedInt = 0;
+        double parsedValue = 0;
         for (int i = 0; i < valueList.Length; i++)
         {
             string currentValue = valueList[i];
@@ -85,25 +85,25 @@ public class DefLunarUpgrade : DefBase
             // Exception in the JSON for making very high numbers
             if (double.Parse(currentValue, CultureInfo.InvariantCulture) > float.MaxValue)
             {
-                parsedInt = double.Parse(currentValue, CultureInfo.InvariantCulture);
+                parsedValue = double.Parse(currentValue, CultureInfo.InvariantCulture);
             }
             // Check if entry is a float or an int
             else if (currentValue.Contains("."))
             {
                 // Values with a dot go through float, so they carry only float precision once
                 // stored as double.
-                parsedInt = float.Parse(currentValue, CultureInfo.InvariantCulture);
+                parsedValue = float.Parse(currentValue, CultureInfo.InvariantCulture);
             }
             // Doubles can also be saved as floats sadly
             else if (double.Parse(currentValue, CultureInfo.InvariantCulture) > int.MaxValue)
             {
-                parsedInt = double.Parse(currentValue, CultureInfo.InvariantCulture);
+                parsedValue = double.Parse(currentValue, CultureInfo.InvariantCulture);
             }
             else
             {
-                parsedInt = int.Parse(currentValue);
+                parsedValue = int.Parse(currentValue);
             }
-            mRewardValues.Add(parsedInt);
+            mRewardValues.Add(parsedValue);
         }
     }
 

@@ -76,7 +76,7 @@ public class DefMartianUpgrade : DefBase
         string regexValues = Regex.Replace(rewardValues, @"[^\d\$,\$.]", " ");
         string[] valueList = regexValues.Split(',');
 
-        double parsedInt = 0;
+        double parsedValue = 0;
         for (int i = 0; i < valueList.Length; i++)
         {
             string currentValue = valueList[i];
@@ -84,24 +84,24 @@ public class DefMartianUpgrade : DefBase
             // Exception in the JSON for making very high numbers
             if (double.Parse(currentValue, CultureInfo.InvariantCulture) > float.MaxValue)
             {
-                parsedInt = double.Parse(currentValue, CultureInfo.InvariantCulture); 
+                parsedValue = double.Parse(currentValue, CultureInfo.InvariantCulture); 
             }
             // Check if entry is a float or an int
             else if (currentValue.Contains("."))
             {
                 // Entries with a dot are narrowed to float precision.
-                parsedInt = float.Parse(currentValue, CultureInfo.InvariantCulture); 
+                parsedValue = float.Parse(currentValue, CultureInfo.InvariantCulture); 
             }
             // Doubles can also be saved as floats sadly
             else if (double.Parse(currentValue, CultureInfo.InvariantCulture) > int.MaxValue)
             {
-                parsedInt = double.Parse(currentValue, CultureInfo.InvariantCulture); 
+                parsedValue = double.Parse(currentValue, CultureInfo.InvariantCulture); 
             }
             else
             {
-                parsedInt = int.Parse(currentValue); 
+                parsedValue = int.Parse(currentValue); 
             }
-            mRewardValues.Add(parsedInt);
+            mRewardValues.Add(parsedValue);
         }
     }
 

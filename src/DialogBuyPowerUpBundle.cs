@@ -130,17 +130,17 @@ public class DialogBuyPowerUpBundle : DialogBase
         mCashStoreItemDef = data.cashStoreItemDef;
         mOnPurchasingCompletedCB = data.onPurchasingCompleted;
 
-        // The contents are looked up by fixed def ids, so these labels depend on ids 6, 7 and 13
+        // The contents are looked up by fixed def ids, so these labels depend on those items
         // existing in the cash store data.
-        DefCashStoreItem doubleCoins = Singleton<DefDataManager>.Instance.GetCashStoreItemDef(6);
+        DefCashStoreItem doubleCoins = Singleton<DefDataManager>.Instance.GetCashStoreItemDef((int)CashStoreItemType.DOUBLE_COINS);
         doubleCoinsNameLabel.text = doubleCoins.name;
         doubleCoinsDescLabel.text = doubleCoins.description;
 
-        DefCashStoreItem doubleDamage = Singleton<DefDataManager>.Instance.GetCashStoreItemDef(7);
+        DefCashStoreItem doubleDamage = Singleton<DefDataManager>.Instance.GetCashStoreItemDef((int)CashStoreItemType.DOUBLE_DAMAGE);
         doubleDamageNameLabel.text = doubleDamage.name;
         doubleDamageDescLabel.text = doubleDamage.description;
 
-        DefCashStoreItem moreFossils = Singleton<DefDataManager>.Instance.GetCashStoreItemDef(13);
+        DefCashStoreItem moreFossils = Singleton<DefDataManager>.Instance.GetCashStoreItemDef((int)CashStoreItemType.MORE_FOSSILS);
         moreFossilsNameLabel.text = moreFossils.name;
         moreFossilsDescLabel.text = moreFossils.description;
 
