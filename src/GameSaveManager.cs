@@ -85,13 +85,13 @@ public static class GameSaveManager
 	public static string GetSaveDataAsBase64StringCompressed(DataAccount dataAccount, GameSave gameSave)
 	{
 		CloudSaveData cloudSaveData = new CloudSaveData { account = dataAccount, gameSave = gameSave };
-		byte[] json = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(cloudSaveData, s_Settings));
+		byte[] jsonBytes = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(cloudSaveData, s_Settings));
 
 		using (MemoryStream output = new MemoryStream())
 		{
 			using (GZipStream gzip = new GZipStream(output, CompressionMode.Compress))
 			{
-				gzip.Write(json, 0, json.Length);
+				gzip.Write(jsonBytes, 0, jsonBytes.Length);
 			}
 			return Convert.ToBase64String(output.ToArray());
 		}

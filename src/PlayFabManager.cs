@@ -152,10 +152,7 @@ public class PlayFabManager : PersistentSingleton<PlayFabManager>
 
     private string PlayerDisplayName()
     {
-        string displayName = string.Empty;
-        displayName = Social.localUser.userName;
-
-        return displayName;
+        return Social.localUser.userName;
     }
 
     public void LoadFromCloudInfoOnly()
@@ -193,7 +190,7 @@ public class PlayFabManager : PersistentSingleton<PlayFabManager>
 
                 bool extractionResult = GameSaveManager.ExtractSaveDataFromBase64StringCompressed(cloudSaveStringBase64, ref cloudDataAccountData, ref cloudGameSave);
 
-                if (cloudDataAccountData != null && cloudDataAccountData.saveFileVersion > 12)
+                if (cloudDataAccountData != null && cloudDataAccountData.saveFileVersion > PlayerDataManager.CURRENT_SAVE_FILE_VERSION)
                 {
                     if (OnRetrievedCloudDataInfoOnly != null)
                     {
@@ -275,7 +272,7 @@ public class PlayFabManager : PersistentSingleton<PlayFabManager>
 
                 if (extractionResult)
                 {
-                    if (cloudDataAccountData.saveFileVersion > 12)
+                    if (cloudDataAccountData.saveFileVersion > PlayerDataManager.CURRENT_SAVE_FILE_VERSION)
                     {
                         var messageDataOneBtn = new DialogDataMessageOneButton(L.Get("CloudSaveImportDialogVersionMismatch"), UiTransitionType.Grow);
                         Singleton<ModalDialogManager>.Instance.ShowDialog<DialogMessageOneButton>("Load cloud save - cloud data newer than game version", messageDataOneBtn);
@@ -286,18 +283,18 @@ public class PlayFabManager : PersistentSingleton<PlayFabManager>
                     }
                     else
                     {
-                        GameSaveMinimalInfo localMinimalInfoTemp = new GameSaveMinimalInfo(Singleton<PlayerDataManager>.Instance.ReadStatInt(GameStatType.PLAY_TIME), System.Math.Floor(Singleton<PlayerDataManager>.Instance.curFossils), Singleton<PlayerDataManager>.Instance.ReadStatInt(GameStatType.NUM_TIMES_PRESTIGED), 12);
+                        GameSaveMinimalInfo localGameSaveMinimalInfo = new GameSaveMinimalInfo(Singleton<PlayerDataManager>.Instance.ReadStatInt(GameStatType.PLAY_TIME), System.Math.Floor(Singleton<PlayerDataManager>.Instance.curFossils), Singleton<PlayerDataManager>.Instance.ReadStatInt(GameStatType.NUM_TIMES_PRESTIGED), PlayerDataManager.CURRENT_SAVE_FILE_VERSION);
                         GameSaveMinimalInfo cloudGameSaveMinimalInfo = new GameSaveMinimalInfo(cloudGameSave.statsData.ReadValueInt(GameStatType.PLAY_TIME), System.Math.Floor(cloudGameSave.fossils), cloudGameSave.statsData.ReadValueInt(GameStatType.NUM_TIMES_PRESTIGED), cloudDataAccountData.saveFileVersion);
-                        bool isCloudMoreRecent = CloudIsNewer(localMinimalInfoTemp, cloudGameSaveMinimalInfo);
+                        bool isCloudMoreRecent = CloudIsNewer(localGameSaveMinimalInfo, cloudGameSaveMinimalInfo);
 
-                        var confirmDataLoadDialogDataTest2 = new DialogDataLoadSaveCloudConfirmation(true, localMinimalInfoTemp, cloudGameSaveMinimalInfo, isCloudMoreRecent, null, () =>
+                        var confirmDialogData = new DialogDataLoadSaveCloudConfirmation(true, localGameSaveMinimalInfo, cloudGameSaveMinimalInfo, isCloudMoreRecent, null, () =>
                         {
                             Singleton<PlayerDataManager>.Instance.SetPendingBase64SaveDataToImportCompressed(cloudSaveStringBase64);
 
                             Singleton<PopupManager>.Instance.DismissPopup();
                             Singleton<SceneManagerFentatra>.Instance.ChangeScene(SceneType.ClickGame, false);
                         }, UiTransitionType.Grow);
-                        Singleton<ModalDialogManager>.Instance.ShowDialog<DialogLoadSaveCloudConfirmation>("Confirm cloud save data import", confirmDataLoadDialogDataTest2);
+                        Singleton<ModalDialogManager>.Instance.ShowDialog<DialogLoadSaveCloudConfirmation>("Confirm cloud save data import", confirmDialogData);
                         if (OnDataLoadedFromCloud != null)
                         {
                             OnDataLoadedFromCloud();
@@ -390,21 +387,21 @@ public class PlayFabManager : PersistentSingleton<PlayFabManager>
 
                 bool extractionResult = GameSaveManager.ExtractSaveDataFromBase64StringCompressed(cloudSaveStringBase64, ref cloudDataAccountData, ref cloudGameSave);
 
-                if (autoSave && cloudDataAccountData != null && cloudDataAccountData.saveFileVersion > 12)
+                if (autoSave && cloudDataAccountData != null && cloudDataAccountData.saveFileVersion > PlayerDataManager.CURRENT_SAVE_FILE_VERSION)
                 {
                     return;
                 }
 
                 if (extractionResult)
                 {
-                    GameSaveMinimalInfo localGameSaveData = new GameSaveMinimalInfo(Singleton<PlayerDataManager>.Instance.ReadStatInt(GameStatType.PLAY_TIME), System.Math.Floor(Singleton<PlayerDataManager>.Instance.curFossils), Singleton<PlayerDataManager>.Instance.ReadStatInt(GameStatType.NUM_TIMES_PRESTIGED), 12);
+                    GameSaveMinimalInfo localGameSaveData = new GameSaveMinimalInfo(Singleton<PlayerDataManager>.Instance.ReadStatInt(GameStatType.PLAY_TIME), System.Math.Floor(Singleton<PlayerDataManager>.Instance.curFossils), Singleton<PlayerDataManager>.Instance.ReadStatInt(GameStatType.NUM_TIMES_PRESTIGED), PlayerDataManager.CURRENT_SAVE_FILE_VERSION);
                     GameSaveMinimalInfo cloudGameSaveData = new GameSaveMinimalInfo(cloudGameSave.statsData.ReadValueInt(GameStatType.PLAY_TIME), System.Math.Floor(cloudGameSave.fossils), cloudGameSave.statsData.ReadValueInt(GameStatType.NUM_TIMES_PRESTIGED), cloudDataAccountData.saveFileVersion);
                     bool cloudIsMoreRecent = CloudIsNewer(localGameSaveData, cloudGameSaveData);
                     if (cloudIsMoreRecent)
                     {
                         if (!autoSave)
                         {
-                            var confirmDataLoadDialogDataTest2 = new DialogDataLoadSaveCloudConfirmation(false, localGameSaveData, cloudGameSaveData, cloudIsMoreRecent, () => {
+                            var confirmDialogData = new DialogDataLoadSaveCloudConfirmation(false, localGameSaveData, cloudGameSaveData, cloudIsMoreRecent, () => {
                                 if (OnDataSavedToCloud != null)
                                 {
                                     OnDataSavedToCloud(false, null); // save not executed, returning false
@@ -413,7 +410,7 @@ public class PlayFabManager : PersistentSingleton<PlayFabManager>
                             {
                             OverwriteCloudGameState();
                             }, UiTransitionType.Grow);
-                            Singleton<ModalDialogManager>.Instance.ShowDialog<DialogLoadSaveCloudConfirmation>("Confirm overwrite cloud save with local save data", confirmDataLoadDialogDataTest2);
+                            Singleton<ModalDialogManager>.Instance.ShowDialog<DialogLoadSaveCloudConfirmation>("Confirm overwrite cloud save with local save data", confirmDialogData);
                         }
                     }
                     else
@@ -460,7 +457,7 @@ public class PlayFabManager : PersistentSingleton<PlayFabManager>
         var serializedData = new Dictionary<string, string>();
         serializedData.Add(CLOUD_SAVE_NAME, Singleton<PlayerDataManager>.Instance.GetCurrentGameSaveAsBase64Compressed());
 
-        GameSaveMinimalInfo cloudGameSaveMinimalInfoTemp = new GameSaveMinimalInfo(Singleton<PlayerDataManager>.Instance.ReadStatInt(GameStatType.PLAY_TIME), System.Math.Floor(Singleton<PlayerDataManager>.Instance.curFossils), Singleton<PlayerDataManager>.Instance.ReadStatInt(GameStatType.NUM_TIMES_PRESTIGED), 12);
+        GameSaveMinimalInfo cloudGameSaveMinimalInfoTemp = new GameSaveMinimalInfo(Singleton<PlayerDataManager>.Instance.ReadStatInt(GameStatType.PLAY_TIME), System.Math.Floor(Singleton<PlayerDataManager>.Instance.curFossils), Singleton<PlayerDataManager>.Instance.ReadStatInt(GameStatType.NUM_TIMES_PRESTIGED), PlayerDataManager.CURRENT_SAVE_FILE_VERSION);
 
         var updateUserDataRequest = new UpdateUserDataRequest
         {
