@@ -87,7 +87,7 @@ public class PlanetTimeline
 	public int numCoreSamples { get { return mPlanetDef.numCoreSamples; } }
 
 	/// <summary>
-	/// Percent of the planet dug (0..100) once layerIndex layers are destroyed.
+	/// Percent of the planet dug (0..100) once layersDestroyed layers are destroyed.
 	/// </summary>
 	public int GetPercentComplete(int layersDestroyed)
 	{

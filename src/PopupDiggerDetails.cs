@@ -73,7 +73,7 @@ public class PopupDiggerDetails : PopupBase
 		// Shown damage is base dps times the per-digger multiplier times the global digger
 		// multiplier, then rounded. For example, 120 × 1.5 × 2 = 360. The same formula appears in
 		// three places, so keep them in step.
-		diggerDpsLabel.text = L.Get("DiggerDamage").Replace("[num]", System.Math.Round((mDiggerData.currentDpsNoMultipliers * player.DpsMultiplierForDigger(mDiggerDef.defId) * player.totalDiggerDamageMultiplier)).SpecialFormat().ToString());
+		diggerDpsLabel.text = L.Get("DiggerDamage").Replace("[num]", System.Math.Round((mDiggerData.currentDpsNoMultipliers * player.DpsMultiplierForDigger(mDiggerDef.defId) * player.totalDiggerDamageMultiplier)).SpecialFormat());
 	}
 
 	// ------------------------------------------------
@@ -81,7 +81,7 @@ public class PopupDiggerDetails : PopupBase
 	void HandleDiggerDamageMultiplierModified()
 	{
 		Player player = ClickGame.Instance.player;
-		diggerDpsLabel.text = L.Get("DiggerDamage").Replace("[num]", System.Math.Round((mDiggerData.currentDpsNoMultipliers * player.DpsMultiplierForDigger(mDiggerDef.defId) * player.totalDiggerDamageMultiplier)).SpecialFormat().ToString());
+		diggerDpsLabel.text = L.Get("DiggerDamage").Replace("[num]", System.Math.Round((mDiggerData.currentDpsNoMultipliers * player.DpsMultiplierForDigger(mDiggerDef.defId) * player.totalDiggerDamageMultiplier)).SpecialFormat());
 	}
 	
 	// ------------------------------------------------
@@ -112,7 +112,7 @@ public class PopupDiggerDetails : PopupBase
 		
 		diggerNameLabel.text = mDiggerDef.name;
 		diggerLevelLabel.text = L.Get("DiggerLevel").Replace("[num]", mDiggerData.level.ToString());
-		diggerDpsLabel.text = L.Get("DiggerDamage").Replace("[num]", System.Math.Round((mDiggerData.currentDpsNoMultipliers * player.DpsMultiplierForDigger(mDiggerDef.defId) * player.totalDiggerDamageMultiplier)).SpecialFormat().ToString());
+		diggerDpsLabel.text = L.Get("DiggerDamage").Replace("[num]", System.Math.Round((mDiggerData.currentDpsNoMultipliers * player.DpsMultiplierForDigger(mDiggerDef.defId) * player.totalDiggerDamageMultiplier)).SpecialFormat());
 		diggerDescriptionLabel.text = mDiggerDef.description;
 		
 		scrollingList.SetDiggerDef(mDiggerDef);

@@ -81,7 +81,7 @@ public class PopupMartianStore : PopupBase
     /// <summary>
     /// Both arguments are ignored; the refresh reads the current total directly.
     /// </summary>
-    void HandleMarsbarsModified(int totalMoonstones, int deltaMoonstones)
+    void HandleMarsbarsModified(int totalMarsbars, int deltaMarsbars)
     {
         RefreshUi();
     }

@@ -113,8 +113,8 @@ public class PopupPlanetProgress : PopupBase {
 		} else {
 			// For a locked planet, the unlock requirement comes from the planet whose defId is one
 			// lower: its regionToUnlockNextPlanet and its name fill the locked label.
-			DefPlanet currentPlanetDef = Singleton<DefDataManager>.Instance.GetPlanetDef(visiblePlanetDef.defId - 1);
-			travelToPlanetButtonLabel.text = L.Get("ButtonTravelToPlanetLocked").Replace("[region]", currentPlanetDef.regionToUnlockNextPlanet.ToString()).Replace("[origin]", currentPlanetDef.planetName).Replace("[destination]", visiblePlanetDef.planetName);
+			DefPlanet previousPlanetDef = Singleton<DefDataManager>.Instance.GetPlanetDef(visiblePlanetDef.defId - 1);
+			travelToPlanetButtonLabel.text = L.Get("ButtonTravelToPlanetLocked").Replace("[region]", previousPlanetDef.regionToUnlockNextPlanet.ToString()).Replace("[origin]", previousPlanetDef.planetName).Replace("[destination]", visiblePlanetDef.planetName);
 			buttonTravelToPlanetUpDownDisabledButton.disabled = true;
 		}
 	}

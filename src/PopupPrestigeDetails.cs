@@ -99,7 +99,7 @@ public class PopupPrestigeDetails : PopupBase {
 
 		// The price is shown as a diamond amount. "No" is a no-op and "Yes" runs
 		// DoubleFossilsYesClickedCB, which reads the cost again instead of using a captured value.
-		DialogDataYesNoCurrency dialogData2 = new DialogDataYesNoCurrency(
+		DialogDataYesNoCurrency confirmDialogData = new DialogDataYesNoCurrency(
 			ItemDropType.DIAMOND,
 			doubleFossilsDiamondCost,
 			dialogBody,
@@ -109,7 +109,7 @@ public class PopupPrestigeDetails : PopupBase {
 			L.Get("ButtonYes"),
 			UiTransitionType.Grow
 		);
-		Singleton<ModalDialogManager>.Instance.ShowDialog<DialogYesNoCurrency>("Confirming pay for double fossils on Big Bang", dialogData2, true, 0.7f);
+		Singleton<ModalDialogManager>.Instance.ShowDialog<DialogYesNoCurrency>("Confirming pay for double fossils on Big Bang", confirmDialogData, true, 0.7f);
 	}
 
 

@@ -4,9 +4,9 @@ using Spine.Unity;
 using UnityEngine;
 
 /// <summary>
-/// Base of the Spine characters (Hero, HeroForDetailsPopup): a table of animations registered with
-/// AddAnimation (loop flag and follow-up), and playing them on track 0 of the SkeletonAnimation on
-/// the same object.
+/// Base of the Spine characters (Hero, HeroForDetailsPopup, DiggerForDetailsPopup): a table of
+/// animations registered with AddAnimation (loop flag and follow-up), and playing them on track 0
+/// of the SkeletonAnimation on the same object.
 /// </summary>
 public class SpineCharacterBase : MonoBehaviour
 {
