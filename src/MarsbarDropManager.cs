@@ -82,14 +82,14 @@ public class MarsbarDropManager : MonoBehaviour
     public bool ShouldDirtDropMarsbar(bool verboseLogging)
     {
         const float kMINUTE_S = 60f;
-        const float kCOOLDOWN_DURATION_S = 300f;
+        const float kCOOLDOWN_DURATION_S = DataMarsbarDrop.TOTAL_TIME_PERIOD_SECONDS;
         // Adds 45 s to the time already spent in the 300 s window, so the budget starts above
         // zero. At a full 300 s remaining this gives 45 s; near 0 s remaining it gives about 345
         // s.
         float quaterTimeElapsedS = (kCOOLDOWN_DURATION_S - mMarsbarDropData.timeRemainingS) + kMINUTE_S*0.75f;
         // Number of drops allowed so far in the window, growing to about 6.9. At 300 s remaining:
         // 45/300*6 = 0.9.
-        float totalLayersForFirst15MinSlot = (quaterTimeElapsedS/kCOOLDOWN_DURATION_S) * 6f;
+        float numLayersAllowedSoFar = (quaterTimeElapsedS/kCOOLDOWN_DURATION_S) * DataMarsbarDrop.TARGET_DROPS_PER_TIME_PERIOD;
         
         double dirtMarsbarChance = 0d;
         
@@ -98,17 +98,17 @@ public class MarsbarDropManager : MonoBehaviour
         
         // Once drops outrun the allowance, every roll uses the floor chance until the timer resets
         // the count.
-        if (mMarsbarDropData.numDirtLayersDroppedMarsbars > totalLayersForFirst15MinSlot)
+        if (mMarsbarDropData.numDirtLayersDroppedMarsbars > numLayersAllowedSoFar)
         {
             dirtMarsbarChance = minMarsbarChance;
         }
         else
         {
-            float layersLeftUntilGuarantee = totalLayersForFirst15MinSlot - mMarsbarDropData.numDirtLayersDroppedMarsbars;
+            float layersLeftUntilGuarantee = numLayersAllowedSoFar - mMarsbarDropData.numDirtLayersDroppedMarsbars;
             // Spare allowance divided by 6, clamped to 0..1. With 0.9 spare this is 0.15, which
             // gives about 0.02 + 0.15*0.313 ≈ 0.067. A fresh window rises toward the 1/3 cap as
             // time passes without drops.
-            double timeLerpT = layersLeftUntilGuarantee/6f;
+            double timeLerpT = layersLeftUntilGuarantee/DataMarsbarDrop.TARGET_DROPS_PER_TIME_PERIOD;
             
             if (timeLerpT < 0)
                 timeLerpT = 0;

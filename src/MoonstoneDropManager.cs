@@ -78,12 +78,12 @@ public class MoonstoneDropManager : MonoBehaviour
     public bool ShouldDirtDropMoonstone(bool verboseLogging)
     {
         const float kMINUTE_S = 60f;
-        const float kCOOLDOWN_DURATION_S = 300f;
+        const float kCOOLDOWN_DURATION_S = DataMoonstoneDrop.TOTAL_TIME_PERIOD_SECONDS;
         // Same timing as the Marsbar manager: at 300 s remaining the elapsed value is 45 s,
         // reaching about 345 s at the end of the window.
         float quaterTimeElapsedS = (kCOOLDOWN_DURATION_S - mMoonstoneDropData.timeRemainingS) + kMINUTE_S*0.75f;
         // Allowance scales to 7, so it ends near 8.05 drops. At 300 s remaining: 45/300*7 = 1.05.
-        float totalLayersForFirst15MinSlot = (quaterTimeElapsedS/kCOOLDOWN_DURATION_S) * 7f;
+        float numLayersAllowedSoFar = (quaterTimeElapsedS/kCOOLDOWN_DURATION_S) * DataMoonstoneDrop.TARGET_MOONSTONE_DROPS_PER_TIME_PERIOD;
         
         double dirtMoonstoneChance = 0d;
         
@@ -91,16 +91,16 @@ public class MoonstoneDropManager : MonoBehaviour
         double maxMoonstoneChance = MAX_MOONSTONE_CHANCE;
         
         // Going over the allowance pins the chance to the 0.02 floor until the window resets.
-        if (mMoonstoneDropData.numDirtLayersDroppedMoonstones > totalLayersForFirst15MinSlot)
+        if (mMoonstoneDropData.numDirtLayersDroppedMoonstones > numLayersAllowedSoFar)
         {
             dirtMoonstoneChance = minMoonstoneChance;
         }
         else
         {
-            float layersLeftUntilGuarantee = totalLayersForFirst15MinSlot - mMoonstoneDropData.numDirtLayersDroppedMoonstones;
+            float layersLeftUntilGuarantee = numLayersAllowedSoFar - mMoonstoneDropData.numDirtLayersDroppedMoonstones;
             // Spare allowance divided by 7 and clamped to 0..1. With 1.05 spare, t = 0.15 and the
             // chance is about 0.067, the same as the Marsbar start.
-            double timeLerpT = layersLeftUntilGuarantee/7f;
+            double timeLerpT = layersLeftUntilGuarantee/DataMoonstoneDrop.TARGET_MOONSTONE_DROPS_PER_TIME_PERIOD;
             
             if (timeLerpT < 0)
                 timeLerpT = 0;
