@@ -200,12 +200,12 @@ public static class GameHost
         }
     }
 
-    public static void Option(string displayName)
+    public static void Option(string option)
     {
         foreach (MethodInfo method in typeof(SROptions).GetMethods())
         {
             SROptions.DisplayNameAttribute name = method.GetCustomAttribute<SROptions.DisplayNameAttribute>();
-            if (name != null && name.Name == displayName)
+            if (name != null && name.Name == option)
             {
                 method.Invoke(SROptions.Current, null);
                 Frames(1);
@@ -213,13 +213,13 @@ public static class GameHost
             }
         }
         // Else a property (the panel's slider) set by its own name and a value: `GameSpeed 3`.
-        int space = displayName.LastIndexOf(' ');
-        PropertyInfo property = space > 0 ? typeof(SROptions).GetProperty(displayName.Substring(0, space)) : null;
+        int space = option.LastIndexOf(' ');
+        PropertyInfo property = space > 0 ? typeof(SROptions).GetProperty(option.Substring(0, space)) : null;
         if (property == null || !property.CanWrite)
         {
-            throw new ArgumentException("No debug option named " + displayName);
+            throw new ArgumentException("No debug option named " + option);
         }
-        property.SetValue(SROptions.Current, Convert.ChangeType(displayName.Substring(space + 1), property.PropertyType, CultureInfo.InvariantCulture));
+        property.SetValue(SROptions.Current, Convert.ChangeType(option.Substring(space + 1), property.PropertyType, CultureInfo.InvariantCulture));
         Frames(1);
     }
 

@@ -197,7 +197,7 @@ namespace UnityEngine
             GameObject clone = CloneTree(source, map);
             clone.name = source.name + "(Clone)";
             foreach (var pair in map)
-                if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, (Object)pair.Value, map);
+                if (pair.Key is Component sc && !(sc is Transform)) CopyFields(sc, pair.Value, map);
             Transform ct = clone.transform;
             if ((object)parent != null)
             {
@@ -206,7 +206,7 @@ namespace UnityEngine
             }
             else ct.localPosition = source.transform.position;
             if (clone.activeInHierarchy) Propagate(clone, true, true);
-            return original is GameObject ? clone : (Object)map[original];
+            return original is GameObject ? clone : map[original];
         }
 
         static GameObject CloneTree(GameObject src, Dictionary<Object, Object> map)
