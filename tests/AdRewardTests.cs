@@ -10,7 +10,7 @@ public class AdRewardTests : GameTest
         return data.GetAdRewardData(defId);
     }
 
-    // Job 17: a watched ad counts (ADS_WATCHED, progress), unlocks the next reward and refreshes the
+    // A watched ad counts (ADS_WATCHED, progress), unlocks the next reward and refreshes the
     // list; a full reward is claimed; the next one is skipped with diamonds.
     [Fact]
     public void WatchedAdFillsTheRewardWhichIsClaimedThenTheNextIsSkipped()

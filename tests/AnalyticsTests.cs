@@ -2,7 +2,7 @@ using Xunit;
 
 public class AnalyticsTests : GameTest
 {
-    // Job 24: events go out through Unity Analytics as the Log methods build them; AppsFlyer only
+    // Events go out through Unity Analytics as the Log methods build them; AppsFlyer only
     // once the privacy policy is accepted.
     [Fact]
     public void EventsGoOutAsBuiltAndAttributionWaitsForConsent()

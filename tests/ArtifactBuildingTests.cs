@@ -23,7 +23,7 @@ public class ArtifactBuildingTests : GameTest
         return Text(ARTIFACT_ROW + row + "/nameLabel");
     }
 
-    // Job 18: the unlocked artifacts by unlock order; the buy entry sells the next one for fossils;
+    // The unlocked artifacts by unlock order; the buy entry sells the next one for fossils;
     // it joins the list and its effect is applied.
     [Fact]
     public void ArtifactsAreListedByUnlockOrderAndOneIsBoughtWithFossils()
@@ -74,7 +74,7 @@ public class ArtifactBuildingTests : GameTest
         Assert.Null(GameHost.TryFind("PopupBuyArtifacts/buyButton"));
     }
 
-    // Job 19: with the flag set the buildings are listed, their timers tick each second, a finished
+    // With the flag set the buildings are listed, their timers tick each second, a finished
     // timer levels the building up, and a skip with diamonds does at once.
     [Fact]
     public void BuildingTimersTickAndASkipWithDiamondsLevelsUp()

@@ -15,7 +15,7 @@ public class AwayCoinsTests : GameTest
         return GameHost.TryFind("GameHud/pendingCoinsAwardButton") != null;
     }
 
-    // Job 7: a start 600 s after the last save, with 10 dps on a 10 HP / 4 coin layer, makes
+    // A start 600 s after the last save, with 10 dps on a 10 HP / 4 coin layer, makes
     // 600 / (10/10 + 0.8) * 4 = 1333 coins pending; the award button pays them, and the scene built
     // again for a planet change does not pay that time again. (Coming back to the app: below.)
     [Fact]

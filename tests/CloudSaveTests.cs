@@ -13,7 +13,7 @@ public class CloudSaveTests : GameTest
         PlayFabClientAPI.UpdateUserData(new UpdateUserDataRequest { Data = new Dictionary<string, string> { { "savegame", base64Save } } }, result => { }, null);
     }
 
-    // Job 22: a signed-in player is logged in to PlayFab, the save goes up 5 s after login and then
+    // A signed-in player is logged in to PlayFab, the save goes up 5 s after login and then
     // every 2 minutes from the login; another data path downloads it after the confirmation and reloads with it.
     [Fact]
     public void SaveUploadedOnOneDeviceIsDownloadedOnAnother()

@@ -7,7 +7,7 @@ public class DiamondStoreTests : GameTest
 {
     private const string READY = "{\"AdGemEnabled\": true, \"AdGemOfferwallReady\": true}";
 
-    // Job 13: a hero skin bought with diamonds (after the confirmation) unlocks and equips the skin
+    // A hero skin bought with diamonds (after the confirmation) unlocks and equips the skin
     // and its pickaxe and applies its bonus; an offerwall that is no longer ready says so.
     [Fact]
     public void HeroSkinBoughtWithDiamondsIsEquippedWithItsPickaxe()

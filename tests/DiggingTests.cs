@@ -50,7 +50,7 @@ public class DiggingTests : GameTest
         return data.ReadStat(GameStatType.TAPS);
     }
 
-    // Job 3: a tap deals click (or critical) damage and shows it; the destroyed layer counts in the
+    // A tap deals click (or critical) damage and shows it; the destroyed layer counts in the
     // stats, its coins are collected into money, and the next layer comes with more HP.
     [Fact]
     public void TapsDigTheLayerAndItsCoinsAreCollected()
@@ -101,7 +101,7 @@ public class DiggingTests : GameTest
         Assert.Equal(Math.Round(Math.Pow(1.25, 4) * 1.25), game.dirtLayerLogic.fossils);
     }
 
-    // Job 29 and the last layer: the core sample layer pays no coins but a core sample, completes
+    // The core sample layer pays no coins but a core sample, completes
     // the planet (stats, count), shows the comic, and then taps, auto taps and dps dig no more.
     [Fact]
     public void CoreSampleLayerCompletesThePlanetAndShowsTheComic()
@@ -129,7 +129,7 @@ public class DiggingTests : GameTest
         Assert.Equal(200, game.curLayerId);
     }
 
-    // Job 4: dps digs while idle; auto clicking taps 10 times a second; with the turbo tapper pack a
+    // The dps digs while idle; auto clicking taps 10 times a second; with the turbo tapper pack a
     // touch held in the dig area keeps tapping 10 times a second until it is lifted.
     [Fact]
     public void IdleDamageAutoClicksAndHeldTouchesDig()
@@ -179,7 +179,7 @@ public class DiggingTests : GameTest
         Assert.Equal(4 + 4 + 5, data.curMoney);
     }
 
-    // Job 5: after 30 s without a tap the hero sleeps (animation, stat); the second tap wakes him,
+    // After 30 s without a tap the hero sleeps (animation, stat); the second tap wakes him,
     // the fifth with the turbo tapper pack.
     [Fact]
     public void HeroSleepsAfter30SecondsAndTapsWakeHim()
@@ -227,7 +227,7 @@ public class DiggingTests : GameTest
         Assert.True(game.earthwormManager.allowEarthworms);
     }
 
-    // Job 6: digging the moon drops moonstones and mars marsbars (and rubies after a Big Bang); the
+    // Digging the moon drops moonstones and mars marsbars (and rubies after a Big Bang); the
     // first drop shows the lunar / martian store button.
     [Fact]
     public void MoonAndMarsDropTheirCurrencyAndShowTheirStore()

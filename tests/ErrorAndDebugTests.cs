@@ -3,7 +3,7 @@ using Xunit;
 
 public class ErrorAndDebugTests : GameTest
 {
-    // Job 25: an error in the game (a saved lunar level past the table breaks the store's rows)
+    // An error in the game (a saved lunar level past the table breaks the store's rows)
     // shows the error box with its message; taps no longer dig; the bug report goes to SRDebug.
     [Fact]
     public void ErrorShowsTheBoxStopsTapsAndSendsABugReport()
@@ -28,7 +28,7 @@ public class ErrorAndDebugTests : GameTest
         Assert.True(GameHost.Find("ErrorHandler/ErrorMessageBox").GetComponent<ErrorMessageBox>().submitBugReportButton.disabled);
     }
 
-    // Job 26: the debug panel's options: game speed, remote settings, the offerwall, PlayFab sign out
+    // The debug panel's options: game speed, remote settings, the offerwall, PlayFab sign out
     // and in, and the IAP surfacing test (which only picks a pack).
     [Fact]
     public void DebugOptionsDoWhatTheyName()

@@ -24,7 +24,7 @@ public class HeroDetailsTests : GameTest
         GameHost.Click("GameHud/heroDetailsButton");
     }
 
-    // Job 15: equipping a skin or a pickaxe changes the hero in the popup and in the game.
+    // Equipping a skin or a pickaxe changes the hero in the popup and in the game.
     [Fact]
     public void EquipChangesTheHeroInThePopupAndTheGame()
     {
@@ -66,7 +66,7 @@ public class HeroDetailsTests : GameTest
         Assert.Equal(DefDataManager.Instance.GetHeroPickaxeDef(4).spineWeaponSlotName, Pickaxe("Hero"));
     }
 
-    // Job 16: the digger details show the digger's name, level, dps and the money, live; an upgrade
+    // The digger details show the digger's name, level, dps and the money, live; an upgrade
     // bought raises the dps shown; closing raises the closed event with the digger.
     [Fact]
     public void DiggerDetailsFollowDpsAndMoneyAndReportTheClose()

@@ -4,7 +4,7 @@ using Xunit;
 
 public class HudTests : GameTest
 {
-    // Job 27: the back key closes the popup; with none open it asks to exit, where the back key
+    // The back key closes the popup; with none open it asks to exit, where the back key
     // again means No and Yes quits. (Popups and dialogs stacked: PopupStackTests.)
     [Fact]
     public void BackKeyClosesThePopupOrAsksToExit()
@@ -24,7 +24,7 @@ public class HudTests : GameTest
         Assert.True(EngineHost.quitRequested);
     }
 
-    // Job 28: the HUD's buy quantity button cycles 1, 10, 25, 100, max and back to 1, raising the
+    // The HUD's buy quantity button cycles 1, 10, 25, 100, max and back to 1, raising the
     // event each time; the choice lasts through a scene reload.
     [Fact]
     public void BuyQuantityButtonCyclesAndRaisesItsEvent()

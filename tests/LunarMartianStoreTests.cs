@@ -16,7 +16,7 @@ public class LunarMartianStoreTests : GameTest
         SaveAndRestart();
     }
 
-    // Job 11: a level bought spends moonstones and applies its stat; the lunar pack goes to the purchase dialog.
+    // A level bought spends moonstones and applies its stat; the lunar pack goes to the purchase dialog.
     [Fact]
     public void LunarStoreLevelUpSpendsMoonstonesAndOffersThePack()
     {
@@ -37,7 +37,7 @@ public class LunarMartianStoreTests : GameTest
         Assert.Equal("Lunar Pack", Text("ModalDialogManager/DialogBuyIapPack/nameLabel"));
     }
 
-    // Job 12: the same with marsbars.
+    // The same with marsbars.
     [Fact]
     public void MartianStoreLevelUpSpendsMarsbarsAndOffersThePack()
     {

@@ -59,7 +59,7 @@ public class MigrationTests : GameTest
             ["defId"] = i, ["unlocked"] = i < watched.Length, ["numAdsWatched"] = i < watched.Length ? watched[i] : 0, ["claimed"] = false }));
     }
 
-    // Job 23: a version 1 save is stepped to 12 on load, saved at 12, and the game plays on it.
+    // A version 1 save is stepped to 12 on load, saved at 12, and the game plays on it.
     [Fact]
     public void Version1SaveIsSteppedTo12()
     {

@@ -4,7 +4,7 @@ using Xunit;
 
 public class OfferwallTests : GameTest
 {
-    // Job 20: with the remote setting on, the diamond store's offerwall entries show the AdGem
+    // With the remote setting on, the diamond store's offerwall entries show the AdGem
     // offerwall; its reward comes while the audio is paused, and the audio plays again once it closes.
     [Fact]
     public void OfferwallEntriesGrantItsDiamondsWithTheAudioPausedMeanwhile()
@@ -36,7 +36,7 @@ public class OfferwallTests : GameTest
         Assert.False(AudioListener.pause);
     }
 
-    // Job 20, Tapjoy: with UseTapjoyOfferwall on and Tapjoy ready, the store's Tapjoy entry pays the
+    // Tapjoy: with UseTapjoyOfferwall on and Tapjoy ready, the store's Tapjoy entry pays the
     // diamonds Tapjoy reports and sets TAPJOY_FREE_DIAMONDS_GIVEN; once not ready, the free diamonds
     // row shows the Tapjoy not-available dialog.
     [Fact]

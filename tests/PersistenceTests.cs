@@ -5,7 +5,7 @@ using Xunit;
 
 public class PersistenceTests : GameTest
 {
-    // Job 8: progress is written every 120 s (not before) and on quit, and read back on the next
+    // Progress is written every 120 s (not before) and on quit, and read back on the next
     // start.
     [Fact]
     public void ProgressIsSavedEvery120SecondsAndOnQuit()

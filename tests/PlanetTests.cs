@@ -4,7 +4,7 @@ using Xunit;
 
 public class PlanetTests : GameTest
 {
-    // Job 10: the HUD's planet button shows the depth, the part dug (the tunnel drawn) and the
+    // The HUD's planet button shows the depth, the part dug (the tunnel drawn) and the
     // player's best; the arrows browse the
     // other planets, a locked one says what unlocks it, and travel to an unlocked one saves and
     // builds the scene there. Each planet keeps its own layer.

@@ -2,7 +2,7 @@ using Xunit;
 
 public class PopupStackTests : GameTest
 {
-    // Job 21: a beta player's save shows the beta reward popup, then at the next start the review
+    // A beta player's save shows the beta reward popup, then at the next start the review
     // prompt; an offerwall switch drops diamonds and sets its flag; each shows once.
     [Fact]
     public void StartUpPopupsShowOnceForTheirFlags()

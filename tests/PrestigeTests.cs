@@ -4,7 +4,7 @@ using Xunit;
 
 public class PrestigeTests : GameTest
 {
-    // Job 9: the HUD's Big Bang button and Yes bank the pending fossils, reset the run, save the
+    // The HUD's Big Bang button and Yes bank the pending fossils, reset the run, save the
     // result locally and to the cloud, and build the scene again.
     [Fact]
     public void BigBangBanksFossilsResetsTheRunAndSaves()

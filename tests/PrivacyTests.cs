@@ -2,7 +2,7 @@ using Xunit;
 
 public class PrivacyTests : GameTest
 {
-    // Job 2: Yes stays disabled until the box is ticked; Yes sets the flag, passes GDPR consent and
+    // Yes stays disabled until the box is ticked; Yes sets the flag, passes GDPR consent and
     // creates AppsFlyerManager; No only closes the popup, which comes back on the next start.
     [Fact]
     public void YesNeedsTheCheckboxAndNoAsksAgainNextStart()

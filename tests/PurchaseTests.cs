@@ -12,7 +12,7 @@ public class PurchaseTests : GameTest
         SaveAndRestart();
     }
 
-    // Job 14: the random offer (any of the three dialogs) at start; the billing answers unpaid, the
+    // The random offer (any of the three dialogs) at start; the billing answers unpaid, the
     // failure dialog shows; buying and closing both log the yes/no event.
     [Fact]
     public void RandomOfferAtStartIsAnsweredUnpaid()

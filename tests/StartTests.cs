@@ -3,7 +3,7 @@ using Xunit;
 
 public class StartTests : GameTest
 {
-    // Job 1: a new data path makes a new save at version 12; a saved one resumes at its layer.
+    // A new data path makes a new save at version 12; a saved one resumes at its layer.
     [Fact]
     public void NewGameIsSavedAndResumesAtItsLayer()
     {
